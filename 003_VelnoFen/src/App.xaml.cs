@@ -72,9 +72,6 @@ namespace VelnoFen
             ItemPrice ip1 = new ItemPrice();
             ip1.AddFiledWeight();
             
-            // The dispatcher handler is also attached in the constructor, so it is now attached
-            // twice and each UI exception is logged twice.
-            DispatcherUnhandledException += new DispatcherUnhandledExceptionEventHandler(App_DispatcherUnhandledException);
             Process instance = RunningInstance();
             if (instance != null) HandleRunningInstance(instance);
             base.OnStartup(e);
@@ -152,9 +149,8 @@ namespace VelnoFen
                         Model.SysParms spmodel1 = sp.GetModel("shop_id");
                         if (spmodel1 == null)
                         {
-                            // With no shop_id stored, this returns and ends the thread for good;
-                            // no later upload happens until restart.
-                            return;
+                            // With no shop_id stored yet this pass is skipped; a later pass uploads.
+                            continue;
                         }
                         string url = "http://" + sp.GetModel("shop_url").KeyValue;
                         string token = sp.GetModel("access_token").KeyValue;

@@ -319,18 +319,20 @@ namespace VelnoFen
                 {
                     Main win = Main.GetInstance();
                     win.Show();
+                    // 增量同步：每 3 分钟拉一次 /pos/updatelog/uplist（商品、价格、收银员等改动），
+                    // 间隔够短能及时看到后台改价，又不会频繁占用收银机网络；只启动一次
+                    if (tmr == null)
+                    {
+                        tmr = new System.Timers.Timer(3 * 60 * 1000);
+                        tmr.Elapsed += tmr_Elapsed;
+                        tmr.AutoReset = true;
+                        tmr.Start();
+                    }
 
                     List<string> a = Utilities.Read().Distinct().ToList<string>();
-                    for (int i = 0; i <= a.Count - 1; i++)
+                    if (!a.Contains(username.Text))
                     {
-                        if (a[i] != null && a[i] != "")
-                        {
-                            if (a[i].ToString() != username.Text)
-                            {
-                                Utilities.Write(username.Text);
-                            }
-                        }
-
+                        Utilities.Write(username.Text);
                     }
                     Close();
                 }
@@ -380,6 +382,8 @@ namespace VelnoFen
             }
         }
 
+        //登录窗口关闭后仍由静态字段持有，计时器不会被回收
+        private static System.Timers.Timer tmr;
         private static void tmr_Elapsed(object sender, ElapsedEventArgs e)
         {
             Synchronous.State();
@@ -411,7 +415,7 @@ namespace VelnoFen
         private void username_MouseEnter(object sender, MouseEventArgs e)
         {
             List<string> data = Utilities.Read();
-            if (data[0] != "")
+            if (data.Count > 0 && data[0] != "")
             {
                 popup.IsOpen = true;
             }

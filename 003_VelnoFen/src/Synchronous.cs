@@ -362,7 +362,7 @@ namespace VelnoFen
                                             SysParms.Update(sysm);
                                             break;
                                         case "is_pos_extension":
-                                            string issho = SysParms.GetModel("is_pos_extension").KeyValue;
+                                            Model.SysParms issho = SysParms.GetModel("is_pos_extension");
                                             if (issho != null)
                                             {
                                                 sysm.KeyId = "is_pos_extension";

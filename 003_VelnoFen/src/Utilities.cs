@@ -152,7 +152,9 @@ namespace VelnoFen
         public static List<string> Read()
         {
             List<string> ls = new List<string>();
-            // Throws FileNotFoundException if Write has never run in this working directory.
+            // Before the first Write there is no Users.dat yet: no names.
+            if (!System.IO.File.Exists("Users.dat"))
+                return ls;
             System.IO.StreamReader sr = new System.IO.StreamReader("Users.dat", Encoding.UTF8);
             string line;
             while ((line = sr.ReadLine()) != null)

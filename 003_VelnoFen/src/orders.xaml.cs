@@ -15,7 +15,6 @@ using POSPrinter;
 using System.IO;
 using LitJson;
 using Common;
-using BarcodeLib;
 using System.Xml;
 using System.Text.RegularExpressions;
 namespace VelnoFen
@@ -202,10 +201,9 @@ namespace VelnoFen
         //纸宽换算为百分之一英寸
         private int getYc(double cm)
         {
-            // The cast happens before the multiply, and the input is divided by 25.4 (millimetres
-            // per inch). For example, getYc(58) gives 58 / 25.4 = 2.28, truncated to 2, times 100
-            // = 200 hundredths of an inch.
-            int y = (int)(cm / 25.4) * 100;
+            // Millimetres to hundredths of an inch (25.4 mm per inch), multiplied before the cast.
+            // For example, getYc(58) gives 58 / 25.4 * 100 = 228.3, truncated to 228.
+            int y = (int)(cm / 25.4 * 100);
             return y;
         }
         /// <summary>
@@ -747,7 +745,7 @@ namespace VelnoFen
             pd.PrintController = printController;
             System.Drawing.Printing.Margins margins = new System.Drawing.Printing.Margins(20, 20, 20, 20);
             pd.DefaultPageSettings.Margins = margins;
-            // The paper width is getYc(58) = 200 and the height is 600, both in hundredths of an
+            // The paper width is getYc(58) = 228 and the height is 600, both in hundredths of an
             // inch.
             System.Drawing.Printing.PaperSize paperSize = new System.Drawing.Printing.PaperSize("First custom size", getYc(58), 600);
             pd.DefaultPageSettings.PaperSize = paperSize;

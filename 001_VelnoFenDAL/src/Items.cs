@@ -26,7 +26,7 @@ namespace VelnoFen.DAL
 					new SQLiteParameter("@Id", DbType.Int64,12)			};
       parameters[0].Value = Id;
 
-      return true;
+      return Convert.ToInt32(DbHelperSQLite.GetSingle(strSql.ToString(), parameters)) > 0;
     }
         /// <summary>
         /// 是否存在该条码
@@ -41,7 +41,7 @@ namespace VelnoFen.DAL
       parameters[0].Value = Code;
 
       int cmdresult;
-      cmdresult = DbHelperSQLite.ExecuteSql(strSql.ToString(), parameters);
+      cmdresult = Convert.ToInt32(DbHelperSQLite.GetSingle(strSql.ToString(), parameters));
       if (cmdresult > 0)
       {
         return true;

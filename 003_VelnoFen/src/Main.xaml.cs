@@ -67,7 +67,7 @@ namespace VelnoFen
                             {
                                 // Card and Card2 entries both charge the stored value card here.
                                 // Other entries are only recorded below.
-                                if (PayInfo.payMoneys[i].PayType == PayType.Card || PayInfo.payMoneys[i].PayType == PayType.Card2)
+                                if (PayInfo.payMoneys[i].PayType == PayType.Card || PayInfo.payMoneys[i].PayType == PayType.SNPay)
                                 {
                                     JsonData obj = null;
                                     try
@@ -379,19 +379,18 @@ namespace VelnoFen
                             {
                                 item.member_card = Int64.Parse(PayInfo.payMoneys[i].CardNo);
                             }
-                            // These are the server's pay_type codes. Card and Card2 share 8, and
-                            // Delay and Delay1 share 32. An unlisted type keeps the default
+                            // These are the server's pay_type codes. Card and SNPay share 8, and
+                            // AccountPaid is 32. An unlisted type keeps the default
                             // pay_type.
                             switch (PayInfo.payMoneys[i].PayType)
                             {
-                                case PayType.Cash: item.pay_type = 4; break;
-                                case PayType.Wechat: item.pay_type = 1; break;
+                                case PayType.Xianjin: item.pay_type = 4; break;
+                                case PayType.WeiXin: item.pay_type = 1; break;
                                 case PayType.Alipay: item.pay_type = 2; break;
                                 case PayType.Card: item.pay_type = 8; break;
-                                case PayType.Card2: item.pay_type = 8; break;
-                                case PayType.Bank: item.pay_type = 16; break;
-                                case PayType.Delay: item.pay_type = 32; break;
-                                case PayType.Delay1: item.pay_type = 32; break;
+                                case PayType.SNPay: item.pay_type = 8; break;
+                                case PayType.BankCard: item.pay_type = 16; break;
+                                case PayType.AccountPaid: item.pay_type = 32; break;
                                 case PayType.Other: item.pay_type = 128; break;
                             }
                             item.pay_price = PayInfo.payMoneys[i].Money;
@@ -645,7 +644,7 @@ namespace VelnoFen
                 #endregion
 
                 #region  刷卡支付
-                else if (PayInfo.paytype == PayType.Bank)
+                else if (PayInfo.paytype == PayType.BankCard)
                 {
                     if (goodslistview.Items.Count > 0)
                     {
@@ -754,7 +753,7 @@ namespace VelnoFen
                 #endregion
 
                 #region  微信支付
-                else if (PayInfo.paytype == PayType.Wechat)
+                else if (PayInfo.paytype == PayType.WeiXin)
                 {
                     if (goodslistview.Items.Count > 0)
                     {
@@ -994,7 +993,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            temporder.Id = tempbillbll.Add(temporder);
                         }
                         orderClass order = new orderClass();
                         order.customer_id = 0;
@@ -1056,9 +1055,8 @@ namespace VelnoFen
                                         }
                                         temporder.MemberCode = cardmoneybalance;
                                         temporder.IsSaving = "Y";
-                                        // This updates temporder, which is the newly built object.
-                                        // Its Id is only set if the BLL fills it in. IsSaving "Y"
-                                        // marks the bill as uploaded.
+                                        // temporder keeps the Id that Add gave the new bill, so this
+                                        // Update reaches its row. IsSaving "Y" marks it uploaded.
                                         tempbillbll.Update(temporder);
                                     }
                                     catch (Exception ex)
@@ -1093,7 +1091,7 @@ namespace VelnoFen
                 #endregion
 
                 #region 会员付款码支付
-                else if (PayInfo.paytype == PayType.Card2)
+                else if (PayInfo.paytype == PayType.SNPay)
                 {
                     if (goodslistview.Items.Count > 0)
                     {
@@ -1186,7 +1184,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            temporder.Id = tempbillbll.Add(temporder);
                         }
                         orderClass order = new orderClass();
                         order.customer_id = 0;
@@ -1329,7 +1327,7 @@ namespace VelnoFen
                 #endregion
 
                 #region 现金支付
-                else if (PayInfo.paytype == PayType.Cash)
+                else if (PayInfo.paytype == PayType.Xianjin)
                 {
                     if (goodslistview.Items.Count > 0)
                     {
@@ -1439,7 +1437,7 @@ namespace VelnoFen
                 #endregion
 
                 #region 赊欠支付
-                else if (PayInfo.paytype == PayType.Delay1)
+                else if (PayInfo.paytype == PayType.AccountPaid)
                 {
                     if (goodslistview.Items.Count > 0)
                     {
@@ -1594,10 +1592,10 @@ namespace VelnoFen
                 sbm.Append("--------------------------------\r\n");
                 switch (PayInfo.paytype)
                 {
-                    case PayType.Cash:
+                    case PayType.Xianjin:
                         sbm.Append(string.Format("支付方式:{0}\r\n", "现金"));
                         break;
-                    case PayType.Wechat:
+                    case PayType.WeiXin:
                         sbm.Append(string.Format("支付方式:{0}\r\n", "微信"));
                         break;
                     case PayType.Alipay:
@@ -1606,10 +1604,10 @@ namespace VelnoFen
                     case PayType.Card:
                         sbm.Append(string.Format("支付方式:{0}\r\n", "会员卡"));
                         break;
-                    case PayType.Card2:
+                    case PayType.SNPay:
                         sbm.Append(string.Format("支付方式:{0}\r\n", "会员付款码"));
                         break;
-                    case PayType.Bank:
+                    case PayType.BankCard:
                         sbm.Append(string.Format("支付方式:{0}\r\n", "银行卡"));
                         break;
                     case PayType.Combination:
@@ -1619,12 +1617,12 @@ namespace VelnoFen
                             string pays = "";
                             switch (PayInfo.payMoneys[i].PayType)
                             {
-                                case PayType.Cash: pays = "现金"; break;
-                                case PayType.Wechat: pays = "微信"; break;
+                                case PayType.Xianjin: pays = "现金"; break;
+                                case PayType.WeiXin: pays = "微信"; break;
                                 case PayType.Alipay: pays = "支付宝"; break;
                                 case PayType.Card: pays = "会员卡"; break;
-                                case PayType.Bank: pays = "银行卡"; break;
-                                case PayType.Card2: pays = "会员付款码"; break;
+                                case PayType.BankCard: pays = "银行卡"; break;
+                                case PayType.SNPay: pays = "会员付款码"; break;
                             }
                             sbm.Append(string.Format("{0}支付:{1}元\r\n", pays, PayInfo.payMoneys[i].Money.ToString("#0.00")));
                         }

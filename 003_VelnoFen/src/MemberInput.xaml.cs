@@ -9,6 +9,7 @@ using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using LitJson;
 using log4net;
+using Common;
 using VelnoFen.BLL;
 using VelnoFen.Model;
 using Application = System.Windows.Application;
@@ -73,7 +74,7 @@ namespace VelnoFen
         /// </summary>
         private void Pay(String result)
         {
-            if (paytype == PayType.AliPay)
+            if (paytype == PayType.Alipay)
             {
                 JsonData json = JsonMapper.ToObject(result);
                 // "10000" in alipay_trade_pay_response.code counts as success; any other code
@@ -87,7 +88,7 @@ namespace VelnoFen
                     if (ChangePayEvent != null)
                     {
                         PayModel paymodel = new PayModel();
-                        paymodel.paytype = PayType.AliPay;
+                        paymodel.paytype = PayType.Alipay;
                         // shifu is a string and is parsed only here, so a non-numeric value throws
                         // at this point, after the window has already closed.
                         paymodel.shishou = decimal.Parse(shifu);
@@ -129,7 +130,7 @@ namespace VelnoFen
                             if (ChangePayEvent != null)
                             {
                                 PayModel paymodel = new PayModel();
-                                paymodel.paytype = PayType.WechatPay;
+                                paymodel.paytype = PayType.WeiXin;
                                 paymodel.shishou = decimal.Parse(shifu);
                                 paymodel.youhui = youhui;
                                 paymodel.yingshou = yingshou;
@@ -222,7 +223,7 @@ namespace VelnoFen
         {
             String result = string.Empty;
 
-            if (paytype == PayType.AliPay)
+            if (paytype == PayType.Alipay)
             {
                 VelnoFen.Pay.Alipay.F2FPay alipay = new VelnoFen.Pay.Alipay.F2FPay();
                 result = alipay.Alipay_RSA_Submit(orderno, sn.Text.Trim(),
@@ -230,14 +231,14 @@ namespace VelnoFen
             }
             else
             {
-                if (paytype == PayType.WechatPay)
+                if (paytype == PayType.WeiXin)
                 {
                     // WeChat takes the amount in fen: 12.34 yuan becomes "1234". Going through
                     // double can give something like "1234.0000000001", and that text is passed on
                     // as is.
                     result = WxPayAPI.MicroPay.Run(orderno, Application.Current.Properties["shop_name"].ToString() + "商品扫码付款", (double.Parse(shifu) * 100).ToString(), sn.Text.Trim());
                 }
-                else if (paytype == PayType.MemberCard)
+                else if (paytype == PayType.SNPay)
                 {
                     StringBuilder body = new StringBuilder();
                     String url = Application.Current.Properties["pos_url"].ToString() + "/pos/order/cardpay";

@@ -184,7 +184,7 @@ namespace VelnoFen
                 if (bp != null)
                 {
                     Model.PayModel paymodel = new PayModel();
-                    paymodel.paytype = Model.PayType.Five;
+                    paymodel.paytype = Model.PayType.BankCard;
                     paymodel.shishou = decimal.Parse(this.txtMoney.Text);
                     paymodel.youhui = this.youhui;
                     paymodel.yingshou = this.yingshou;

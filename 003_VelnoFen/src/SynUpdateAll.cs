@@ -1,4 +1,3 @@
-using BLL;
 using Common;
 using LitJson;
 using Model;
@@ -128,7 +127,7 @@ namespace VelnoFen
                 List<string> listSliders = new List<string>();
                 if (jd.Keys.Contains("2"))
                 {
-                    Common.Utilities.DeleteImage();
+                    Utilities.DeleteImage();
                     // This is set once the old images are deleted, even if no new image downloads.
                     SynUpdateAll.ImageIsdelete = true;
                     listSliders.Clear();
@@ -425,7 +424,7 @@ namespace VelnoFen
                                 // the old file is deleted first so the download replaces it.
                                 // PayImg itself keeps the URL.
                                 string payImgfilePath = AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + model_Payment.PayImg.Substring(model_Payment.PayImg.LastIndexOf('/') + 1) + ".jpg";
-                                Common.Utilities.DeleteFile(payImgfilePath);
+                                Utilities.DeleteFile(payImgfilePath);
                                 StaticFunction.SavePhotoFromUrl(payImgfilePath, jd["8"][i]["pic"].ToString());
                             }
                             bll_Payment.Add(model_Payment);
@@ -1085,7 +1084,7 @@ namespace VelnoFen
                                     // the same file whatever format the URL serves. The stored
                                     // setting value is the source URL.
                                     string logoSavePath = AppDomain.CurrentDomain.BaseDirectory + "Logoico\\pos_file_logo.png";
-                                    Common.Utilities.DelectDir(logoSavePath);
+                                    Utilities.DelectDir(logoSavePath);
                                     StaticFunction.SavePhotoFromUrl(logoSavePath, jd["256"][i]["set_value"].ToString());
                                 }
                                 catch (Exception ex)
@@ -1102,7 +1101,7 @@ namespace VelnoFen
                                 try
                                 {
                                     string logoSavePath = AppDomain.CurrentDomain.BaseDirectory + "Logoico\\pos_default_photo.png";
-                                    Common.Utilities.DelectDir(logoSavePath);
+                                    Utilities.DelectDir(logoSavePath);
                                     StaticFunction.SavePhotoFromUrl(logoSavePath, jd["256"][i]["set_value"].ToString());
                                 }
                                 catch (Exception ex)

@@ -18,7 +18,11 @@ namespace VelnoFen.Model
         /// Members carry explicit numbers, so reordering them changes no value. AccountPaid at 32
         /// leaves 9 to 31 unused, and a new member must not reuse an existing number.
         /// </summary>
-        AccountPaid = 32
+        AccountPaid = 32,
+        /// <summary>
+        /// 多种组合付款（各笔见 PayInfos.payMoneys）
+        /// </summary>
+        Combination = 9
     }
 
     /// <summary>

@@ -1,0 +1,9 @@
+namespace VelnoFen
+{
+    /// <summary>
+    /// NotifyEventHandler（Interface.cs）传递的数据
+    /// </summary>
+    public class Data
+    {
+    }
+}

@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Data;
 namespace VelnoFen.BLL
 {
   /// <summary>
@@ -45,6 +47,35 @@ namespace VelnoFen.BLL
     public void AddSqlTran(SortedList sortedlist)
     {
       dal.AddSqlTran(sortedlist);
+    }
+    /// <summary>
+    /// 获得数据列表
+    /// </summary>
+    public List<VelnoFen.Model.Categories> GetModelList(string strWhere)
+    {
+      DataSet ds = dal.GetList(strWhere);
+      return DataTableToList(ds.Tables[0]);
+    }
+    /// <summary>
+    /// 获得数据列表
+    /// </summary>
+    private List<VelnoFen.Model.Categories> DataTableToList(DataTable dt)
+    {
+      List<VelnoFen.Model.Categories> modelList = new List<VelnoFen.Model.Categories>();
+      int rowsCount = dt.Rows.Count;
+      if (rowsCount > 0)
+      {
+        VelnoFen.Model.Categories model;
+        for (int n = 0; n < rowsCount; n++)
+        {
+          model = dal.DataRowToModel(dt.Rows[n]);
+          if (model != null)
+          {
+            modelList.Add(model);
+          }
+        }
+      }
+      return modelList;
     }
     #endregion  BasicMethod
   }

@@ -33,6 +33,13 @@ namespace VelnoFen.BLL
       return dal.GetModel(seller_id, goods_id, sale_unit_id);
     }
     /// <summary>
+    /// 按单位条码得到一个对象实体
+    /// </summary>
+    public VelnoFen.Model.ItemPrice GetModelBySku(string sku_code)
+    {
+      return dal.GetModelBySku(sku_code);
+    }
+    /// <summary>
     /// 删除一个商品的全部单位
     /// </summary>
     public bool Delete(long seller_id, int goods_id)

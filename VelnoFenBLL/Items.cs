@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Data;
 namespace VelnoFen.BLL
 {
   /// <summary>
@@ -38,6 +40,48 @@ namespace VelnoFen.BLL
     public void AddSqlTran(SortedList sortedlist)
     {
       dal.AddSqlTran(sortedlist);
+    }
+    /// <summary>
+    /// 得到一个对象实体
+    /// </summary>
+    public VelnoFen.Model.Items GetModel(long Id)
+    {
+      return dal.GetModel(Id);
+    }
+    /// <summary>
+    /// 按商品编码或商品条码得到一个对象实体
+    /// </summary>
+    public VelnoFen.Model.Items GetModelByCode(string Code)
+    {
+      return dal.GetModelByCode(Code);
+    }
+    /// <summary>
+    /// 分页获取数据列表
+    /// </summary>
+    public DataSet GetListByPage(string strWhere, string orderby, int size, int index)
+    {
+      return dal.GetListByPage(strWhere, orderby, size, index);
+    }
+    /// <summary>
+    /// 获得数据列表
+    /// </summary>
+    public List<VelnoFen.Model.Items> DataTableToList(DataTable dt)
+    {
+      List<VelnoFen.Model.Items> modelList = new List<VelnoFen.Model.Items>();
+      int rowsCount = dt.Rows.Count;
+      if (rowsCount > 0)
+      {
+        VelnoFen.Model.Items model;
+        for (int n = 0; n < rowsCount; n++)
+        {
+          model = dal.DataRowToModel(dt.Rows[n]);
+          if (model != null)
+          {
+            modelList.Add(model);
+          }
+        }
+      }
+      return modelList;
     }
     #endregion  BasicMethod
   }

@@ -62,6 +62,13 @@ namespace VelnoFen.BLL
       return dal.GetModel(Id);
     }
     /// <summary>
+    /// 是否有此店长
+    /// </summary>
+    public bool ExistsManager(string Code, string Password, long TenantId)
+    {
+      return dal.ExistsManager(Code, Password, TenantId);
+    }
+    /// <summary>
     /// 获取记录总数
     /// </summary>
     public int GetRecordCount(string strWhere)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 namespace VelnoFen.BLL
 {
   /// <summary>
@@ -30,6 +32,35 @@ namespace VelnoFen.BLL
     public bool DeleteAllPayments()
     {
       return dal.DeleteAllPayments();
+    }
+    /// <summary>
+    /// 获得数据列表
+    /// </summary>
+    public List<VelnoFen.Model.Payments> GetModelList(string strWhere)
+    {
+      DataSet ds = dal.GetList(strWhere);
+      return DataTableToList(ds.Tables[0]);
+    }
+    /// <summary>
+    /// 获得数据列表
+    /// </summary>
+    private List<VelnoFen.Model.Payments> DataTableToList(DataTable dt)
+    {
+      List<VelnoFen.Model.Payments> modelList = new List<VelnoFen.Model.Payments>();
+      int rowsCount = dt.Rows.Count;
+      if (rowsCount > 0)
+      {
+        VelnoFen.Model.Payments model;
+        for (int n = 0; n < rowsCount; n++)
+        {
+          model = dal.DataRowToModel(dt.Rows[n]);
+          if (model != null)
+          {
+            modelList.Add(model);
+          }
+        }
+      }
+      return modelList;
     }
     #endregion  BasicMethod
   }

@@ -106,6 +106,59 @@ namespace VelnoFen.DAL
         return false;
       }
     }
+    /// <summary>
+    /// 得到一个对象实体
+    /// </summary>
+    public VelnoFen.Model.Categories DataRowToModel(DataRow row)
+    {
+      VelnoFen.Model.Categories model=new VelnoFen.Model.Categories();
+      if (row != null)
+      {
+        if(row["Id"]!=null && row["Id"].ToString()!="")
+        {
+          model.Id=long.Parse(row["Id"].ToString());
+        }
+        if(row["TenantId"]!=null && row["TenantId"].ToString()!="")
+        {
+          model.TenantId=long.Parse(row["TenantId"].ToString());
+        }
+        if(row["Code"]!=null)
+        {
+          model.Code=row["Code"].ToString();
+        }
+        if(row["Name"]!=null)
+        {
+          model.Name=row["Name"].ToString();
+        }
+        if(row["ParentId"]!=null && row["ParentId"].ToString()!="")
+        {
+          model.ParentId=long.Parse(row["ParentId"].ToString());
+        }
+        if(row["BackColor"]!=null)
+        {
+          model.BackColor=row["BackColor"].ToString();
+        }
+        if(row["Sort"]!=null && row["Sort"].ToString()!="")
+        {
+          model.Sort=int.Parse(row["Sort"].ToString());
+        }
+      }
+      return model;
+    }
+    /// <summary>
+    /// 获得数据列表
+    /// </summary>
+    public DataSet GetList(string strWhere)
+    {
+      StringBuilder strSql=new StringBuilder();
+      strSql.Append("select Id,TenantId,Code,Name,ParentId,BackColor,Sort ");
+      strSql.Append(" FROM Categories ");
+      if(strWhere.Trim()!="")
+      {
+        strSql.Append(" where "+strWhere);
+      }
+      return DbHelperSQLite.Query(strSql.ToString());
+    }
     #endregion  基本方法
   }
 }

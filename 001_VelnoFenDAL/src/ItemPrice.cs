@@ -147,6 +147,28 @@ namespace VelnoFen.DAL
       }
     }
     /// <summary>
+    /// 按单位条码得到一个对象实体(只取商品资料中存在的商品)
+    /// </summary>
+    public VelnoFen.Model.ItemPrice GetModelBySku(string sku_code)
+    {
+      StringBuilder strSql=new StringBuilder();
+      strSql.Append("select ItemPrice.seller_id,ItemPrice.goods_id,ItemPrice.sale_unit_id,ItemPrice.sale_unit_name,ItemPrice.cost_price,ItemPrice.sale_price,ItemPrice.vip_price,ItemPrice.description,ItemPrice.sale_unit_type,ItemPrice.sale_unit_number,ItemPrice.basic_unit_id,ItemPrice.sku_code,ItemPrice.is_weight from ItemPrice ");
+      strSql.Append(" inner join Items on Items.Id=ItemPrice.goods_id where ItemPrice.sku_code=@sku_code limit 1 ");
+      SQLiteParameter[] parameters = {
+					new SQLiteParameter("@sku_code", DbType.String,32)};
+      parameters[0].Value = sku_code;
+
+      DataSet ds=DbHelperSQLite.Query(strSql.ToString(),parameters);
+      if(ds.Tables[0].Rows.Count>0)
+      {
+        return DataRowToModel(ds.Tables[0].Rows[0]);
+      }
+      else
+      {
+        return null;
+      }
+    }
+    /// <summary>
     /// 得到一个对象实体
     /// </summary>
     public VelnoFen.Model.ItemPrice DataRowToModel(DataRow row)

@@ -888,6 +888,28 @@ namespace VelnoFen.DAL
       strSql.AppendFormat(" limit {0} offset {0}*{1} ", size, index);
       return DbHelperSQLite.Query(strSql.ToString(), parameters);
     }
+    /// <summary>
+    /// 按商品编码或商品条码得到一个对象实体
+    /// </summary>
+    public VelnoFen.Model.Items GetModelByCode(string Code)
+    {
+      StringBuilder strSql=new StringBuilder();
+      strSql.Append("select Id,TenantId,Code,Name,ShortName,Mnemonic,Specification,UnitId,UnitName,CategoryId,BrandId,PurcPrice,SalePrice,VipPrice,VipPrice2,VipPrice3,VipPrice4,VipPrice5,MinPrice,IsDiscount,ItemType,PackFactor,DeductType,DeductValue,IsStock,ValidityDays,Status,IsSerialNo,IsColorSize,Description,FirstWord,MeasureFlag,ImagePath,ProductionDate,IsScore,ScoreValue,goods_sku_code from Items ");
+      strSql.Append(" where Code=@Code or goods_sku_code=@Code limit 1 ");
+      SQLiteParameter[] parameters = {
+					new SQLiteParameter("@Code", DbType.String,32)			};
+      parameters[0].Value = Code;
+
+      DataSet ds=DbHelperSQLite.Query(strSql.ToString(),parameters);
+      if(ds.Tables[0].Rows.Count>0)
+      {
+        return DataRowToModel(ds.Tables[0].Rows[0]);
+      }
+      else
+      {
+        return null;
+      }
+    }
     #endregion  扩展方法
   }
 }

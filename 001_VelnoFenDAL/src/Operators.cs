@@ -299,6 +299,23 @@ namespace VelnoFen.DAL
       return DbHelperSQLite.Query(strSql.ToString());
     }
     /// <summary>
+    /// 是否有此店长（EmployeeId 为 0）：账号、密码（resetPwd 形式）与商户都相符
+    /// </summary>
+    public bool ExistsManager(string Code, string Password, long TenantId)
+    {
+      StringBuilder strSql=new StringBuilder();
+      strSql.Append("select count(1) from Operators");
+      strSql.Append(" where Code=@Code and Password=@Password and TenantId=@TenantId and EmployeeId=0 ");
+      SQLiteParameter[] parameters = {
+					new SQLiteParameter("@Code", DbType.String),
+					new SQLiteParameter("@Password", DbType.String),
+					new SQLiteParameter("@TenantId", DbType.Int64,12)			};
+      parameters[0].Value = Code;
+      parameters[1].Value = Password;
+      parameters[2].Value = TenantId;
+      return Convert.ToInt32(DbHelperSQLite.GetSingle(strSql.ToString(), parameters)) > 0;
+    }
+    /// <summary>
     /// 获取记录总数
     /// </summary>
     public int GetRecordCount(string strWhere)

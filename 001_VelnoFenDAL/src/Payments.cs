@@ -81,6 +81,71 @@ namespace VelnoFen.DAL
         return false;
       }
     }
+    /// <summary>
+    /// 得到一个对象实体
+    /// </summary>
+    public VelnoFen.Model.Payments DataRowToModel(DataRow row)
+    {
+      VelnoFen.Model.Payments model=new VelnoFen.Model.Payments();
+      if (row != null)
+      {
+        if(row["Id"]!=null && row["Id"].ToString()!="")
+        {
+          model.Id=long.Parse(row["Id"].ToString());
+        }
+        if(row["TenantId"]!=null && row["TenantId"].ToString()!="")
+        {
+          model.TenantId=long.Parse(row["TenantId"].ToString());
+        }
+        if(row["Code"]!=null)
+        {
+          model.Code=row["Code"].ToString();
+        }
+        if(row["Name"]!=null)
+        {
+          model.Name=row["Name"].ToString();
+        }
+        if(row["CurrencyId"]!=null && row["CurrencyId"].ToString()!="")
+        {
+          model.CurrencyId=long.Parse(row["CurrencyId"].ToString());
+        }
+        if(row["CurrencyCode"]!=null)
+        {
+          model.CurrencyCode=row["CurrencyCode"].ToString();
+        }
+        if(row["CurrencyName"]!=null)
+        {
+          model.CurrencyName=row["CurrencyName"].ToString();
+        }
+        if(row["CurrencyRate"]!=null && row["CurrencyRate"].ToString()!="")
+        {
+          model.CurrencyRate=decimal.Parse(row["CurrencyRate"].ToString());
+        }
+        if(row["PaymentType"]!=null && row["PaymentType"].ToString()!="")
+        {
+          model.PaymentType=int.Parse(row["PaymentType"].ToString());
+        }
+        if(row["PayImg"]!=null)
+        {
+          model.PayImg=row["PayImg"].ToString();
+        }
+      }
+      return model;
+    }
+    /// <summary>
+    /// 获得数据列表
+    /// </summary>
+    public DataSet GetList(string strWhere)
+    {
+      StringBuilder strSql=new StringBuilder();
+      strSql.Append("select Id,TenantId,Code,Name,CurrencyId,CurrencyCode,CurrencyName,CurrencyRate,PaymentType,PayImg ");
+      strSql.Append(" FROM Payments ");
+      if(strWhere.Trim()!="")
+      {
+        strSql.Append(" where "+strWhere);
+      }
+      return DbHelperSQLite.Query(strSql.ToString());
+    }
     #endregion  基本方法
   }
 }

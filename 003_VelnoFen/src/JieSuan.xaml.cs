@@ -1,7 +1,6 @@
 using Common;
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
@@ -35,10 +34,9 @@ namespace VelnoFen
                 txtCardNo.Text = main.vipcarno.ToString();
             }
             // 其他支付方式：同步来的 Payments（编码、名称）
-            DataSet ds = DbHelperSQLite.Query("select Code,Name from Payments");
-            foreach (DataRow row in ds.Tables[0].Rows)
+            foreach (Model.Payments p in new BLL.Payments().GetModelList(""))
             {
-                cmbOther.Items.Add(new ComboBoxItem { Content = row["Name"].ToString(), Tag = row["Code"].ToString() });
+                cmbOther.Items.Add(new ComboBoxItem { Content = p.Name, Tag = p.Code });
             }
             if (cmbOther.Items.Count == 0)
             {

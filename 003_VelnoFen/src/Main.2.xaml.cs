@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
-using System.Data.SQLite;
 using System.IO;
 using System.Text;
 using System.Windows;
@@ -124,14 +123,14 @@ namespace VelnoFen
             {
                 classpanel.Children.Clear();
                 // Sort 大的在前：热销商品（99999）最前，其它商品（1）最后
-                DataSet ds = DbHelperSQLite.Query("select Id,Name,BackColor from Categories order by Sort desc");
+                List<Model.Categories> list = new BLL.Categories().GetModelList("1=1 order by Sort desc");
                 long first = 0;
                 bool current = false;
-                foreach (DataRow row in ds.Tables[0].Rows)
+                foreach (Model.Categories c in list)
                 {
-                    long id = long.Parse(row["Id"].ToString());
+                    long id = c.Id;
                     Button btn = new Button();
-                    btn.Content = row["Name"].ToString();
+                    btn.Content = c.Name;
                     btn.Tag = id;
                     btn.MinWidth = 90;
                     btn.Height = 40;
@@ -140,7 +139,7 @@ namespace VelnoFen
                     btn.Foreground = Brushes.White;
                     try
                     {
-                        btn.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString(row["BackColor"].ToString()));
+                        btn.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString(c.BackColor));
                     }
                     catch (Exception)
                     {
@@ -197,13 +196,12 @@ namespace VelnoFen
                 }
                 return;
             }
-            DAL.Items dal = new DAL.Items();
+            BLL.Items bll = new BLL.Items();
             BLL.ItemPrice bllprice = new BLL.ItemPrice();
             long seller = long.Parse(Application.Current.Properties["seller_id"].ToString());
-            DataSet ds = dal.GetListByPage(id.ToString(), "", 1000, 0);
-            foreach (DataRow row in ds.Tables[0].Rows)
+            DataSet ds = bll.GetListByPage(id.ToString(), "", 1000, 0);
+            foreach (Model.Items item in bll.DataTableToList(ds.Tables[0]))
             {
-                Model.Items item = dal.DataRowToModel(row);
                 Model.ItemPrice price = bllprice.GetModel(seller, (int)item.Id, (int)item.UnitId);
                 string text = price != null ? price.sale_price.ToString("0.00") + "元/" + price.sale_unit_name : item.SalePrice.ToString("0.00") + "元/" + item.UnitName;
                 AddProductButton(item, item.Code, item.ShortName, text, item.ImagePath, flagimg);
@@ -276,18 +274,21 @@ namespace VelnoFen
         /// </summary>
         private Model.Items FindItem(string code)
         {
-            DAL.Items dal = new DAL.Items();
-            DataSet ds = DbHelperSQLite.Query("select * from Items where Code=@Code or goods_sku_code=@Code limit 1", new SQLiteParameter("@Code", code));
-            if (ds.Tables[0].Rows.Count > 0)
+            BLL.Items bll = new BLL.Items();
+            Model.Items item = bll.GetModelByCode(code);
+            if (item != null)
             {
-                return dal.DataRowToModel(ds.Tables[0].Rows[0]);
-            }
-            ds = DbHelperSQLite.Query("select Items.*,ItemPrice.sale_unit_id as PriceUnitId from ItemPrice inner join Items on Items.Id=ItemPrice.goods_id where ItemPrice.sku_code=@Code limit 1", new SQLiteParameter("@Code", code));
-            if (ds.Tables[0].Rows.Count > 0)
-            {
-                Model.Items item = dal.DataRowToModel(ds.Tables[0].Rows[0]);
-                item.UnitId = long.Parse(ds.Tables[0].Rows[0]["PriceUnitId"].ToString());
                 return item;
+            }
+            Model.ItemPrice price = new BLL.ItemPrice().GetModelBySku(code);
+            if (price != null)
+            {
+                item = bll.GetModel(price.goods_id);
+                if (item != null)
+                {
+                    item.UnitId = price.sale_unit_id;
+                    return item;
+                }
             }
             return null;
         }
@@ -808,7 +809,7 @@ namespace VelnoFen
                     string qrcodeinfo = StaticFunction.Request_WebClient(posurl + "/pos/order/printorder", "user_id=" + Application.Current.Properties["user_id"].ToString() + "&order_id=" + this.orderno.Content, Encoding.UTF8, token);
                     if (qrcodeinfo.Length == 0)
                     {
-                        SetText(sb);
+                        Orders.SetText(sb);
                         e.Graphics.DrawString(sb.ToString(), printFont, System.Drawing.Brushes.Black, 2, 0);
                         return;
                     }
@@ -820,7 +821,7 @@ namespace VelnoFen
                     {
                         return;
                     }
-                    PrintImage(e, info["qrcode"].ToString());
+                    Orders.PrintImage(e, info["qrcode"].ToString(), 0);
                     if (type == null || type.ToString() == "1")
                     {
                         sb.Append(string.Format("{0}\r\n", info["qrcode_title"]));
@@ -835,51 +836,15 @@ namespace VelnoFen
                     {
                         return;
                     }
-                    PrintImage(e, ww);
+                    Orders.PrintImage(e, ww, 0);
                 }
-                SetText(sb);
+                Orders.SetText(sb);
                 // 二维码缩放在 150×150 以内，文字从 150 开始
                 e.Graphics.DrawString(sb.ToString(), printFont, System.Drawing.Brushes.Black, 2, 150);
             }
             catch (Exception ex)
             {
                 LogHelper.ErrorLog("打印小票二维码出错", ex);
-            }
-        }
-
-        //下载（或读本地）图片，按比例缩放到 150×150 以内画在页面顶部
-        private void PrintImage(System.Drawing.Printing.PrintPageEventArgs e, string url)
-        {
-            using (System.Net.WebResponse response = System.Net.WebRequest.Create(url).GetResponse())
-            using (Stream stream = response.GetResponseStream())
-            using (System.Drawing.Image img = System.Drawing.Image.FromStream(stream))
-            {
-                float n = Math.Min(150f / img.Width, 150f / img.Height);
-                e.Graphics.DrawImage(img, 15, 0, img.Width * n, img.Height * n);
-            }
-        }
-
-        //页脚联系方式（与 Orders.SetText 相同）
-        private void SetText(StringBuilder sb)
-        {
-            if (is_pos_extension == "1")
-            {
-                BLL.SysParms pp = new BLL.SysParms();
-                Model.SysParms phone = pp.GetModel("pos_ticket_phone");
-                Model.SysParms key = pp.GetModel("pos_ticket_text");
-                if (phone != null && phone.KeyValue != "")
-                {
-                    sb.Append(string.Format("{0}\r\n", "商务热线:" + phone.KeyValue));
-                }
-                if (key != null && key.KeyValue != "")
-                {
-                    sb.Append("技术支持:" + key.KeyValue + "\r\n");
-                }
-            }
-            else
-            {
-                sb.Append("技术支持:示例软件\r\n");
-                sb.Append(string.Format("{0}\r\n", "商务热线:000-12345678"));
             }
         }
 

@@ -121,21 +121,7 @@ namespace VelnoFen
         {
             string sellerId = Application.Current.Properties["seller_id"].ToString();
             string pwdSign = StaticFunction.resetPwd(password, sellerId);
-            BLL.Operators bll = new BLL.Operators();
-            int count = bll.GetRecordCount(" Code='" + SqlQuote(code) + "' and Password='" + SqlQuote(pwdSign) + "' and TenantId=" + sellerId + " and EmployeeId=0");
-            return count > 0;
-        }
-
-        /// <summary>
-        /// 与 Login 相同的 SQL 字符串转义
-        /// </summary>
-        private static string SqlQuote(string value)
-        {
-            if (value == null)
-            {
-                return value;
-            }
-            return value.Replace("\\", "\\\\").Replace("'", "''");
+            return new BLL.Operators().ExistsManager(code, pwdSign, long.Parse(sellerId));
         }
     }
 }

@@ -211,7 +211,7 @@ namespace VelnoFen
         /// shop's own phone and support text is used only when is_pos_extension is "1"; otherwise
         /// fixed default lines are printed.
         /// </summary>
-        public void SetText(StringBuilder sb)
+        public static void SetText(StringBuilder sb)
         {
 
             VelnoFen.BLL.SysParms pp = new VelnoFen.BLL.SysParms();
@@ -592,7 +592,7 @@ namespace VelnoFen
         /// Scales the image to fit inside size while keeping its aspect ratio. For example, 300 ×
         /// 200 into 150 × 150 gives ratios 0.5 and 0.75; the smaller one, 0.5, yields 150 × 100.
         /// </summary>
-        private System.Drawing.Image resizeImage(System.Drawing.Image imgToResize, System.Windows.Size size)
+        private static System.Drawing.Image resizeImage(System.Drawing.Image imgToResize, System.Windows.Size size)
         {
 
             int sourceWidth = imgToResize.Width;
@@ -615,7 +615,7 @@ namespace VelnoFen
             g.Dispose();
             return b;
         }
-        public void PrintImage(System.Drawing.Printing.PrintPageEventArgs e, String url, float y)
+        public static void PrintImage(System.Drawing.Printing.PrintPageEventArgs e, String url, float y)
         {
             // The download is synchronous and happens inside the print callback. WebRequest.Create
             // also accepts the local file path used by the fallback image.

@@ -52,6 +52,19 @@ namespace VelnoFen.Tests
             Assert.Equal(op.LoginTime, read.LoginTime);
             Assert.Equal("p2", bll.GetModel(21).Password);
         }
+
+        [Fact]
+        public void OnlyAManagerWithTheLocalPasswordPassesTheManagerCheck()
+        {
+            // Sync stores EmployeeId 0 for a manager and 1 for any other cashier; passwords in the resetPwd form.
+            BLL.Operators bll = new BLL.Operators();
+            bll.Add(new Model.Operators { Id = 1, Code = "boss", Password = StaticFunction.resetPwd("123456", "3"), TenantId = 3, EmployeeId = 0 });
+            bll.Add(new Model.Operators { Id = 2, Code = "anna", Password = StaticFunction.resetPwd("123456", "3"), TenantId = 3, EmployeeId = 1 });
+            Assert.True(bll.ExistsManager("boss", StaticFunction.resetPwd("123456", "3"), 3));
+            Assert.False(bll.ExistsManager("boss", StaticFunction.resetPwd("654321", "3"), 3));
+            Assert.False(bll.ExistsManager("anna", StaticFunction.resetPwd("123456", "3"), 3));
+            Assert.False(bll.ExistsManager("boss' or '1'='1", "x", 3));
+        }
     }
 
     [Collection("db")]
@@ -133,6 +146,32 @@ namespace VelnoFen.Tests
             Assert.True(dal.Exists(4));
             Assert.True(dal.ExistsCode("690123"));
             Assert.False(dal.Exists(5));
+        }
+    }
+
+    [Collection("db")]
+    public class GoodsLookupTests : DbTest
+    {
+        [Fact]
+        public void ScannedCodeFindsGoodsByCodeOrSkuAndAUnitBarcodeFindsItsOwnUnit()
+        {
+            BLL.Items items = new BLL.Items();
+            items.AddSqlTran(items.AddSqlSortedList(NewBatch(), new Model.Items { Id = 1, Code = "A1", goods_sku_code = "S1", UnitId = 9, UnitName = "个" }));
+            Assert.Equal(1, items.GetModelByCode("A1").Id);
+            Assert.Equal(1, items.GetModelByCode("S1").Id);
+            Assert.Null(items.GetModelByCode("690010"));
+
+            BLL.ItemPrice prices = new BLL.ItemPrice();
+            SortedList sql = NewBatch();
+            sql = prices.AddSqlSortedList(sql, new Model.ItemPrice { seller_id = 3, goods_id = 1, sale_unit_id = 10, sale_unit_name = "箱", sku_code = "690010" });
+            sql = prices.AddSqlSortedList(sql, new Model.ItemPrice { seller_id = 3, goods_id = 7, sale_unit_id = 9, sku_code = "690077" });
+            prices.AddSqlTran(sql);
+            Model.ItemPrice box = prices.GetModelBySku("690010");
+            Assert.Equal(1, box.goods_id);
+            Assert.Equal(10, box.sale_unit_id);
+            Assert.Equal(9, items.GetModel(box.goods_id).UnitId);
+            // a unit barcode whose goods are not in Items is not found
+            Assert.Null(prices.GetModelBySku("690077"));
         }
     }
 

@@ -361,7 +361,7 @@ namespace VelnoFen
                 Close();
                 return;
             }
-            XmlDocument doc = Main.LoadKeyXml();
+            XmlDocument doc = KeyboardSet.LoadKeyXml();
             if (doc == null)
             {
                 return;

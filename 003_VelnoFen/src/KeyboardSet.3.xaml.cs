@@ -100,17 +100,30 @@ namespace VelnoFen
         }
 
         /// <summary>
-        /// 用 key.xml 中已保存的键名填各框；文件不存在时各框为空
+        /// 已保存的 key.xml（Main、结算窗口也按它响应快捷键），没有时为 null
         /// </summary>
-        private void LoadKeys()
+        internal static XmlDocument LoadKeyXml()
         {
             if (!System.IO.File.Exists(KeyFile))
             {
-                return;
+                return null;
             }
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.Load(KeyFile);
+            return doc.DocumentElement == null ? null : doc;
+        }
+
+        /// <summary>
+        /// 用 key.xml 中已保存的键名填各框；文件不存在时各框为空
+        /// </summary>
+        private void LoadKeys()
+        {
+            XmlDocument doc = LoadKeyXml();
+            if (doc == null)
+            {
+                return;
+            }
             foreach (KeyValuePair<TextBox, string> p in keyPaths)
             {
                 XmlNode node = doc.DocumentElement.SelectSingleNode(p.Value);

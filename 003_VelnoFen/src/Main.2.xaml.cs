@@ -593,22 +593,6 @@ namespace VelnoFen
         #endregion
 
         #region 快捷键
-        /// <summary>
-        /// 程序目录下的 key.xml（快捷键设置保存的文件），没有时为 null
-        /// </summary>
-        internal static XmlDocument LoadKeyXml()
-        {
-            string text = AppDomain.CurrentDomain.BaseDirectory + "key.xml";
-            if (!File.Exists(text))
-            {
-                return null;
-            }
-            XmlDocument doc = new XmlDocument();
-            doc.XmlResolver = null;
-            doc.Load(text);
-            return doc.DocumentElement == null ? null : doc;
-        }
-
         private static string KeyText(XmlDocument doc, string path)
         {
             XmlNode node = doc.DocumentElement.SelectSingleNode(path);
@@ -642,7 +626,7 @@ namespace VelnoFen
         //按钮上显示已设置的快捷键（与 Orders 相同）
         private void SetHotKeyText()
         {
-            XmlDocument doc = LoadKeyXml();
+            XmlDocument doc = KeyboardSet.LoadKeyXml();
             object[][] keys = {
                 new object[] { btnSettle, "主界面/结算", "结算" },
                 new object[] { btnDelete, "主界面/删除", "删除" },
@@ -661,7 +645,7 @@ namespace VelnoFen
 
         private void Window_KeyDown(object sender, KeyEventArgs e)
         {
-            XmlDocument doc = LoadKeyXml();
+            XmlDocument doc = KeyboardSet.LoadKeyXml();
             if (doc == null)
             {
                 return;

@@ -202,7 +202,7 @@ namespace VelnoFen
                                         op.BranchId = Convert.ToInt64(jd["info"]["shop_id"].ToString());
                                         op.TenantId = Convert.ToInt64(jd["info"]["seller_id"].ToString());
                                         op.Name = jd["info"]["employee_name"].ToString();
-                                        op.EmployeeId = 0;
+                                        op.EmployeeId = bll.GetModel(op.Id).EmployeeId;//店长标志按同步所存，登录不改
                                         op.BranchCode = username;
                                         op.TenantCode = username;
                                         op.Status = "89";
@@ -221,7 +221,7 @@ namespace VelnoFen
                                         op.BranchId = Convert.ToInt64(jd["info"]["shop_id"].ToString());
                                         op.TenantId = Convert.ToInt64(jd["info"]["seller_id"].ToString());
                                         op.Name = jd["info"]["employee_name"].ToString();
-                                        op.EmployeeId = 0;
+                                        op.EmployeeId = 1;//非店长，店长标志由同步写入
                                         op.BranchCode = username;
                                         op.TenantCode = username;
                                         op.Status = "89";

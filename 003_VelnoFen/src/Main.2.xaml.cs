@@ -406,16 +406,12 @@ namespace VelnoFen
                     MessageBox.Show("会员卡号格式不对！");
                     return;
                 }
+                //卡由服务器在付款、充值时校验；本地有记录时取手机号和余额
                 Model.MemberCard mc = new BLL.MemberCard().GetModel(card);
-                if (mc == null)
-                {
-                    MessageBox.Show("会员卡不存在！");
-                    return;
-                }
                 vipcarno = card;
-                vipmobile = mc.mobile ?? "";
+                vipmobile = mc == null ? "" : mc.mobile ?? "";
                 vipprice = 1;
-                vipinfo.Text = "会员卡:" + StaticFunction.Hiddenstr(card.ToString(), 4) + "  余额:" + (mc.money ?? 0).ToString("0.00");
+                vipinfo.Text = "会员卡:" + StaticFunction.Hiddenstr(card.ToString(), 4) + (mc == null ? "" : "  余额:" + (mc.money ?? 0).ToString("0.00"));
             }
             foreach (Goodslist g in goodslistview.Items)
             {

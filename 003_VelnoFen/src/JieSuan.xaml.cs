@@ -211,7 +211,7 @@ namespace VelnoFen
             Pay(info);
         }
 
-        //微信、支付宝：ScorePay 扫顾客付款码，支付成功时通过 ChangePayEvent 回报
+        //微信、支付宝：ScorePay 扫顾客付款码，支付成功时通过 ChangePayEvent 回报；退货时直接结算
         private void btnWeixin_Click(object sender, RoutedEventArgs e)
         {
             ScanPay(PayType.WeiXin);
@@ -226,6 +226,12 @@ namespace VelnoFen
         {
             if (!ReadAmounts())
             {
+                return;
+            }
+            //退货：Pay_Method 的微信、支付宝分支直接保存退货单，不再扫码扣款
+            if (main.refundGoods == 1)
+            {
+                Pay(Build(type, yingfu, 0, null));
                 return;
             }
             ScorePay win = new ScorePay();

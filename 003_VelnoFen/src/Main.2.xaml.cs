@@ -616,7 +616,9 @@ namespace VelnoFen
             {
                 return false;
             }
-            return (e.KeyboardDevice.IsKeyDown(skey) || e.KeyboardDevice.IsKeyDown(skey2)) && (e.Key == skey || e.Key == skey2);
+            //F10 与 Alt 组合键以 Key.System 报告，真正的键在 SystemKey（与 KeyboardSet.keyDown 相同）
+            Key key = e.Key == Key.System ? e.SystemKey : e.Key;
+            return (e.KeyboardDevice.IsKeyDown(skey) || e.KeyboardDevice.IsKeyDown(skey2)) && (key == skey || key == skey2);
         }
 
         //按钮上显示已设置的快捷键（与 Orders 相同）
@@ -776,6 +778,7 @@ namespace VelnoFen
                 Model.SysParms printQrcode = bllpar.GetModel("printQrcode");
                 if (printQrcode == null || printQrcode.KeyValue != "1")
                 {
+                    e.Cancel = true;//没有页脚可画，不出空白页
                     return;
                 }
                 System.Drawing.Font printFont = new System.Drawing.Font(new System.Drawing.FontFamily("宋体"), 7);
@@ -799,6 +802,7 @@ namespace VelnoFen
                     // "0"：二维码；"1" 或 null：二维码加标题和说明；其他值不画
                     if (type != null && type.ToString() != "0" && type.ToString() != "1")
                     {
+                        e.Cancel = true;
                         return;
                     }
                     Orders.PrintImage(e, info["qrcode"].ToString(), 0);
@@ -814,6 +818,7 @@ namespace VelnoFen
                     string ww = codeurl == null ? "" : AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + codeurl.KeyValue + ".jpg";
                     if (ww == "" || !File.Exists(ww))
                     {
+                        e.Cancel = true;
                         return;
                     }
                     Orders.PrintImage(e, ww, 0);

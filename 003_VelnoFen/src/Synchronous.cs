@@ -94,9 +94,6 @@ namespace VelnoFen
                         }
                     }
                     bll_Categories.AddSqlTran(Categories_Sql);
-                    // The category list is refreshed only after AddSqlTran, so it is never reached
-                    // when the batch fails.
-                    Main.GetInstance().addProductClass();
 
 
                 }
@@ -1227,6 +1224,9 @@ namespace VelnoFen
                             // Config values are stored after the payment settings. They do not
                             // depend on each other.
                             GetConfigInfo(jd);
+                            // Main's category and goods buttons are refreshed once, after every
+                            // section of the pass is stored.
+                            Main.GetInstance().addProductClass();
                             // The sync date is written even when some steps above logged an
                             // exception.
                             UpdataTime();

@@ -760,12 +760,6 @@ namespace VelnoFen
             }
         }
 
-        //纸宽（毫米）换算为百分之一英寸
-        public int getYc(double cm)
-        {
-            return (int)(cm / 25.4 * 100);
-        }
-
         /// <summary>
         /// 小票正文已由 Pay_Method 发给打印机；这里按 Orders 的方式在页面上画二维码页脚
         /// （printQrcode 为 1 时）：在线时取 printorder 的二维码，离线时用本地保存的店铺二维码

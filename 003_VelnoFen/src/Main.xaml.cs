@@ -1675,7 +1675,7 @@ namespace VelnoFen
                     printDoc.DefaultPageSettings.Margins = margin;
 
                     //设置纸张大小
-                    System.Drawing.Printing.PaperSize paper = new System.Drawing.Printing.PaperSize("First custom size", getYc(58), 600);
+                    System.Drawing.Printing.PaperSize paper = new System.Drawing.Printing.PaperSize("First custom size", Orders.getYc(58), 600);
 
                     printDoc.DefaultPageSettings.PaperSize = paper;
                     printDoc.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(PrintDocument_PrintPage);

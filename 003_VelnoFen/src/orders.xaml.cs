@@ -199,7 +199,7 @@ namespace VelnoFen
             }
         }
         //纸宽换算为百分之一英寸
-        private int getYc(double cm)
+        public static int getYc(double cm)
         {
             // Millimetres to hundredths of an inch (25.4 mm per inch), multiplied before the cast.
             // For example, getYc(58) gives 58 / 25.4 * 100 = 228.3, truncated to 228.

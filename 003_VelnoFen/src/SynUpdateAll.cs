@@ -20,9 +20,9 @@ namespace VelnoFen
         /// <param name="jd"></param>
         public static void CategoryGet(JsonData jd)
         {
-            // Rebuilds the category table from section "1". It clears the table, queues the two
-            // fixed categories, then queues the visible server categories, and writes them all in
-            // one batch. A missing section leaves the table untouched.
+            // Rebuilds the category table from section "1". It queues the visible server
+            // categories, clears the table, queues the two fixed categories, and writes them all
+            // in one batch. A missing section leaves the table untouched.
             try
             {
                 if (jd.Keys.Contains("1"))
@@ -32,9 +32,41 @@ namespace VelnoFen
                     SortedList TranSql = new SortedList(new MySort());
                     VelnoFen.BLL.SaleFlows saleFlows = new VelnoFen.BLL.SaleFlows();
 
+                    for (int i = 0; i < jd["1"].Count; i++)
+                    {
+                        // Hidden categories are not added back, and DeleteAll below removes them
+                        // locally.
+                        if (jd["1"][i]["is_visible"].ToString() == "1") // 只有前端设置线上展示的分类做数据同步
+                        {
+                            // Worked example: cate_shop_id "12", seller_id "5", cate_color null
+                            // and sort "3" give Id 12, Code "12", ParentId 5, BackColor "#FD711E"
+                            // and Sort 3.
+                            Category.Id = Convert.ToInt64(jd["1"][i]["cate_shop_id"].ToString());
+                            Category.Name = jd["1"][i]["cate_name"].ToString();
+                            Category.ParentId = Convert.ToInt64(jd["1"][i]["seller_id"].ToString());
+                            // TenantId comes from the shop_id held in
+                            // Application.Current.Properties, not from the record. It must be set
+                            // before the sync runs, or this line throws.
+                            Category.TenantId = Int64.Parse(Application.Current.Properties["shop_id"].ToString());
+                            Category.Code = jd["1"][i]["cate_shop_id"].ToString();
+                            // Only a JSON null colour falls back to the default; an empty string
+                            // is stored as it is.
+                            if (jd["1"][i]["cate_color"] == null)
+                            {
+                                Category.BackColor = "#FD711E";
+                            }
+                            else
+                            {
+                                Category.BackColor = jd["1"][i]["cate_color"].ToString();
+                            }
+                            Category.Sort = int.Parse(jd["1"][i]["sort"].ToString());
+                            TranSql = CategoriesBLL.AddSqlSortedList(TranSql, Category);
+                        }
+                    }
+
                     CategoriesBLL = new VelnoFen.BLL.Categories();
-                    // DeleteAll runs on its own, before and outside the TranSql batch. If parsing
-                    // later throws, the category table stays empty until the next successful sync.
+                    // DeleteAll runs on its own, outside the TranSql batch, once every record above
+                    // has been read, so a record that throws leaves the categories as they were.
                     CategoriesBLL.DeleteAll();
 
                     // The 99999 row is queued only once any sale flow exists. The 99998 row below
@@ -69,38 +101,6 @@ namespace VelnoFen
                         Category.BackColor = "#33CC99";
                         Category.Sort = 1;
                         TranSql = CategoriesBLL.AddSqlSortedList(TranSql, Category);
-                    }
-
-                    for (int i = 0; i < jd["1"].Count; i++)
-                    {
-                        // Hidden categories are not added back, and DeleteAll has already removed
-                        // them locally.
-                        if (jd["1"][i]["is_visible"].ToString() == "1") // 只有前端设置线上展示的分类做数据同步
-                        {
-                            // Worked example: cate_shop_id "12", seller_id "5", cate_color null
-                            // and sort "3" give Id 12, Code "12", ParentId 5, BackColor "#FD711E"
-                            // and Sort 3.
-                            Category.Id = Convert.ToInt64(jd["1"][i]["cate_shop_id"].ToString());
-                            Category.Name = jd["1"][i]["cate_name"].ToString();
-                            Category.ParentId = Convert.ToInt64(jd["1"][i]["seller_id"].ToString());
-                            // TenantId comes from the shop_id held in
-                            // Application.Current.Properties, not from the record. It must be set
-                            // before the sync runs, or this line throws.
-                            Category.TenantId = Int64.Parse(Application.Current.Properties["shop_id"].ToString());
-                            Category.Code = jd["1"][i]["cate_shop_id"].ToString();
-                            // Only a JSON null colour falls back to the default; an empty string
-                            // is stored as it is.
-                            if (jd["1"][i]["cate_color"] == null)
-                            {
-                                Category.BackColor = "#FD711E";
-                            }
-                            else
-                            {
-                                Category.BackColor = jd["1"][i]["cate_color"].ToString();
-                            }
-                            Category.Sort = int.Parse(jd["1"][i]["sort"].ToString());
-                            TranSql = CategoriesBLL.AddSqlSortedList(TranSql, Category);
-                        }
                     }
                     CategoriesBLL.AddSqlTran(TranSql);
                 }
@@ -267,119 +267,117 @@ namespace VelnoFen
                                     bll_SysParms.Add(syskeyvalue);
                                 }
                             }//二维码URL
-                            VelnoFen.BLL.SysParms bll_SysParms1 = new VelnoFen.BLL.SysParms();
-                            VelnoFen.Model.SysParms syskeyvalue1 = new VelnoFen.Model.SysParms();
-                            // Only the listed keys are copied, and any other field in the shop
-                            // record is ignored. The same model object is reused, with each case
-                            // setting KeyId and KeyValue before saving.
-                            foreach (KeyValuePair<string, JsonData> item in jd["4"][0])
-                            {
-                                switch (item.Key)
-                                {
-                                    case "seller_id":
-                                        syskeyvalue1.KeyId = "seller_id";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "shop_id":
-                                        syskeyvalue1.KeyId = "shop_id";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "shop_url":
-                                        syskeyvalue1.KeyId = "shop_url";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "shop_type":
-                                        syskeyvalue1.KeyId = "shop_type";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "shop_name":
-                                        syskeyvalue1.KeyId = "shop_name";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "services_tel":
-                                        syskeyvalue1.KeyId = "services_tel";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "store_id":
-                                        syskeyvalue1.KeyId = "store_id";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        // store_id and is_pos_extension are inserted when missing;
-                                        // the other keys are only passed to Update.
-                                        if (bll_SysParms1.GetModel("store_id") == null)
-                                        {
-                                            bll_SysParms1.Add(syskeyvalue1);
-                                        }
-                                        else
-                                        {
-                                            bll_SysParms1.Update(syskeyvalue1);
-                                        }
-                                        break;
-                                    case "is_shop_closed":
-                                        syskeyvalue1.KeyId = "is_shop_closed";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "page_title":
-                                        syskeyvalue1.KeyId = "page_title";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "page_keywords":
-                                        syskeyvalue1.KeyId = "page_keywords";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "page_description":
-                                        syskeyvalue1.KeyId = "page_description";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "seller_name":
-                                        syskeyvalue1.KeyId = "seller_name";
-                                        syskeyvalue1.KeyValue = item.Value.ToString();
-                                        bll_SysParms1.Update(syskeyvalue1);
-                                        break;
-                                    case "is_pos_extension":
-                                        try
-                                        {
-                                            // When no is_pos_extension row exists, GetModel
-                                            // returns null and this access throws, so the catch
-                                            // below adds the row.
-                                            string sysParms = bll_SysParms1.GetModel("is_pos_extension").KeyValue;
-                                            if (sysParms != null)
-                                            {
-                                                syskeyvalue1.KeyId = "is_pos_extension";
-                                                syskeyvalue1.KeyValue = item.Value.ToString();
-                                                bll_SysParms1.Update(syskeyvalue1);
-                                            }
-                                            else
-                                            {
-                                                syskeyvalue1.KeyId = "is_pos_extension";
-                                                syskeyvalue1.KeyValue = item.Value.ToString();
-                                                bll_SysParms1.Add(syskeyvalue1);
-                                            }
-                                        }
-                                        catch (Exception)
-                                        {
-                                            syskeyvalue1.KeyId = "is_pos_extension";
-                                            syskeyvalue1.KeyValue = item.Value.ToString();
-                                            bll_SysParms1.Add(syskeyvalue1);
-                                        }
-
-                                        break;
-                                    default:
-                                        break;
-                                }
-                            }
                         }
+                    }
+                    VelnoFen.BLL.SysParms bll_SysParms1 = new VelnoFen.BLL.SysParms();
+                    VelnoFen.Model.SysParms syskeyvalue1 = new VelnoFen.Model.SysParms();
+                    // Only the listed keys are copied, and any other field in the shop
+                    // record is ignored. The same model object is reused, with each case
+                    // setting KeyId and KeyValue before saving.
+                    foreach (KeyValuePair<string, JsonData> item in jd["4"][0])
+                    {
+                        switch (item.Key)
+                        {
+                            case "seller_id":
+                                syskeyvalue1.KeyId = "seller_id";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "shop_id":
+                                syskeyvalue1.KeyId = "shop_id";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "shop_url":
+                                syskeyvalue1.KeyId = "shop_url";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "shop_type":
+                                syskeyvalue1.KeyId = "shop_type";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "shop_name":
+                                syskeyvalue1.KeyId = "shop_name";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "services_tel":
+                                syskeyvalue1.KeyId = "services_tel";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "store_id":
+                                syskeyvalue1.KeyId = "store_id";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                // store_id and is_pos_extension are inserted when missing;
+                                // the other keys are only passed to Update.
+                                if (bll_SysParms1.GetModel("store_id") == null)
+                                {
+                                    bll_SysParms1.Add(syskeyvalue1);
+                                }
+                                else
+                                {
+                                    bll_SysParms1.Update(syskeyvalue1);
+                                }
+                                break;
+                            case "is_shop_closed":
+                                syskeyvalue1.KeyId = "is_shop_closed";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "page_title":
+                                syskeyvalue1.KeyId = "page_title";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "page_keywords":
+                                syskeyvalue1.KeyId = "page_keywords";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "page_description":
+                                syskeyvalue1.KeyId = "page_description";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "seller_name":
+                                syskeyvalue1.KeyId = "seller_name";
+                                syskeyvalue1.KeyValue = item.Value.ToString();
+                                bll_SysParms1.Update(syskeyvalue1);
+                                break;
+                            case "is_pos_extension":
+                                try
+                                {
+                                    // When no is_pos_extension row exists, GetModel
+                                    // returns null and this access throws, so the catch
+                                    // below adds the row.
+                                    string sysParms = bll_SysParms1.GetModel("is_pos_extension").KeyValue;
+                                    if (sysParms != null)
+                                    {
+                                        syskeyvalue1.KeyId = "is_pos_extension";
+                                        syskeyvalue1.KeyValue = item.Value.ToString();
+                                        bll_SysParms1.Update(syskeyvalue1);
+                                    }
+                                    else
+                                    {
+                                        syskeyvalue1.KeyId = "is_pos_extension";
+                                        syskeyvalue1.KeyValue = item.Value.ToString();
+                                        bll_SysParms1.Add(syskeyvalue1);
+                                    }
+                                }
+                                catch (Exception)
+                                {
+                                    syskeyvalue1.KeyId = "is_pos_extension";
+                                    syskeyvalue1.KeyValue = item.Value.ToString();
+                                    bll_SysParms1.Add(syskeyvalue1);
+                                }
 
-
+                                break;
+                            default:
+                                break;
+                        }
                     }
                 }
             }
@@ -451,10 +449,9 @@ namespace VelnoFen
                 {
                     VelnoFen.BLL.Items bllItems = new VelnoFen.BLL.Items();
                     SortedList TranSqlIteams = new SortedList(new MySort());
-                    // The table is emptied before the loop, and the new rows are written only by
-                    // AddSqlTran at the end. An exception in between leaves no goods locally until
-                    // the next successful sync.
-                    bllItems.DeleteAll();
+                    // The table is emptied only after every record has been read, just before
+                    // AddSqlTran writes the new rows, so a record that throws leaves the goods as
+                    // they were.
                     for (int goodscout = 0; goodscout < jd["16"].Count; goodscout++)
                     {
                         Model.Items mitems = new Model.Items();
@@ -462,8 +459,8 @@ namespace VelnoFen
                         {
                             mitems.Id = long.Parse(jd["16"][goodscout]["goods_id"].ToString());
                             mitems.TenantId = long.Parse(Application.Current.Properties["shop_id"].ToString());    //店铺id
-                            mitems.Code = jd["16"][goodscout]["goods_no"].ToString();
-                            mitems.Name = jd["16"][goodscout]["goods_name"].ToString();
+                            mitems.Code = (jd["16"][goodscout]["goods_no"] == null) ? "" : jd["16"][goodscout]["goods_no"].ToString();
+                            mitems.Name = (jd["16"][goodscout]["goods_name"] == null) ? "" : jd["16"][goodscout]["goods_name"].ToString();
                             string currentSimpleCode = (jd["16"][goodscout]["goods_no"] == null) ? "" : jd["16"][goodscout]["goods_no"].ToString(); //主货号
                             mitems.ShortName = (jd["16"][goodscout]["goods_name"] == null) ? "" : jd["16"][goodscout]["goods_name"].ToString();
                             // A JSON null price becomes 0. A present value must parse as decimal,
@@ -529,7 +526,7 @@ namespace VelnoFen
                             mitems.IsColorSize = "N";
                             mitems.ValidityDays = 0;
                             mitems.Status = "48";
-                            mitems.goods_sku_code = jd["16"][goodscout]["goods_no"].ToString();
+                            mitems.goods_sku_code = mitems.Code;
                             bllItems = new VelnoFen.BLL.Items();
                             // An item whose sale_unit_type is null is not queued at all, so it
                             // never reaches the local table even though it passed the visibility
@@ -543,6 +540,7 @@ namespace VelnoFen
                     // All rows go out in one AddSqlTran call, made on the last Items instance
                     // created in the loop; the SortedList holds every queued statement. With no
                     // qualifying goods the list is empty.
+                    bllItems.DeleteAll();
                     bllItems.AddSqlTran(TranSqlIteams);
                 }
             }
@@ -565,16 +563,14 @@ namespace VelnoFen
                 {
                     VelnoFen.BLL.ItemPrice bllItemPrice = new VelnoFen.BLL.ItemPrice();
                     SortedList TranSqlItemPrice = new SortedList(new MySort());
-                    // This follows the same pattern as Goodslist: the unit price table is cleared
-                    // first, and rows are written in one batch at the end.
-                    bllItemPrice.DeleteAll();
+                    // This follows the same pattern as Goodslist: every record is read first, then
+                    // the unit price table is cleared and rows are written in one batch at the end.
                     for (int goodscout = 0; goodscout < jd["32"].Count; goodscout++)
                     {
                         if (jd["32"][goodscout]["is_visible"].ToString() == "1" && jd["32"][goodscout]["is_deleted"].ToString() == "0")
                         {
                             VelnoFen.Model.ItemPrice Milab = new Model.ItemPrice();
-                            // When sale_unit_id is null the fields keep their defaults, and the
-                            // row is still queued below.
+                            // A row whose sale_unit_id is null is not queued.
                             if (jd["32"][goodscout]["sale_unit_id"] != null)
                             {
                                 Milab.basic_unit_id = int.Parse(jd["32"][goodscout]["basic_unit_id"].ToString());
@@ -590,11 +586,12 @@ namespace VelnoFen
                                 Milab.vip_price = decimal.Parse(jd["32"][goodscout]["vip_price"].ToString());
                                 Milab.sku_code = jd["32"][goodscout]["barcode"].ToString();
                                 Milab.is_weight = jd["32"][goodscout]["is_weigh"].ToString();
+                                bllItemPrice = new VelnoFen.BLL.ItemPrice();
+                                TranSqlItemPrice = bllItemPrice.AddSqlSortedList(TranSqlItemPrice, Milab);
                             }
-                            bllItemPrice = new VelnoFen.BLL.ItemPrice();
-                            TranSqlItemPrice = bllItemPrice.AddSqlSortedList(TranSqlItemPrice, Milab);
                         }
                     }
+                    bllItemPrice.DeleteAll();
                     bllItemPrice.AddSqlTran(TranSqlItemPrice);
                 }
             }
@@ -619,11 +616,11 @@ namespace VelnoFen
                     VelnoFen.Model.Operators modelOperators = new VelnoFen.Model.Operators();
                     bllOperators.DeleteAll();
                     // A bad user record, for example a seller_id too large for int.Parse at
-                    // PosGrant, stops the remaining users, logs the error and shows no message.
-                    // Users added before it stay.
-                    try
+                    // PosGrant, is skipped with the error logged and no message; the other users
+                    // are still added.
+                    for (int i = 0; i < jd["64"].Count; i++)
                     {
-                        for (int i = 0; i < jd["64"].Count; i++)
+                        try
                         {
                             // Only cashier accounts that are neither deleted nor locked are kept.
                             // All others disappear locally because of the DeleteAll above.
@@ -666,10 +663,10 @@ namespace VelnoFen
                                 }
                             }
                         }
-                    }
-                    catch (Exception ex)
-                    {
-                        LogHelper.ErrorLog("保存用户信息出错", ex);
+                        catch (Exception ex)
+                        {
+                            LogHelper.ErrorLog("保存用户信息出错", ex);
+                        }
                     }
                 }
             }
@@ -823,7 +820,7 @@ namespace VelnoFen
                         }//签名类型
 
                         //启用条件
-                        if (jd["128"]["alipay"]["terminal"].ToString() != null)
+                        if (jd["128"]["alipay"]["terminal"] != null)
                         {
                             syskeyvalue = bll_SysParms.GetModel("Alipayterminal");   //启用条件
                             if (syskeyvalue != null)
@@ -840,10 +837,10 @@ namespace VelnoFen
                             }
                         }//启用条件 
                         // The terminal value is a bit set tested for bit 16. Example: 24 (16 + 8)
-                        // keeps the server status, while 8 forces alipay_status to "0". A null or
-                        // non-numeric terminal throws here; the outer catch reports it and the
+                        // keeps the server status, while 8 or a null terminal forces alipay_status to
+                        // "0". A non-numeric terminal throws here; the outer catch reports it and the
                         // wxpay block is not reached.
-                        if ((int.Parse(jd["128"]["alipay"]["terminal"].ToString()) & 16) == 16)
+                        if (jd["128"]["alipay"]["terminal"] != null && (int.Parse(jd["128"]["alipay"]["terminal"].ToString()) & 16) == 16)
                         {
                             if (jd["128"]["alipay"]["status"] != null)
                             {

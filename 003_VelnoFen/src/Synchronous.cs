@@ -63,13 +63,14 @@ namespace VelnoFen
                     }
 
                     //添加商品分类
+                    List<long> deleteIds = new List<long>();
                     for (int i = 0; i < jd["1"].Count; i++)
                     {
                         bll_Categories = new BLL.Categories();
-                        // Each listed category is deleted at once, outside the batch. Only the
-                        // inserts wait for AddSqlTran at the end. A row that throws while parsing
-                        // ends the method in the catch before AddSqlTran runs.
-                        bll_Categories.Delete(long.Parse(jd["1"][i]["cate_shop_id"].ToString()));
+                        // Each listed category is deleted outside the batch, but only after every
+                        // row has been read, just before AddSqlTran. A row that throws while
+                        // parsing ends the method in the catch with nothing deleted.
+                        deleteIds.Add(long.Parse(jd["1"][i]["cate_shop_id"].ToString()));
                         // Categories with is_visible other than "1" stay deleted. Only visible
                         // ones are queued for re-insert.
                         if (jd["1"][i]["is_visible"].ToString() == "1")
@@ -93,6 +94,8 @@ namespace VelnoFen
                             Categories_Sql = bll_Categories.AddSqlSortedList(Categories_Sql, Categories_model);
                         }
                     }
+                    foreach (long id in deleteIds)
+                        bll_Categories.Delete(id);
                     bll_Categories.AddSqlTran(Categories_Sql);
 
 
@@ -192,15 +195,13 @@ namespace VelnoFen
                     {
                         path = jd["4"][0]["qrcode"].ToString();
                     }
-                    // An empty or null qrcode skips the whole block, including the shop fields in
-                    // the switch below. Those fields are only written when a QR code URL is
-                    // present.
+                    // An empty or null qrcode skips the QR code block. The shop fields in the
+                    // switch below are written either way.
                     if (path != "")
                     {
                         string FilePath = path;
-                        // Everything below sits in one try. A failed QR download goes straight to
-                        // the catch, so the two_dimension_code_* keys and the shop fields are not
-                        // written in that pass.
+                        // The QR code block sits in one try. A failure there goes straight to the
+                        // catch, so the two_dimension_code_* keys are not written in that pass.
                         if (!System.IO.File.Exists(FilePath))
                         {
                             try
@@ -280,111 +281,109 @@ namespace VelnoFen
 
 
                                 }
-
-                                BLL.SysParms SysParms = new BLL.SysParms();
-                                Model.SysParms sysm = new Model.SysParms();
-                                // Only the first element of "4" is read. Most keys here only call
-                                // Update. store_id and is_pos_extension look up the row first and
-                                // call Add when it is missing. sysm is reused, and KeyId is set
-                                // again in every case.
-                                foreach (KeyValuePair<string, JsonData> kv in jd["4"][0])
-                                {
-                                    switch (kv.Key)
-                                    {
-                                        case "seller_id":
-                                            sysm.KeyId = "seller_id";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "shop_id":
-                                            sysm.KeyId = "shop_id";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "shop_url":
-                                            sysm.KeyId = "shop_url";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "shop_type":
-                                            sysm.KeyId = "shop_type";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "shop_name":
-                                            sysm.KeyId = "shop_name";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "services_tel":
-                                            sysm.KeyId = "services_tel";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "store_id":
-                                            sysm.KeyId = "store_id";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            if (SysParms.GetModel("store_id") != null)
-                                            {//存在更新 修改门店ID
-                                                SysParms.Update(sysm);
-                                            }
-                                            else
-                                            {
-                                                SysParms.Add(sysm);
-                                            }
-                                            break;
-                                        case "is_shop_closed":
-                                            sysm.KeyId = "is_shop_closed";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "page_title":
-                                            sysm.KeyId = "page_title";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "page_keywords":
-                                            sysm.KeyId = "page_keywords";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "page_description":
-                                            sysm.KeyId = "page_description";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "seller_name":
-                                            sysm.KeyId = "seller_name";
-                                            sysm.KeyValue = kv.Value.ToString();
-                                            SysParms.Update(sysm);
-                                            break;
-                                        case "is_pos_extension":
-                                            Model.SysParms issho = SysParms.GetModel("is_pos_extension");
-                                            if (issho != null)
-                                            {
-                                                sysm.KeyId = "is_pos_extension";
-                                                sysm.KeyValue = kv.Value.ToString();
-                                                SysParms.Update(sysm);
-                                            }
-                                            else
-                                            {
-                                                sysm.KeyId = "is_pos_extension";
-                                                sysm.KeyValue = kv.Value.ToString();
-                                                SysParms.Add(sysm);
-                                            }
-
-
-                                            break;
-                                    }
-                                }
-
                             }
                             catch (Exception ex)
                             {
                                 LogHelper.WriteLog("下载图片出错" + path);
                             }
                         }
+                    }
 
+                    BLL.SysParms SysParms = new BLL.SysParms();
+                    Model.SysParms sysm = new Model.SysParms();
+                    // Only the first element of "4" is read. Most keys here only call
+                    // Update. store_id and is_pos_extension look up the row first and
+                    // call Add when it is missing. sysm is reused, and KeyId is set
+                    // again in every case.
+                    foreach (KeyValuePair<string, JsonData> kv in jd["4"][0])
+                    {
+                        switch (kv.Key)
+                        {
+                            case "seller_id":
+                                sysm.KeyId = "seller_id";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "shop_id":
+                                sysm.KeyId = "shop_id";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "shop_url":
+                                sysm.KeyId = "shop_url";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "shop_type":
+                                sysm.KeyId = "shop_type";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "shop_name":
+                                sysm.KeyId = "shop_name";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "services_tel":
+                                sysm.KeyId = "services_tel";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "store_id":
+                                sysm.KeyId = "store_id";
+                                sysm.KeyValue = kv.Value.ToString();
+                                if (SysParms.GetModel("store_id") != null)
+                                {//存在更新 修改门店ID
+                                    SysParms.Update(sysm);
+                                }
+                                else
+                                {
+                                    SysParms.Add(sysm);
+                                }
+                                break;
+                            case "is_shop_closed":
+                                sysm.KeyId = "is_shop_closed";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "page_title":
+                                sysm.KeyId = "page_title";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "page_keywords":
+                                sysm.KeyId = "page_keywords";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "page_description":
+                                sysm.KeyId = "page_description";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "seller_name":
+                                sysm.KeyId = "seller_name";
+                                sysm.KeyValue = kv.Value.ToString();
+                                SysParms.Update(sysm);
+                                break;
+                            case "is_pos_extension":
+                                Model.SysParms issho = SysParms.GetModel("is_pos_extension");
+                                if (issho != null)
+                                {
+                                    sysm.KeyId = "is_pos_extension";
+                                    sysm.KeyValue = kv.Value.ToString();
+                                    SysParms.Update(sysm);
+                                }
+                                else
+                                {
+                                    sysm.KeyId = "is_pos_extension";
+                                    sysm.KeyValue = kv.Value.ToString();
+                                    SysParms.Add(sysm);
+                                }
+
+
+                                break;
+                        }
                     }
 
 
@@ -406,8 +405,8 @@ namespace VelnoFen
                     BLL.Payments bll_Payments = new BLL.Payments();
                     Model.Payments Payments_model = new Model.Payments();
                     // Payments are fully replaced: all rows are removed first, then only entries
-                    // with status "1" are added. An exception during a download ends the loop, and
-                    // only payments added before it remain.
+                    // with status "1" are added. A failed download is logged by SavePhotoFromUrl
+                    // and the loop goes on.
                     bll_Payments.DeleteAllPayments();
                     for (int i = 0; i < jd["8"].Count; i++)
                     {
@@ -453,31 +452,32 @@ namespace VelnoFen
             SortedList Categories_Sql;
             try
             {
-                // Goods rows are deleted one by one as the loop runs. Re-inserts are held until
-                // AddSqlTran.
+                // Goods rows are deleted one by one once every row has been read, just before
+                // the re-inserts go out together in AddSqlTran.
                 if (jd.Keys.Contains("16"))
                 {
                     bll_Items = new BLL.Items();
                     // The SQL statements are gathered in a SortedList ordered by MySort and
                     // applied together at the end.
                     Categories_Sql = new SortedList(new MySort());
+                    List<long> deleteIds = new List<long>();
                     for (int i = 0; i < jd["16"].Count; i++)
                     {
                         Model.Items Items_model = new Model.Items();
-                        bll_Items.Delete(long.Parse(jd["16"][i]["goods_id"].ToString()));
-                        // Only goods that are visible and not deleted are rebuilt. Others remain
-                        // deleted after the delete above.
+                        deleteIds.Add(long.Parse(jd["16"][i]["goods_id"].ToString()));
+                        // Only goods that are visible and not deleted are rebuilt. Others stay
+                        // deleted by the deletes below.
                         if (jd["16"][i]["is_visible"].ToString() == "1" && jd["16"][i]["is_deleted"].ToString() == "0")
                         {
                             Items_model.Id = long.Parse(jd["16"][i]["goods_id"].ToString());
                             Items_model.TenantId = long.Parse(Application.Current.Properties["shop_id"].ToString());
-                            Items_model.Code = jd["16"][i]["goods_no"].ToString();
-                            Items_model.Name = jd["16"][i]["goods_name"].ToString();
+                            Items_model.Code = jd["16"][i]["goods_no"] == null ? "" : jd["16"][i]["goods_no"].ToString();
+                            Items_model.Name = jd["16"][i]["goods_name"] == null ? "" : jd["16"][i]["goods_name"].ToString();
                             string code = jd["16"][i]["goods_no"] == null ? "" : jd["16"][i]["goods_no"].ToString();
                             Items_model.ShortName = jd["16"][i]["goods_name"] == null ? "" : jd["16"][i]["goods_name"].ToString();
                             // A JSON null price becomes 0. A non-numeric string makes
-                            // decimal.Parse throw, and the whole goods batch is lost to the outer
-                            // catch.
+                            // decimal.Parse throw, and the outer catch ends the pass before any
+                            // goods row is deleted.
                             Items_model.SalePrice = jd["16"][i]["sale_price"] == null ? 0 : decimal.Parse(jd["16"][i]["sale_price"].ToString());
                             Items_model.VipPrice = jd["16"][i]["vip_price"] == null ? 0 : decimal.Parse(jd["16"][i]["vip_price"].ToString());
                             Items_model.PurcPrice = jd["16"][i]["cost_price"] == null ? 0 : decimal.Parse(jd["16"][i]["cost_price"].ToString());
@@ -539,7 +539,7 @@ namespace VelnoFen
                             Items_model.IsColorSize = "N";
                             Items_model.ValidityDays = 0;
                             Items_model.Status = "48";
-                            Items_model.goods_sku_code = jd["16"][i]["goods_no"].ToString();
+                            Items_model.goods_sku_code = Items_model.Code;
                             bll_Items = new BLL.Items();
 
                             //如果没有商品单位数据就不添加该商品
@@ -553,7 +553,9 @@ namespace VelnoFen
                     }
 
                     // All queued goods inserts are applied together here, after every per-row
-                    // delete has already run.
+                    // delete has run.
+                    foreach (long id in deleteIds)
+                        bll_Items.Delete(id);
                     bll_Items.AddSqlTran(Categories_Sql);
                 }
 
@@ -578,16 +580,17 @@ namespace VelnoFen
                 {
                     BLL.ItemPrice bll_ItemPrice = new BLL.ItemPrice();
                     SortedList Categories_Sql = new SortedList(new MySort());
+                    List<KeyValuePair<long, int>> deleteKeys = new List<KeyValuePair<long, int>>();
                     for (int i = 0; i < jd["32"].Count; i++)
                     {
-                        // The delete runs at once, but the insert only joins the batch. Every
-                        // delete for the payload therefore happens before any insert at
-                        // AddSqlTran. Two rows with the same seller_id and goods_id both survive:
-                        // the second delete runs before the first row has been inserted.
-                        bll_ItemPrice.Delete(long.Parse(jd["32"][i]["seller_id"].ToString()), int.Parse(jd["32"][i]["goods_id"].ToString()));
+                        // The deletes run once every row has been read, and the inserts join the
+                        // batch. Every delete for the payload therefore happens before any insert
+                        // at AddSqlTran. Two rows with the same seller_id and goods_id both
+                        // survive: the second delete runs before the first row has been inserted.
+                        deleteKeys.Add(new KeyValuePair<long, int>(long.Parse(jd["32"][i]["seller_id"].ToString()), int.Parse(jd["32"][i]["goods_id"].ToString())));
 
                         // The unit row is kept only when it is visible and not deleted. Otherwise
-                        // the delete above removes it for good.
+                        // the delete below removes it for good.
                         if (jd["32"][i]["is_visible"].ToString() == "1" && jd["32"][i]["is_deleted"].ToString() == "0")
                         {
                             Model.ItemPrice itemprice_info = new Model.ItemPrice();
@@ -612,6 +615,8 @@ namespace VelnoFen
 
                     // bll_ItemPrice is whichever instance was created last. It only runs the
                     // statements collected in Categories_Sql.
+                    foreach (KeyValuePair<long, int> key in deleteKeys)
+                        bll_ItemPrice.Delete(key.Key, key.Value);
                     bll_ItemPrice.AddSqlTran(Categories_Sql);
 
                 }

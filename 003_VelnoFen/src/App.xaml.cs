@@ -185,266 +185,274 @@ namespace VelnoFen
                             for (int i = 0; i < billInfoList.Count; i++)
                             {
                                 Model.BillInfo billModel = billInfoList[i];
-                                BillInfo api1 = new BillInfo();
-                                SaleFlows apis = new SaleFlows();
-                                ItemPrice stockapi = new ItemPrice();
-                                JsonData jd = null;
-                                List<goods_info> goodsInfoList = new List<goods_info>();
-
-                                List<Model.SaleFlows> saleFlows = apis.GetModelList(" BillNo='" + SqlText(billModel.BillNo) + "' ");
-                                for (int j = 0; j < saleFlows.Count; j++)
+                                // A bill that fails is logged and left unsent; the pass goes on with the next bill.
+                                try
                                 {
-                                    Model.SaleFlows modelSaleFlows = saleFlows[j];
-                                    goods_info goodsInfo = new goods_info();
-                                    //查询线下系统中的商品是否在线上系统中比如扫基本条码  这样会找不到商品
-                                    Model.ItemPrice stockmodel = stockapi.GetModel(modelSaleFlows.TenantId, int.Parse(modelSaleFlows.ItemId.ToString()), int.Parse(modelSaleFlows.Specification));
-                                    // Items found in the local price table also send its sale,
-                                    // cost and VIP prices; items not found send only the sale-flow
-                                    // fields.
-                                    if (stockmodel != null)
+                                    BillInfo api1 = new BillInfo();
+                                    SaleFlows apis = new SaleFlows();
+                                    ItemPrice stockapi = new ItemPrice();
+                                    JsonData jd = null;
+                                    List<goods_info> goodsInfoList = new List<goods_info>();
+
+                                    List<Model.SaleFlows> saleFlows = apis.GetModelList(" BillNo='" + SqlText(billModel.BillNo) + "' ");
+                                    for (int j = 0; j < saleFlows.Count; j++)
                                     {
-                                        goodsInfo.sale_price = stockmodel.sale_price;
-                                        goodsInfo.cost_price = stockmodel.cost_price;
-                                        goodsInfo.vip_price = stockmodel.vip_price;
-                                        goodsInfo.goods_id = modelSaleFlows.ItemId;
-                                        //调用线上方法默认扫描商品条码过来   有可能是扫描货号不是条码
-                                        goodsInfo.goods_qty = modelSaleFlows.SaleQty;
-                                        goodsInfo.sale_unit_id = long.Parse(modelSaleFlows.Specification);
-                                        //判断折扣
-                                        goodsInfo.discount_price = decimal.Parse(modelSaleFlows.DeductValue.ToString());
-                                        goodsInfo.sale_unit_name = modelSaleFlows.UnitName;
-                                        goodsInfo.SalePrice = modelSaleFlows.SalePrice;
-                                        //503手机用
-                                        goodsInfo.isScan = modelSaleFlows.ColorSizeNo;
-                                        goodsInfoList.Add(goodsInfo);
+                                        Model.SaleFlows modelSaleFlows = saleFlows[j];
+                                        goods_info goodsInfo = new goods_info();
+                                        //查询线下系统中的商品是否在线上系统中比如扫基本条码  这样会找不到商品
+                                        Model.ItemPrice stockmodel = stockapi.GetModel(modelSaleFlows.TenantId, int.Parse(modelSaleFlows.ItemId.ToString()), int.Parse(modelSaleFlows.Specification));
+                                        // Items found in the local price table also send its sale,
+                                        // cost and VIP prices; items not found send only the sale-flow
+                                        // fields.
+                                        if (stockmodel != null)
+                                        {
+                                            goodsInfo.sale_price = stockmodel.sale_price;
+                                            goodsInfo.cost_price = stockmodel.cost_price;
+                                            goodsInfo.vip_price = stockmodel.vip_price;
+                                            goodsInfo.goods_id = modelSaleFlows.ItemId;
+                                            //调用线上方法默认扫描商品条码过来   有可能是扫描货号不是条码
+                                            goodsInfo.goods_qty = modelSaleFlows.SaleQty;
+                                            goodsInfo.sale_unit_id = long.Parse(modelSaleFlows.Specification);
+                                            //判断折扣
+                                            goodsInfo.discount_price = decimal.Parse(modelSaleFlows.DeductValue.ToString());
+                                            goodsInfo.sale_unit_name = modelSaleFlows.UnitName;
+                                            goodsInfo.SalePrice = modelSaleFlows.SalePrice;
+                                            //503手机用
+                                            goodsInfo.isScan = modelSaleFlows.ColorSizeNo;
+                                            goodsInfoList.Add(goodsInfo);
+                                        }
+                                        else
+                                        {
+                                            //线下商品直接推
+                                            goodsInfo.goods_id = modelSaleFlows.ItemId;
+                                            goodsInfo.goods_qty = modelSaleFlows.SaleQty;
+                                            goodsInfo.sale_unit_id = long.Parse(modelSaleFlows.Specification);
+                                            goodsInfo.discount_price = decimal.Parse(modelSaleFlows.DeductValue.ToString());
+                                            goodsInfo.sale_unit_name = modelSaleFlows.UnitName;
+                                            goodsInfo.SalePrice = modelSaleFlows.SalePrice;
+                                            goodsInfo.isScan = modelSaleFlows.ColorSizeNo;
+                                            goodsInfoList.Add(goodsInfo);
+                                        }
+                                    }
+                                    orderClass gcOrderClass = new orderClass();
+                                    //---------------------------------推任务二
+                                    gcOrderClass.customer_id = 0;
+                                    // Total reduction is discount plus rounding; for example ZheKou
+                                    // 2.5 and MoLing 0.3 give down_amount 2.8.
+                                    gcOrderClass.down_amount = decimal.Parse(billModel.ZheKou.ToString()) + decimal.Parse(billModel.MoLing.ToString());
+                                    gcOrderClass.amount = decimal.Parse(billModel.YingShou.ToString());
+                                    gcOrderClass.small_amount = decimal.Parse(billModel.MoLing.ToString());
+                                    gcOrderClass.goods_info = goodsInfoList;
+                                    gcOrderClass.order_id = billModel.BillNo;
+                                    gcOrderClass.order_type = 16;//默认16 零售
+                                    payInfo payInfo = new payInfo();
+                                    // This single payment stands in only when the bill has no payment
+                                    // rows. Its pay_type is also reused for change and for DataFlag 5
+                                    // refunds. A SaleWay outside 0–7 leaves pay_type at its default.
+                                    switch (billModel.SaleWay)
+                                    {
+                                        case 0:
+                                            payInfo.pay_type = 4;//现金
+                                            break;
+                                        case 1:
+                                            payInfo.pay_type = 1;//微信
+                                            break;
+                                        case 2:
+                                            payInfo.pay_type = 2;//支付宝
+                                            break;
+                                        case 3:
+                                            payInfo.pay_type = 8;//富基
+                                            break;
+                                        case 4:
+                                            payInfo.pay_type = 16;//银行卡
+                                            break;
+                                        case 5:
+                                            payInfo.pay_type = 32;//积分
+                                            break;
+                                        case 6:
+                                            payInfo.pay_type = 64;//储值
+                                            break;
+                                        case 7:
+                                            payInfo.pay_type = 128;//其他
+                                            break;
+                                    }
+                                    payInfo.pay_price = billModel.SaleMoney;
+                                    payInfo.pay_code = billModel.CategoryCode;
+                                    payInfo.pay_remark = billModel.CategoryName;
+                                    // An empty card number sends 0; any other value must parse as a
+                                    // long or this bill is skipped.
+                                    payInfo.member_card = billModel.MemberCardNo == "" ? 0 : long.Parse(billModel.MemberCardNo);
+                                    List<payInfo> payInfoList = new List<payInfo>();
+                                    OffPayFlows payapi = new OffPayFlows();
+                                    Model.OffPayFlows payModel = new Model.OffPayFlows();
+                                    // Payment rows are linked to the bill through PaymentName, which
+                                    // holds the bill number.
+                                    List<Model.OffPayFlows> payModelList = payapi.GetModelList(" PaymentName ='" + SqlText(billModel.BillNo) + "'");
+                                    for (int j = 0; j < payModelList.Count; j++)
+                                    {
+                                        payInfo pinfo = new payInfo();
+                                        if (string.IsNullOrEmpty(payModelList[j].PayCardNo) || payModelList[j].PayCardNo == "0")//判断是否有会员卡
+                                        {
+                                            pinfo.member_card = (long)0;
+                                        }
+                                        else
+                                        {
+                                            pinfo.member_card = long.Parse(payModelList[j].PayCardNo);
+                                        }
+                                        pinfo.pay_price = decimal.Parse(payModelList[j].PayAmt.ToString());
+                                        switch (payModelList[j].PaymentCode)
+                                        {
+                                            case "Xianjin":
+                                                pinfo.pay_type = 4;//现金
+                                                break;
+                                            case "WeiXin":
+                                                pinfo.pay_type = 1;//微信
+                                                break;
+                                            case "Alipay":
+                                                pinfo.pay_type = 2;//支付宝
+                                                break;
+                                            case "Card":
+                                                pinfo.pay_type = 8;//富基
+                                                break;
+                                            case "SNPay":
+                                                pinfo.pay_type = 8;//富基
+                                                break;
+                                            case "BankCard":
+                                                pinfo.pay_type = 16;//银行卡
+                                                break;
+                                            case "AccountPaid":
+                                                pinfo.pay_type = 32;//积分
+                                                break;
+                                            case "Others":
+                                                pinfo.pay_type = 64;//储值
+                                                break;
+                                            // Only unknown payment codes carry their own code and
+                                            // memo; Memo must be non-null here.
+                                            default:
+                                                pinfo.pay_type = 128;//其他
+                                                pinfo.pay_code = payModelList[j].PaymentCode.ToString();
+                                                pinfo.pay_remark = payModelList[j].Memo.ToString();
+
+                                                break;
+                                        }
+                                        payInfoList.Add(pinfo);
+                                    }
+                                    if (payModelList.Count == 0)
+                                    {
+                                        payInfoList.Add(payInfo);
+                                    }
+                                    // Change is sent as a negative payment. When SourceBillNo is
+                                    // longer than three characters it takes the main payment type;
+                                    // otherwise its type is 0.
+                                    if (billModel.ZhaoLing > 0)
+                                    {
+                                        //20160407修改针对支持新会员卡1.7版本部分挂账和分券找零的情况
+                                        if (billModel.SourceBillNo.Length > 3)
+                                        {
+                                            payInfo payInfo1 = new payInfo();
+                                            payInfo1.pay_price = (decimal)(-billModel.ZhaoLing);
+                                            payInfo1.pay_type = payInfo.pay_type;
+                                            payInfo1.pay_code = billModel.CategoryCode;
+                                            payInfo1.pay_remark = billModel.CategoryName;
+                                            payInfoList.Add(payInfo1);
+                                        }
+                                        else
+                                        {
+                                            payInfo payInfo1 = new payInfo();
+                                            payInfo1.pay_price = (decimal)(-billModel.ZhaoLing);
+                                            payInfo1.pay_type = 0;
+                                            payInfo1.pay_code = billModel.CategoryCode;
+                                            payInfo1.pay_remark = billModel.CategoryName;
+                                            payInfoList.Add(payInfo1);
+                                        }
+                                    }
+                                    gcOrderClass.pay_info = payInfoList;
+                                    gcOrderClass.user_id = billModel.OperId.ToString();
+                                    string sz_json = "";
+                                    if (billModel.DataFlag == 4)//退款
+                                    {
+                                        // A refund with exactly one payment has that payment reset to
+                                        // amount minus down_amount; for example 100 - 2.8 gives 97.2.
+                                        if (gcOrderClass.pay_info.Count == 1)
+                                        {
+                                            gcOrderClass.pay_info[0].pay_price = gcOrderClass.amount - gcOrderClass.down_amount;
+                                        }
+                                        // Refund, loss and DataFlag 5 uploads use the logged-in user
+                                        // from application properties, which must be set by then or
+                                        // this throws.
+                                        gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
+                                        sz_json = url + "/pos/order/addrefundorder";
+                                    }
+                                    else if (billModel.DataFlag == 6)
+                                    {
+                                        gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
+                                        sz_json = url + "/pos/stock/lossadd";
+                                    }
+                                    else if (billModel.DataFlag == 5)
+                                    {
+                                        gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
+                                        sz_json = url + "/pos/order/refund";
                                     }
                                     else
                                     {
-                                        //线下商品直接推
-                                        goodsInfo.goods_id = modelSaleFlows.ItemId;
-                                        goodsInfo.goods_qty = modelSaleFlows.SaleQty;
-                                        goodsInfo.sale_unit_id = long.Parse(modelSaleFlows.Specification);
-                                        goodsInfo.discount_price = decimal.Parse(modelSaleFlows.DeductValue.ToString());
-                                        goodsInfo.sale_unit_name = modelSaleFlows.UnitName;
-                                        goodsInfo.SalePrice = modelSaleFlows.SalePrice;
-                                        goodsInfo.isScan = modelSaleFlows.ColorSizeNo;
-                                        goodsInfoList.Add(goodsInfo);
+                                        sz_json = url + "/pos/order/createorder";
                                     }
-                                }
-                                orderClass gcOrderClass = new orderClass();
-                                //---------------------------------推任务二
-                                gcOrderClass.customer_id = 0;
-                                // Total reduction is discount plus rounding; for example ZheKou
-                                // 2.5 and MoLing 0.3 give down_amount 2.8.
-                                gcOrderClass.down_amount = decimal.Parse(billModel.ZheKou.ToString()) + decimal.Parse(billModel.MoLing.ToString());
-                                gcOrderClass.amount = decimal.Parse(billModel.YingShou.ToString());
-                                gcOrderClass.small_amount = decimal.Parse(billModel.MoLing.ToString());
-                                gcOrderClass.goods_info = goodsInfoList;
-                                gcOrderClass.order_id = billModel.BillNo;
-                                gcOrderClass.order_type = 16;//默认16 零售
-                                payInfo payInfo = new payInfo();
-                                // This single payment stands in only when the bill has no payment
-                                // rows. Its pay_type is also reused for change and for DataFlag 5
-                                // refunds. A SaleWay outside 0–7 leaves pay_type at its default.
-                                switch (billModel.SaleWay)
-                                {
-                                    case 0:
-                                        payInfo.pay_type = 4;//现金
-                                        break;
-                                    case 1:
-                                        payInfo.pay_type = 1;//微信
-                                        break;
-                                    case 2:
-                                        payInfo.pay_type = 2;//支付宝
-                                        break;
-                                    case 3:
-                                        payInfo.pay_type = 8;//富基
-                                        break;
-                                    case 4:
-                                        payInfo.pay_type = 16;//银行卡
-                                        break;
-                                    case 5:
-                                        payInfo.pay_type = 32;//积分
-                                        break;
-                                    case 6:
-                                        payInfo.pay_type = 64;//储值
-                                        break;
-                                    case 7:
-                                        payInfo.pay_type = 128;//其他
-                                        break;
-                                }
-                                payInfo.pay_price = billModel.SaleMoney;
-                                payInfo.pay_code = billModel.CategoryCode;
-                                payInfo.pay_remark = billModel.CategoryName;
-                                // An empty card number sends 0; any other value must parse as a
-                                // long or the pass stops.
-                                payInfo.member_card = billModel.MemberCardNo == "" ? 0 : long.Parse(billModel.MemberCardNo);
-                                List<payInfo> payInfoList = new List<payInfo>();
-                                OffPayFlows payapi = new OffPayFlows();
-                                Model.OffPayFlows payModel = new Model.OffPayFlows();
-                                // Payment rows are linked to the bill through PaymentName, which
-                                // holds the bill number.
-                                List<Model.OffPayFlows> payModelList = payapi.GetModelList(" PaymentName ='" + SqlText(billModel.BillNo) + "'");
-                                for (int j = 0; j < payModelList.Count; j++)
-                                {
-                                    payInfo pinfo = new payInfo();
-                                    if (string.IsNullOrEmpty(payModelList[j].PayCardNo) || payModelList[j].PayCardNo == "0")//判断是否有会员卡
+                                    string sz = JsonMapper.ToJson(gcOrderClass);
+                                    StringBuilder data = new StringBuilder();
+                                    data.Clear();
+                                    data.Append("&data=" + sz);
+                                    LogHelper.WriteLog("JSON数据：" + sz);
+                                    string result_d = "";
+                                    // A bill with no items sends no request and stays unsent, so it is
+                                    // picked up again on every pass.
+                                    if (billModel.DataFlag == 6)
                                     {
-                                        pinfo.member_card = (long)0;
+                                        //盘亏改销售方式
+                                        if (gcOrderClass.goods_info.Count > 0)
+                                        {
+                                            result_d = StaticFunction.Request_WebClient(sz_json, "vipprice=" + billModel.Scheme + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
+                                        }
+
+                                    }
+                                    else if (billModel.DataFlag == 5)
+                                    {
+                                        if (gcOrderClass.goods_info.Count > 0)
+                                        {
+                                            result_d = StaticFunction.Request_WebClient(sz_json, "pay_type=" + payInfo.pay_type
+                                                + "&order_id=" + billModel.BillNo
+                                                + "&pay_account=" + billModel.SaleMoney
+                                                + "&user_id=" + Application.Current.Properties["user_id"].ToString()
+                                                + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
+                                        }
                                     }
                                     else
                                     {
-                                        pinfo.member_card = long.Parse(payModelList[j].PayCardNo);
+                                        if (gcOrderClass.goods_info.Count > 0)
+                                        {
+                                            result_d = StaticFunction.Request_WebClient(sz_json, "vipprice=" + billModel.Scheme + "&SourceBillNo=" + billModel.SourceBillNo + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
+                                        }
                                     }
-                                    pinfo.pay_price = decimal.Parse(payModelList[j].PayAmt.ToString());
-                                    switch (payModelList[j].PaymentCode)
+                                    // A non-empty reply must be JSON holding returnState; only "1"
+                                    // marks the bill as sent.
+                                    if (result_d != "")
                                     {
-                                        case "Xianjin":
-                                            pinfo.pay_type = 4;//现金
-                                            break;
-                                        case "WeiXin":
-                                            pinfo.pay_type = 1;//微信
-                                            break;
-                                        case "Alipay":
-                                            pinfo.pay_type = 2;//支付宝
-                                            break;
-                                        case "Card":
-                                            pinfo.pay_type = 8;//富基
-                                            break;
-                                        case "SNPay":
-                                            pinfo.pay_type = 8;//富基
-                                            break;
-                                        case "BankCard":
-                                            pinfo.pay_type = 16;//银行卡
-                                            break;
-                                        case "AccountPaid":
-                                            pinfo.pay_type = 32;//积分
-                                            break;
-                                        case "Others":
-                                            pinfo.pay_type = 64;//储值
-                                            break;
-                                        // Only unknown payment codes carry their own code and
-                                        // memo; Memo must be non-null here.
-                                        default:
-                                            pinfo.pay_type = 128;//其他
-                                            pinfo.pay_code = payModelList[j].PaymentCode.ToString();
-                                            pinfo.pay_remark = payModelList[j].Memo.ToString();
+                                        jd = JsonMapper.ToObject(result_d);
+                                        if (jd["returnState"].ToString() == "1")
+                                        {
+                                            //修改未推状态
+                                            billModel.IsSaving = "Y";
+                                            api1.Update(billModel);
+                                        }
+                                        else
+                                        {
+                                            LogHelper.WriteLog("线上任务出错！" + result_d);
+                                        }
 
-                                            break;
-                                    }
-                                    payInfoList.Add(pinfo);
-                                }
-                                if (payModelList.Count == 0)
-                                {
-                                    payInfoList.Add(payInfo);
-                                }
-                                // Change is sent as a negative payment. When SourceBillNo is
-                                // longer than three characters it takes the main payment type;
-                                // otherwise its type is 0.
-                                if (billModel.ZhaoLing > 0)
-                                {
-                                    //20160407修改针对支持新会员卡1.7版本部分挂账和分券找零的情况
-                                    if (billModel.SourceBillNo.Length > 3)
-                                    {
-                                        payInfo payInfo1 = new payInfo();
-                                        payInfo1.pay_price = (decimal)(-billModel.ZhaoLing);
-                                        payInfo1.pay_type = payInfo.pay_type;
-                                        payInfo1.pay_code = billModel.CategoryCode;
-                                        payInfo1.pay_remark = billModel.CategoryName;
-                                        payInfoList.Add(payInfo1);
-                                    }
-                                    else
-                                    {
-                                        payInfo payInfo1 = new payInfo();
-                                        payInfo1.pay_price = (decimal)(-billModel.ZhaoLing);
-                                        payInfo1.pay_type = 0;
-                                        payInfo1.pay_code = billModel.CategoryCode;
-                                        payInfo1.pay_remark = billModel.CategoryName;
-                                        payInfoList.Add(payInfo1);
                                     }
                                 }
-                                gcOrderClass.pay_info = payInfoList;
-                                gcOrderClass.user_id = billModel.OperId.ToString();
-                                string sz_json = "";
-                                if (billModel.DataFlag == 4)//退款
+                                catch (Exception ex)
                                 {
-                                    // A refund with exactly one payment has that payment reset to
-                                    // amount minus down_amount; for example 100 - 2.8 gives 97.2.
-                                    if (gcOrderClass.pay_info.Count == 1)
-                                    {
-                                        gcOrderClass.pay_info[0].pay_price = gcOrderClass.amount - gcOrderClass.down_amount;
-                                    }
-                                    // Refund, loss and DataFlag 5 uploads use the logged-in user
-                                    // from application properties, which must be set by then or
-                                    // this throws.
-                                    gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
-                                    sz_json = url + "/pos/order/addrefundorder";
-                                }
-                                else if (billModel.DataFlag == 6)
-                                {
-                                    gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
-                                    sz_json = url + "/pos/stock/lossadd";
-                                }
-                                else if (billModel.DataFlag == 5)
-                                {
-                                    gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
-                                    sz_json = url + "/pos/order/refund";
-                                }
-                                else
-                                {
-                                    sz_json = url + "/pos/order/createorder";
-                                }
-                                string sz = JsonMapper.ToJson(gcOrderClass);
-                                StringBuilder data = new StringBuilder();
-                                data.Clear();
-                                data.Append("&data=" + sz);
-                                LogHelper.WriteLog("JSON数据：" + sz);
-                                string result_d = "";
-                                // A bill with no items sends no request and stays unsent, so it is
-                                // picked up again on every pass.
-                                if (billModel.DataFlag == 6)
-                                {
-                                    //盘亏改销售方式
-                                    if (gcOrderClass.goods_info.Count > 0)
-                                    {
-                                        result_d = StaticFunction.Request_WebClient(sz_json, "vipprice=" + billModel.Scheme + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
-                                    }
-
-                                }
-                                else if (billModel.DataFlag == 5)
-                                {
-                                    if (gcOrderClass.goods_info.Count > 0)
-                                    {
-                                        result_d = StaticFunction.Request_WebClient(sz_json, "pay_type=" + payInfo.pay_type
-                                            + "&order_id=" + billModel.BillNo
-                                            + "&pay_account=" + billModel.SaleMoney
-                                            + "&user_id=" + Application.Current.Properties["user_id"].ToString()
-                                            + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
-                                    }
-                                }
-                                else
-                                {
-                                    if (gcOrderClass.goods_info.Count > 0)
-                                    {
-                                        result_d = StaticFunction.Request_WebClient(sz_json, "vipprice=" + billModel.Scheme + "&SourceBillNo=" + billModel.SourceBillNo + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
-                                    }
-                                }
-                                // A non-empty reply must be JSON holding returnState; only "1"
-                                // marks the bill as sent.
-                                if (result_d != "")
-                                {
-                                    jd = JsonMapper.ToObject(result_d);
-                                    if (jd["returnState"].ToString() == "1")
-                                    {
-                                        //修改未推状态
-                                        billModel.IsSaving = "Y";
-                                        api1.Update(billModel);
-                                    }
-                                    else
-                                    {
-                                        LogHelper.WriteLog("线上任务出错！" + result_d);
-                                    }
-
+                                    LogHelper.ErrorLog("线上任务出错！" + billModel.BillNo, ex);
                                 }
                             }
                             #endregion
@@ -493,9 +501,7 @@ namespace VelnoFen
             FulshMemor();
         }
         /// <summary>
-        /// Looks for another process with the same name. The path comparison uses this process's
-        /// own module on both sides, so it does not tell whether the other process runs from the
-        /// same file.
+        /// Looks for another process with the same name that runs from this program's file.
         /// </summary>
         public static Process RunningInstance()
         {
@@ -506,7 +512,7 @@ namespace VelnoFen
                 if (process.Id != current.Id)
                 {
                     if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") ==
-                      current.MainModule.FileName)
+                      process.MainModule.FileName)
                     {
                         return process;
                     }

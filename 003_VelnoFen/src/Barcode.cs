@@ -44,21 +44,21 @@ namespace VelnoFen
                 SqlDataReader reader = cmd.ExecuteReader();
                 while (reader.Read())
                 {
-                    // ID is read but the insert binds a fixed barcode value instead.
                     String ID = reader["Barcode"].ToString();
                     String Name = reader["Name"].ToString();
-                    sql2 = "INSERT INTO [dbo].[Barcodes]([Barcode],[Name],[Ename],[Unspsc],[Brand],[Type],[Width],[Height],[Depth],[Origincountry],[Originplace],[Assemblycountry],[Barcodetype],[Catena],[Isbasicunit],[Packagetype],[Grossweight],[Netweight],[Description],[Keyword],[Pic],[Price],[Licensenum],[Healthpermitnum],[Netcontent])VALUES(@Barcode,@Name)";
+                    sql2 = "INSERT INTO [dbo].[Barcodes]([Barcode],[Name])VALUES(@Barcode,@Name)";
                     SqlCommand cmd2 = new SqlCommand(sql2, conn2);
-                    cmd2.Parameters.AddWithValue("@Barcode", "333");
+                    cmd2.Parameters.AddWithValue("@Barcode", ID);
                     cmd2.Parameters.AddWithValue("@Name", Name);
-                    SqlDataReader reader2 = cmd2.ExecuteReader();
+                    cmd2.ExecuteNonQuery();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure, including SQL errors, is swallowed and reported only as a console
-                // message.
-                Console.WriteLine("网络异常!");
+                // Any failure, including SQL errors, is written to the console and passed on to
+                // the caller.
+                Console.WriteLine("网络异常!" + ex.Message);
+                throw;
 
             }
             finally
@@ -118,8 +118,9 @@ namespace VelnoFen
             catch (WebException ex)
             {
                 // On an HTTP error status the error response body is returned instead of throwing;
-                // for a failure with no response, such as DNS or a timeout, ex.Response is null
-                // and the next line throws.
+                // a failure with no response, such as DNS or a timeout, is passed on.
+                if (ex.Response == null)
+                    throw;
                 httpResponse = (HttpWebResponse)ex.Response;
             }
 
@@ -127,6 +128,8 @@ namespace VelnoFen
             StreamReader reader = new StreamReader(st, Encoding.GetEncoding("utf-8"));
 
             string data2 = reader.ReadToEnd();
+            reader.Close();
+            httpResponse.Close();
             return data2.ToString();
         }
 

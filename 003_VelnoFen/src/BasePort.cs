@@ -112,41 +112,40 @@ namespace VelnoFen
         /// <param name="e"></param>
         private void sp_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            // Reads one byte per event and then drains the bytes already waiting only while a
-            // frame is open, so bytes before a start byte are dropped.
-            byte data = (byte)sp.ReadByte();
-            if (data == StartF)
+            // Reads every byte waiting in the buffer, each through the same checks, so bytes
+            // before a start byte are dropped and a terminator in a burst still closes the frame.
+            do
             {
-                Start = true;
-                End = false;
-                // A new start byte drops any partial frame and starts again at offset 1.
-                ReadData = null;
-                ReadData = new byte[ReadDataCount];
-                ReadData[0] = StartF;
-                offset = 1;
-            }
-            else if (data == EndF1 || data == EndF2)
-            {
-                End = true;
-                Start = false;
-                // CR LF is written even when no start byte was seen, at whatever offset was left;
-                // a CRLF pair writes the terminator twice at the same slots.
-                if (offset >= 0 && offset + 1 < ReadDataCount)
+                byte data = (byte)sp.ReadByte();
+                if (data == StartF)
                 {
-                    ReadData[offset] = EndF1;
-                    offset++;
-                    ReadData[offset] = EndF2;
+                    Start = true;
+                    End = false;
+                    // A new start byte drops any partial frame and starts again at offset 1.
+                    ReadData = null;
+                    ReadData = new byte[ReadDataCount];
+                    ReadData[0] = StartF;
+                    offset = 1;
+                }
+                else if (data == EndF1 || data == EndF2)
+                {
+                    // CR LF is written once per frame, even when no start byte was seen, at
+                    // whatever offset was left; the second byte of a CRLF pair is ignored.
+                    if (!End && offset >= 0 && offset + 1 < ReadDataCount)
+                    {
+                        ReadData[offset] = EndF1;
+                        offset++;
+                        ReadData[offset] = EndF2;
+                    }
+                    End = true;
+                    Start = false;
+                }
+                else if (Start == true && End == false)
+                {
+                    AppendByte(data);
                 }
             }
-            else if (Start == true && End == false)
-            {
-                AppendByte(data);
-                int n = sp.BytesToRead;
-                for (int i = 0; i < n; i++)
-                {
-                    AppendByte((byte)sp.ReadByte());
-                }
-            }
+            while (sp.BytesToRead > 0);
         }
 
         /// <summary>

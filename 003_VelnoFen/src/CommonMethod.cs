@@ -21,33 +21,32 @@ namespace VelnoFen
         public static String modelposlogoperators = "";
         public static int modelposlogtype = 0;
         /// <summary>
-        /// The arguments go into shared static fields that the worker reads later, so two calls
-        /// close together can log the second call's values twice.
+        /// Each call hands its own arguments to its worker, which logs them in a new model; a
+        /// failed entry is written to the error log.
         /// </summary>
         public static void PosLogMethod(string operators, int type)
         {
-            CommonMethod.modelposlogoperators = operators;
-            CommonMethod.modelposlogtype = type;
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork += new DoWorkEventHandler(bw_DoWork);
+            worker.RunWorkerCompleted += (s, e) => { if (e.Error != null) LogHelper.ErrorLog("操作日志写入失败：" + operators, e.Error); };
             worker.WorkerReportsProgress = true;
-            worker.RunWorkerAsync();
+            worker.RunWorkerAsync(new object[] { operators, type });
         }
         public static void bw_DoWork(object sender, DoWorkEventArgs e)
         {
-            CommonMethod.modelposlog.action_content = CommonMethod.modelposlogoperators;
-            CommonMethod.modelposlog.create_time = DateTime.Now;
-            CommonMethod.modelposlog.machine_code = Common.StaticFunction.GetMachineCode();
+            object[] args = (object[])e.Argument;
+            VelnoFen.Model.PosLog modelposlog = new Model.PosLog();
+            modelposlog.action_content = (string)args[0];
+            modelposlog.create_time = DateTime.Now;
+            modelposlog.machine_code = Common.StaticFunction.GetMachineCode();
             // The ids are read from the Application properties on the worker thread; a missing or
-            // non-numeric value throws there, and the log entry is lost.
-            CommonMethod.modelposlog.seller_id = int.Parse(Application.Current.Properties["seller_id"].ToString());
-            CommonMethod.modelposlog.shop_id = int.Parse(Application.Current.Properties["shop_id"].ToString());
-            CommonMethod.modelposlog.user_id = int.Parse(Application.Current.Properties["user_id"].ToString());
-            CommonMethod.modelposlog.type = CommonMethod.modelposlogtype;
-            // A single shared model object is reused for every entry, so concurrent workers write
-            // over each other's fields.
-            CommonMethod.modelposlog.off = 1;
-            CommonMethod.bllposlog.Add(CommonMethod.modelposlog);
+            // non-numeric value throws there and is written to the error log.
+            modelposlog.seller_id = int.Parse(Application.Current.Properties["seller_id"].ToString());
+            modelposlog.shop_id = int.Parse(Application.Current.Properties["shop_id"].ToString());
+            modelposlog.user_id = int.Parse(Application.Current.Properties["user_id"].ToString());
+            modelposlog.type = (int)args[1];
+            modelposlog.off = 1;
+            CommonMethod.bllposlog.Add(modelposlog);
         }
 
     }

@@ -132,6 +132,7 @@ namespace VelnoFen
             {
                 System.Xml.XmlElement xe = (System.Xml.XmlElement)xn1;
                 System.Xml.XmlNodeList xnl1 = xe.ChildNodes;
+                userName.Add(xe.GetAttribute("username"));
             }
             return userName;
         }
@@ -175,13 +176,12 @@ namespace VelnoFen
             // These flags make the rules inherited by files and subfolders created under the
             // folder.
             InheritanceFlags iFlags = InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit;
-            FileSystemAccessRule everyoneFileSystemAccessRule = new FileSystemAccessRule("Everyone", FileSystemRights.FullControl, iFlags, PropagationFlags.None, AccessControlType.Allow);
-            FileSystemAccessRule usersFileSystemAccessRule = new FileSystemAccessRule("Users", FileSystemRights.FullControl, iFlags, PropagationFlags.None, AccessControlType.Allow);
+            // Full control goes to the account that runs the program, not to every local account.
+            FileSystemAccessRule userFileSystemAccessRule = new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, FileSystemRights.FullControl, iFlags, PropagationFlags.None, AccessControlType.Allow);
             bool isModified = false;
             // Add merges with any existing allow rule for the same account rather than replacing
             // it.
-            dSecurity.ModifyAccessRule(AccessControlModification.Add, everyoneFileSystemAccessRule, out isModified);
-            dSecurity.ModifyAccessRule(AccessControlModification.Add, usersFileSystemAccessRule, out isModified);
+            dSecurity.ModifyAccessRule(AccessControlModification.Add, userFileSystemAccessRule, out isModified);
             // Nothing is changed on disk until this call.
             dInfo.SetAccessControl(dSecurity);
         }

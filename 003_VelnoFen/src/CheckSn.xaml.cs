@@ -77,8 +77,8 @@ namespace VelnoFen
                     return;
                 }
             }           
-            // Any exception, including a missing JSON key or a parse failure, is reported as a
-            // network timeout.
+            // A network failure is reported as a timeout; any other exception, such as a missing
+            // JSON key, a parse failure or a print error, is logged and shown as it is.
             try
             {
                 if (String.IsNullOrEmpty(sn))
@@ -164,10 +164,10 @@ namespace VelnoFen
                     MessageBox.Show(json["returnData"]["error_msg"].ToString());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                LogHelper.WriteLog("核销订单异常超时");
-                MessageBox.Show("网络超时请重试！");
+                LogHelper.ErrorLog("核销订单异常超时", ex);
+                MessageBox.Show(ex is System.Net.WebException ? "网络超时请重试！" : "核销订单出错：" + ex.Message);
             }
         }
 

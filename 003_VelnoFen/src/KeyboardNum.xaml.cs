@@ -55,7 +55,7 @@ namespace VelnoFen
                         break;
                     default:
                         selectPos = input.SelectionStart;
-                        if (input.Text.Length < TextMaxLenth)
+                        if (input.Text.Length + n.Length <= TextMaxLenth)
                         {
                             // For example, "12" with the caret at 1 and key "00" gives "1002". The
                             // caret then moves past the inserted text, to 3.

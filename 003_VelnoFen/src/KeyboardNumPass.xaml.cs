@@ -11,13 +11,13 @@ namespace VelnoFen
         DependencyProperty.Register(
             "TextMaxLenthPass",
             typeof(int),
-            typeof(KeyboardNum),
+            typeof(KeyboardNumPass),
             new UIPropertyMetadata(10000)
         );
 
         /// <summary>
         /// PasswordBox exposes no caret position, so the insertion point is kept here. It starts at
-        /// 0 and changes only through these keys.
+        /// 0, changes through these keys and is kept within the password's length.
         /// </summary>
         private int selectPos = 0;
         public KeyboardNumPass()
@@ -33,6 +33,7 @@ namespace VelnoFen
             if (btn != null)
             {
                 string n = btn.Content.ToString();
+                selectPos = System.Math.Min(selectPos, input.Password.Length);
                 switch (n)
                 {
                     case "删除":
@@ -52,7 +53,7 @@ namespace VelnoFen
                     case "确定":
                         break;
                     default:
-                        if (input.Password.Length < TextMaxLenthPass)
+                        if (input.Password.Length + n.Length <= TextMaxLenthPass)
                         {
                             // The key is inserted at the tracked position, not at any caret the
                             // user placed. For example, "12" at position 2 with "000" gives

@@ -190,7 +190,7 @@ namespace VelnoFen
                                 if (jd["state"].ToString() == "1")
                                 {
                                     Application.Current.Properties.Add("username", username);
-                                    Application.Current.Properties.Add("password", this.password.Password);
+                                    Application.Current.Properties.Add("password", password);
                                     Application.Current.Properties.Add("user_id", jd["info"]["user_id"].ToString());
                                     VelnoFen.Model.Operators op = new VelnoFen.Model.Operators();
                                     if (bll.Exists(Convert.ToInt64(jd["info"]["user_id"].ToString())))
@@ -255,9 +255,9 @@ namespace VelnoFen
                                 }
 
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
-                                MessageBox.Show("访问线上超时，请重试！");
+                                MessageBox.Show(ex is System.Net.WebException ? "访问线上超时，请重试！" : "登录失败：" + ex.Message);
                                 Application.Current.Properties.Remove("pos_url");
                                 Application.Current.Properties.Remove("seller_id");
                                 Application.Current.Properties.Remove("shop_id");
@@ -295,7 +295,7 @@ namespace VelnoFen
 
                         VelnoFen.Model.Operators asd = bll.GetModelList(" code='" + SqlQuote(username) + "' and TenantId=" + Application.Current.Properties["seller_id"].ToString())[0];
                         Application.Current.Properties.Add("username", username);
-                        Application.Current.Properties.Add("password", this.password.Password);
+                        Application.Current.Properties.Add("password", password);
                         Application.Current.Properties.Add("user_id", asd.Id);
                     }
                 }

@@ -242,6 +242,10 @@ namespace VelnoFen
                         // being added. The single quote is doubled because the number is pasted
                         // into the SQL text.
                         List<Model.BillInfo> tempbill = tempbillbll.GetModelList(" BillNo='" + this.orderno.Content.ToString().Replace("'", "''") + "'");
+                        // Lines an earlier save stored under this bill number go before this
+                        // sale's lines are added, so an existing bill keeps only the new ones.
+                        // The same order appears in every branch.
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         // temprow is one object reused for every line and re-filled each pass. Add
                         // is assumed to copy its values at insert time, since the object is never
                         // recreated.
@@ -306,11 +310,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            // Sale lines are deleted by bill number after the loop above has
-                            // already inserted this sale's lines under the same number. On an
-                            // existing bill this removes both old and new lines. The same order
-                            // appears in every branch.
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -452,6 +451,7 @@ namespace VelnoFen
                         temporder.Scheme = vipprice.ToString();
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -502,7 +502,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -563,6 +562,7 @@ namespace VelnoFen
                         temporder.Scheme = vipprice.ToString();
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -614,7 +614,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -671,6 +670,7 @@ namespace VelnoFen
                         temporder.Scheme = vipprice.ToString();
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -722,7 +722,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -780,6 +779,7 @@ namespace VelnoFen
                         temporder.Scheme = vipprice.ToString();
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -830,7 +830,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -930,6 +929,7 @@ namespace VelnoFen
                         temporder.Scheme = vipprice.ToString();
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -989,7 +989,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -1123,6 +1122,7 @@ namespace VelnoFen
                         temporder.Scheme = vipprice.ToString();
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -1171,16 +1171,14 @@ namespace VelnoFen
                             tempbill[0].YingShou = PayInfo.yingshou;
                             tempbill[0].SaleWay = 3;
                             tempbill[0].Scheme = vipprice.ToString();
-                            // On an existing bill, MoLing is set from zhaoling here, while a new
-                            // bill uses moling. The two paths store different values.
-                            tempbill[0].MoLing = PayInfo.zhaoling;
+                            tempbill[0].MoLing = PayInfo.moling;
+                            tempbill[0].ZhaoLing = PayInfo.zhaoling;
                             tempbill[0].OperId = Int64.Parse(Application.Current.Properties["user_id"].ToString());//操作员id
                             if (refundGoods == 1)
                                 tempbill[0].DataFlag = 4;
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -1357,6 +1355,7 @@ namespace VelnoFen
 
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -1398,8 +1397,7 @@ namespace VelnoFen
                             tempbill[0].YingShou = PayInfo.yingshou;
                             tempbill[0].SaleWay = 0;
                             tempbill[0].Scheme = vipprice.ToString();
-                            // On an existing bill, MoLing takes zhekou instead of moling.
-                            tempbill[0].MoLing = PayInfo.zhekou;
+                            tempbill[0].MoLing = PayInfo.moling;
                             tempbill[0].DataFlag = 1;//数据标志     
                             tempbill[0].ZhaoLing = PayInfo.zhaoling;
                             tempbill[0].OperId = Int64.Parse(Application.Current.Properties["user_id"].ToString());//操作员id
@@ -1408,7 +1406,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -1465,6 +1462,7 @@ namespace VelnoFen
 
                         List<goods_info> objgoodslist = new List<goods_info>();
                         BLL.ItemPrice tempitemprice = new BLL.ItemPrice();
+                        tempsaleflowsbll.DeleteWhere(" BillNo='" + temporder.BillNo.Replace("'", "''") + "'");
                         for (var i = 0; i < goodslistview.Items.Count; i++)
                         {
                             Model.ItemPrice tempItemPrice = tempitemprice.GetModel(Int64.Parse(Application.Current.Properties["seller_id"].ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.Id.ToString()), Int32.Parse(((Goodslist)goodslistview.Items[i]).Item.UnitId.ToString()));
@@ -1504,11 +1502,9 @@ namespace VelnoFen
                             tempbill[0].SaleMoney =PayInfo.shishou;//单据金额
                             tempbill[0].ZheKou = PayInfo.youhui;
                             tempbill[0].YingShou = PayInfo.yingshou;
-                            // On an existing bill, SaleWay becomes 0 (cash), while a new credit
-                            // bill gets 5.
-                            tempbill[0].SaleWay = 0;
+                            tempbill[0].SaleWay = 5;
                             tempbill[0].Scheme = vipprice.ToString();
-                            tempbill[0].MoLing = PayInfo.zhekou;
+                            tempbill[0].MoLing = PayInfo.moling;
                             tempbill[0].DataFlag = 1;//数据标志    
                             tempbill[0].ZhaoLing = PayInfo.zhaoling;
                             tempbill[0].OperId = Int64.Parse(Application.Current.Properties["user_id"].ToString());//操作员id
@@ -1517,7 +1513,6 @@ namespace VelnoFen
                             tempbill[0].IsSaving = "N";//挂单标识
                             tempbill[0].addTime = DateTime.Now;
                             tempbillbll.Update(tempbill[0]);
-                            tempsaleflowsbll.DeleteWhere(" BillNo='" + (tempbill[0].BillNo ?? "").Replace("'", "''") + "'");
                         }
                         else
                         {
@@ -1548,9 +1543,11 @@ namespace VelnoFen
             }
             catch (Exception ex)
             {
-                // Any failure above is only logged. The receipt still prints and the till still
-                // resets, so the cashier sees no error.
+                // A failure above is logged and shown, and the method returns before the receipt
+                // and the reset, so the sale stays on the till to be settled again.
                 LogHelper.ErrorLog("结算网络超时", ex);
+                System.Windows.MessageBox.Show("结算失败，请重试！");
+                return;
             }
             // The receipt runs for every pay type, even when no bill was saved.
             try

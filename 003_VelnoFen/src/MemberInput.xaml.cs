@@ -217,7 +217,7 @@ namespace VelnoFen
         #region 扫码付
         /// <summary>
         /// Sends the charge request and returns the raw reply for Pay. For member cards the whole
-        /// flow finishes here and an empty string is returned.
+        /// flow, ChangePayEvent included, finishes here and an empty string is returned.
         /// </summary>
         private String SnPayMethod()
         {
@@ -281,6 +281,18 @@ namespace VelnoFen
                             Owner.Opacity = 1;
                             this.Close();
                             MessageBox.Show("会员卡支付成功");
+                            if (ChangePayEvent != null)
+                            {
+                                PayModel paymodel = new PayModel();
+                                paymodel.paytype = PayType.SNPay;
+                                paymodel.shishou = decimal.Parse(shifu);
+                                paymodel.youhui = youhui;
+                                paymodel.yingshou = yingshou;
+                                paymodel.zhekou = zhekou;
+                                paymodel.zhaoling = zhaoling;
+                                paymodel.cardno = cardno;
+                                ChangePayEvent(paymodel);
+                            }
                         }
                         else
                         {

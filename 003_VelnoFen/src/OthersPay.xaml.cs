@@ -77,7 +77,7 @@ namespace VelnoFen
                 LayoutRoot.Visibility = Visibility.Collapsed;
                 // Shows the warning and refocuses the amount box but keeps the larger value;
                 // btnEnter_Click checks the limit again before paying.
-                if (decimal.Parse(txtMoney.Text) > maxMoney)
+                if (decimal.TryParse(txtMoney.Text, out decimal m) && m > maxMoney)
                 {
                     MessageBox.Show("付款金额不应高于应收金额");
                     txtMoney.SelectionStart = txtMoney.Text.Length;
@@ -171,8 +171,11 @@ namespace VelnoFen
                     return;
                 }
             }
-            // An empty amount skips the format check and reaches decimal.Parse here, which throws
-            // on an empty string.
+            else
+            {
+                MessageBox.Show("金额格式不对！");
+                return;
+            }
             if (decimal.Parse(txtMoney.Text) > maxMoney)
             {
                 MessageBox.Show("付款金额不应高于应收金额！");
@@ -270,11 +273,11 @@ namespace VelnoFen
 
         /// <summary>
         /// Leaving the amount box for the card number box re-checks the limit; an empty or lone "."
-        /// amount makes decimal.Parse throw here.
+        /// amount is left for btnEnter_Click's format check.
         /// </summary>
         private void sn_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (decimal.Parse(txtMoney.Text) > maxMoney)
+            if (decimal.TryParse(txtMoney.Text, out decimal m) && m > maxMoney)
             {
                 MessageBox.Show("付款金额不应高于应收金额");
                 txtMoney.SelectionStart = txtMoney.Text.Length;

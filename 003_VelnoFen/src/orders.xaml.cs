@@ -257,9 +257,7 @@ namespace VelnoFen
                 }
                 else
                 {
-                    // No line break is added after this text, so whatever the caller appends next
-                    // continues on the same line.
-                    sb.Append("技术支持:" + key);
+                    sb.Append("技术支持:" + key + "\r\n");
                 }
             }
             else
@@ -293,7 +291,7 @@ namespace VelnoFen
             //正向订单
             BLL.BillInfo bll=new BLL.BillInfo();
 
-            if (bll.GetModelList(orderno.Content.ToString()).Count > 0)
+            if (bll.GetModelList("BillNo = " + orderno.Content.ToString()).Count > 0)
             {
                 var dataFlag = bll.GetModelList("BillNo = " + orderno.Content.ToString())[0].DataFlag;
                 var sourceNo = bll.GetModelList("BillNo = " + orderno.Content.ToString())[0].SourceBillNo;
@@ -620,13 +618,15 @@ namespace VelnoFen
             // The download is synchronous and happens inside the print callback. WebRequest.Create
             // also accepts the local file path used by the fallback image.
             System.Net.WebRequest httpWebRequest = System.Net.WebRequest.Create(url);
-            System.Net.WebResponse webResponse = httpWebRequest.GetResponse();
-            Stream stream = webResponse.GetResponseStream();
-            System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
-            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(img);
-            System.Drawing.Image newimg = resizeImage(bitmap, new System.Windows.Size(150, 150));
-            // The image is drawn 15 units from the left edge at the given y.
-            e.Graphics.DrawImage(newimg, 15, y);
+            using (System.Net.WebResponse webResponse = httpWebRequest.GetResponse())
+            using (Stream stream = webResponse.GetResponseStream())
+            using (System.Drawing.Image img = System.Drawing.Image.FromStream(stream))
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(img))
+            using (System.Drawing.Image newimg = resizeImage(bitmap, new System.Windows.Size(150, 150)))
+            {
+                // The image is drawn 15 units from the left edge at the given y.
+                e.Graphics.DrawImage(newimg, 15, y);
+            }
         }
 
         //上一单

@@ -16,13 +16,13 @@ namespace VelnoFen.Controls
         /// All three properties default to an empty string.
         /// </summary>
         public static DependencyProperty imgPathProperty =
-        DependencyProperty.Register("ImgPath",typeof(string), typeof(ImageBrush),
+        DependencyProperty.Register("ImgPath",typeof(string), typeof(ProductButton),
         new FrameworkPropertyMetadata(String.Empty));
         public static DependencyProperty textTitleProperty =
-        DependencyProperty.Register("TextTitle", typeof(string), typeof(TextBlock),
+        DependencyProperty.Register("TextTitle", typeof(string), typeof(ProductButton),
         new FrameworkPropertyMetadata(String.Empty));
         public static DependencyProperty textPriceProperty =
-        DependencyProperty.Register("TextPrice", typeof(string), typeof(TextBlock), new FrameworkPropertyMetadata(String.Empty));
+        DependencyProperty.Register("TextPrice", typeof(string), typeof(ProductButton), new FrameworkPropertyMetadata(String.Empty));
         public Model.Items modelitems;
 
         public ProductButton()
@@ -106,7 +106,7 @@ namespace VelnoFen.Controls
         /// </summary>
         public static readonly RoutedEvent ClickEvent =
         EventManager.RegisterRoutedEvent("Click", RoutingStrategy.Bubble,
-       typeof(RoutedEventHandler), typeof(Button));
+       typeof(RoutedEventHandler), typeof(ProductButton));
         // 自定义Click事件。 
         public event RoutedEventHandler Click
         {

@@ -16,10 +16,7 @@ namespace VelnoFen
     /// </summary>
     public static class CommonMethod
     {
-        public static VelnoFen.Model.PosLog modelposlog = new Model.PosLog();
         public static VelnoFen.BLL.PosLog bllposlog = new BLL.PosLog();
-        public static String modelposlogoperators = "";
-        public static int modelposlogtype = 0;
         /// <summary>
         /// Each call hands its own arguments to its worker, which logs them in a new model; a
         /// failed entry is written to the error log.

@@ -160,18 +160,10 @@ namespace VelnoFen
         /// </summary>
         private void btnEnter_Click(object sender, RoutedEventArgs e)
         {
-            if (!string.IsNullOrEmpty(this.txtMoney.Text.Trim()))
-            {
-                //判断金额格式（最多两位小数）的正则表达式
-                string int1 = "^([1-9]\\d{0,9}|0)([.]?|(\\.\\d{1,2})?)$";
-                bool b = Regex.IsMatch(txtMoney.Text, int1);
-                if (!b)
-                {
-                    MessageBox.Show("金额格式不对！");
-                    return;
-                }
-            }
-            else
+            //判断金额格式（最多两位小数）的正则表达式；空金额也不符合
+            string int1 = "^([1-9]\\d{0,9}|0)([.]?|(\\.\\d{1,2})?)$";
+            bool b = Regex.IsMatch(txtMoney.Text, int1);
+            if (!b)
             {
                 MessageBox.Show("金额格式不对！");
                 return;

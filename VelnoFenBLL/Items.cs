@@ -32,7 +32,7 @@ namespace VelnoFen.BLL
     /// </summary>
     public SortedList AddSqlSortedList(SortedList sortedlist, VelnoFen.Model.Items model)
     {
-      return dal.AddSqlAddSqlSortedList(sortedlist, model);
+      return dal.AddSqlSortedList(sortedlist, model);
     }
     /// <summary>
     /// 交易执行批量添加
@@ -58,9 +58,9 @@ namespace VelnoFen.BLL
     /// <summary>
     /// 分页获取数据列表
     /// </summary>
-    public DataSet GetListByPage(string strWhere, string orderby, int size, int index)
+    public DataSet GetListByPage(string categoryId, string orderby, int size, int index)
     {
-      return dal.GetListByPage(strWhere, orderby, size, index);
+      return dal.GetListByPage(categoryId, orderby, size, index);
     }
     /// <summary>
     /// 获得数据列表

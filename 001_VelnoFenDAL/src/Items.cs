@@ -40,16 +40,7 @@ namespace VelnoFen.DAL
 					new SQLiteParameter("@Code", DbType.String,20)			};
       parameters[0].Value = Code;
 
-      int cmdresult;
-      cmdresult = Convert.ToInt32(DbHelperSQLite.GetSingle(strSql.ToString(), parameters));
-      if (cmdresult > 0)
-      {
-        return true;
-      }
-      else
-      {
-        return false;
-      }
+      return Convert.ToInt32(DbHelperSQLite.GetSingle(strSql.ToString(), parameters)) > 0;
     }
 
     /// <summary>
@@ -151,7 +142,7 @@ namespace VelnoFen.DAL
     /// <summary>
     /// 增加一条数据
     /// </summary>
-    public SortedList AddSqlAddSqlSortedList(SortedList sortedlist, VelnoFen.Model.Items model)
+    public SortedList AddSqlSortedList(SortedList sortedlist, VelnoFen.Model.Items model)
     {
       StringBuilder strSql = new StringBuilder();
       strSql.Append("insert into Items(");
@@ -584,7 +575,6 @@ namespace VelnoFen.DAL
 					new SQLiteParameter("@Id", DbType.Int64,12)			};
       parameters[0].Value = Id;
 
-      VelnoFen.Model.Items model=new VelnoFen.Model.Items();
       DataSet ds=DbHelperSQLite.Query(strSql.ToString(),parameters);
       if(ds.Tables[0].Rows.Count>0)
       {
@@ -809,7 +799,7 @@ namespace VelnoFen.DAL
     /// <summary>
     /// 分页获取数据列表
     /// </summary>
-    public DataSet GetListByPage(string strWhere, string orderby, int size,int index)
+    public DataSet GetListByPage(string categoryId, string orderby, int size,int index)
     {
       StringBuilder strSql = new StringBuilder();
       SQLiteParameter[] parameters = {};
@@ -817,10 +807,10 @@ namespace VelnoFen.DAL
       //根据类别获取该类别下商品
       strSql.Append(" select * from Items ");
 
-      if (!string.IsNullOrEmpty(strWhere.Trim()) && strWhere.Trim() !="0" )
+      if (!string.IsNullOrEmpty(categoryId.Trim()) && categoryId.Trim() !="0" )
       {
         strSql.Append(" WHERE CategoryId = @CategoryId");
-        parameters = new SQLiteParameter[] { new SQLiteParameter("@CategoryId", strWhere) };
+        parameters = new SQLiteParameter[] { new SQLiteParameter("@CategoryId", categoryId) };
       }
       if (!string.IsNullOrEmpty(orderby.Trim()))
       {
@@ -837,17 +827,17 @@ namespace VelnoFen.DAL
     /// <summary>
     /// 分页获取数据列表
     /// </summary>
-    public DataSet GetListOtherGoods(string strWhere, string orderby, int size, int index)
+    public DataSet GetListOtherGoods(string categoryId, string orderby, int size, int index)
     {
       StringBuilder strSql = new StringBuilder();
       SQLiteParameter[] parameters = {};
       //根据类别获取该类别下商品
       strSql.Append(" select * from Items ");
 
-      if (!string.IsNullOrEmpty(strWhere.Trim()) )
+      if (!string.IsNullOrEmpty(categoryId.Trim()) )
       {
         strSql.Append(" WHERE CategoryId = @CategoryId");
-        parameters = new SQLiteParameter[] { new SQLiteParameter("@CategoryId", strWhere) };
+        parameters = new SQLiteParameter[] { new SQLiteParameter("@CategoryId", categoryId) };
       }
       if (!string.IsNullOrEmpty(orderby.Trim()))
       {
@@ -864,17 +854,17 @@ namespace VelnoFen.DAL
     /// <summary>
     /// 分页获取数据列表
     /// </summary>
-    public DataSet GetListByTxt(string strWhere, string orderby, int size, int index)
+    public DataSet GetListByTxt(string mnemonic, string orderby, int size, int index)
     {
       StringBuilder strSql = new StringBuilder();
       SQLiteParameter[] parameters = {};
       //根据助记码查询商品
       strSql.Append("select Id,TenantId,Code,Name,ShortName,Mnemonic,Specification,UnitId,UnitName,CategoryId,BrandId,PurcPrice,SalePrice,VipPrice,VipPrice2,VipPrice3,VipPrice4,VipPrice5,MinPrice,IsDiscount,ItemType,PackFactor,DeductType,DeductValue,IsStock,ValidityDays,Status,IsSerialNo,IsColorSize,Description,FirstWord,MeasureFlag,ImagePath,ProductionDate,IsScore,ScoreValue,goods_sku_code  from Items ");
 
-      if (!string.IsNullOrEmpty(strWhere.Trim()) && strWhere.Trim() != "0")
+      if (!string.IsNullOrEmpty(mnemonic.Trim()) && mnemonic.Trim() != "0")
       {
         strSql.Append("WHERE Mnemonic like @Mnemonic ");
-        parameters = new SQLiteParameter[] { new SQLiteParameter("@Mnemonic", "%" + strWhere + "%") };
+        parameters = new SQLiteParameter[] { new SQLiteParameter("@Mnemonic", "%" + mnemonic + "%") };
       }
       if (!string.IsNullOrEmpty(orderby.Trim()))
       {

@@ -23,7 +23,7 @@ namespace VelnoFen
         /// <summary>
         /// Show command passed to ShowWindowAsync to restore an existing instance's window.
         /// </summary>
-        private const int WS_SHOWNORMAL = 1;
+        private const int SW_SHOWNORMAL = 1;
         private Mutex mutex;
         [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
         public static extern bool SetProcessWorkingSetSize(IntPtr proc, int min, int max);
@@ -69,26 +69,23 @@ namespace VelnoFen
 
             ItemPrice ip = new ItemPrice();
             ip.AddFiled();
-            ItemPrice ip1 = new ItemPrice();
-            ip1.AddFiledWeight();
+            ip.AddFiledWeight();
             
             Process instance = RunningInstance();
             if (instance != null) HandleRunningInstance(instance);
             base.OnStartup(e);
 
-            bool ret;
             // Owning the named mutex marks this as the only copy; when another process already
             // holds it, this process exits at once. The field keeps the mutex referenced for the
             // life of the app.
-            mutex = new Mutex(true, "VelnoFen", out ret);
-            if (!ret)
+            mutex = new Mutex(true, "VelnoFen", out bool createdNew);
+            if (!createdNew)
             {
                 Environment.Exit(0);
             }
             // The upload loop runs on a background thread, so it never keeps the process alive
             // after the UI closes.
-            ThreadStart start = new ThreadStart(dispatcherTimer_Tick);
-            Thread thread = new Thread(start);
+            Thread thread = new Thread(new ThreadStart(UploadLoop));
             thread.IsBackground = true;
             thread.Start();
         }
@@ -133,7 +130,7 @@ namespace VelnoFen
         /// <summary>
         /// 上传任务线程
         /// </summary>
-        private void dispatcherTimer_Tick()
+        private void UploadLoop()
         {
             while (true)
             {
@@ -145,7 +142,6 @@ namespace VelnoFen
                     if (StaticFunction.ZXPing())
                     {
                         SysParms sp = new SysParms();
-                        Model.SysParms spmodel = new Model.SysParms();
                         Model.SysParms spmodel1 = sp.GetModel("shop_id");
                         if (spmodel1 == null)
                         {
@@ -166,8 +162,7 @@ namespace VelnoFen
                                 // server replies "1".
                                 posLogList[i].off = 0;
                                 string data = JsonMapper.ToJson(posLogList[i]);
-                                string sz = url + "/pos/order/poslogadd";
-                                string result_d = StaticFunction.Request_WebClient(sz, "data=" + data + "&create_time=" + posLogList[i].create_time, Encoding.UTF8, token);
+                                string result_d = StaticFunction.Request_WebClient(url + "/pos/order/poslogadd", "data=" + data + "&create_time=" + posLogList[i].create_time, Encoding.UTF8, token);
                                 if (result_d == "1")
                                 {
                                     api.Update(posLogList[i]);
@@ -176,11 +171,10 @@ namespace VelnoFen
                             #endregion
 
                             #region 推任务1，3，4，5，6
-                            List<Model.BillInfo> billInfoList = new List<Model.BillInfo>();
-                            BillInfo apii = new BillInfo();
+                            BillInfo billapi = new BillInfo();
                             // Bills with DataFlag 1, 4, 5, 6 or 8 that are not yet marked sent
                             // (IsSaving 'N') are picked up.
-                            billInfoList = apii.GetModelList(" DataFlag IN (1,4,5,6,8) AND IsSaving='N'");//查询可以推得任务
+                            List<Model.BillInfo> billInfoList = billapi.GetModelList(" DataFlag IN (1,4,5,6,8) AND IsSaving='N'");//查询可以推得任务
                             //获取所有未推送的小票
                             for (int i = 0; i < billInfoList.Count; i++)
                             {
@@ -189,12 +183,11 @@ namespace VelnoFen
                                 try
                                 {
                                     BillInfo api1 = new BillInfo();
-                                    SaleFlows apis = new SaleFlows();
+                                    SaleFlows saleapi = new SaleFlows();
                                     ItemPrice stockapi = new ItemPrice();
-                                    JsonData jd = null;
                                     List<goods_info> goodsInfoList = new List<goods_info>();
 
-                                    List<Model.SaleFlows> saleFlows = apis.GetModelList(" BillNo='" + SqlText(billModel.BillNo) + "' ");
+                                    List<Model.SaleFlows> saleFlows = saleapi.GetModelList(" BillNo='" + SqlText(billModel.BillNo) + "' ");
                                     for (int j = 0; j < saleFlows.Count; j++)
                                     {
                                         Model.SaleFlows modelSaleFlows = saleFlows[j];
@@ -284,7 +277,6 @@ namespace VelnoFen
                                     payInfo.member_card = billModel.MemberCardNo == "" ? 0 : long.Parse(billModel.MemberCardNo);
                                     List<payInfo> payInfoList = new List<payInfo>();
                                     OffPayFlows payapi = new OffPayFlows();
-                                    Model.OffPayFlows payModel = new Model.OffPayFlows();
                                     // Payment rows are linked to the bill through PaymentName, which
                                     // holds the bill number.
                                     List<Model.OffPayFlows> payModelList = payapi.GetModelList(" PaymentName ='" + SqlText(billModel.BillNo) + "'");
@@ -293,7 +285,7 @@ namespace VelnoFen
                                         payInfo pinfo = new payInfo();
                                         if (string.IsNullOrEmpty(payModelList[j].PayCardNo) || payModelList[j].PayCardNo == "0")//判断是否有会员卡
                                         {
-                                            pinfo.member_card = (long)0;
+                                            pinfo.member_card = 0;
                                         }
                                         else
                                         {
@@ -350,7 +342,7 @@ namespace VelnoFen
                                         if (billModel.SourceBillNo.Length > 3)
                                         {
                                             payInfo payInfo1 = new payInfo();
-                                            payInfo1.pay_price = (decimal)(-billModel.ZhaoLing);
+                                            payInfo1.pay_price = -billModel.ZhaoLing;
                                             payInfo1.pay_type = payInfo.pay_type;
                                             payInfo1.pay_code = billModel.CategoryCode;
                                             payInfo1.pay_remark = billModel.CategoryName;
@@ -359,7 +351,7 @@ namespace VelnoFen
                                         else
                                         {
                                             payInfo payInfo1 = new payInfo();
-                                            payInfo1.pay_price = (decimal)(-billModel.ZhaoLing);
+                                            payInfo1.pay_price = -billModel.ZhaoLing;
                                             payInfo1.pay_type = 0;
                                             payInfo1.pay_code = billModel.CategoryCode;
                                             payInfo1.pay_remark = billModel.CategoryName;
@@ -368,7 +360,7 @@ namespace VelnoFen
                                     }
                                     gcOrderClass.pay_info = payInfoList;
                                     gcOrderClass.user_id = billModel.OperId.ToString();
-                                    string sz_json = "";
+                                    string orderUrl = "";
                                     if (billModel.DataFlag == 4)//退款
                                     {
                                         // A refund with exactly one payment has that payment reset to
@@ -381,27 +373,27 @@ namespace VelnoFen
                                         // from application properties, which must be set by then or
                                         // this throws.
                                         gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
-                                        sz_json = url + "/pos/order/addrefundorder";
+                                        orderUrl = url + "/pos/order/addrefundorder";
                                     }
                                     else if (billModel.DataFlag == 6)
                                     {
                                         gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
-                                        sz_json = url + "/pos/stock/lossadd";
+                                        orderUrl = url + "/pos/stock/lossadd";
                                     }
                                     else if (billModel.DataFlag == 5)
                                     {
                                         gcOrderClass.user_id = Application.Current.Properties["user_id"].ToString();
-                                        sz_json = url + "/pos/order/refund";
+                                        orderUrl = url + "/pos/order/refund";
                                     }
                                     else
                                     {
-                                        sz_json = url + "/pos/order/createorder";
+                                        orderUrl = url + "/pos/order/createorder";
                                     }
-                                    string sz = JsonMapper.ToJson(gcOrderClass);
+                                    string orderJson = JsonMapper.ToJson(gcOrderClass);
                                     StringBuilder data = new StringBuilder();
                                     data.Clear();
-                                    data.Append("&data=" + sz);
-                                    LogHelper.WriteLog("JSON数据：" + sz);
+                                    data.Append("&data=" + orderJson);
+                                    LogHelper.WriteLog("JSON数据：" + orderJson);
                                     string result_d = "";
                                     // A bill with no items sends no request and stays unsent, so it is
                                     // picked up again on every pass.
@@ -410,7 +402,7 @@ namespace VelnoFen
                                         //盘亏改销售方式
                                         if (gcOrderClass.goods_info.Count > 0)
                                         {
-                                            result_d = StaticFunction.Request_WebClient(sz_json, "vipprice=" + billModel.Scheme + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
+                                            result_d = StaticFunction.Request_WebClient(orderUrl, "vipprice=" + billModel.Scheme + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
                                         }
 
                                     }
@@ -418,7 +410,7 @@ namespace VelnoFen
                                     {
                                         if (gcOrderClass.goods_info.Count > 0)
                                         {
-                                            result_d = StaticFunction.Request_WebClient(sz_json, "pay_type=" + payInfo.pay_type
+                                            result_d = StaticFunction.Request_WebClient(orderUrl, "pay_type=" + payInfo.pay_type
                                                 + "&order_id=" + billModel.BillNo
                                                 + "&pay_account=" + billModel.SaleMoney
                                                 + "&user_id=" + Application.Current.Properties["user_id"].ToString()
@@ -429,14 +421,14 @@ namespace VelnoFen
                                     {
                                         if (gcOrderClass.goods_info.Count > 0)
                                         {
-                                            result_d = StaticFunction.Request_WebClient(sz_json, "vipprice=" + billModel.Scheme + "&SourceBillNo=" + billModel.SourceBillNo + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
+                                            result_d = StaticFunction.Request_WebClient(orderUrl, "vipprice=" + billModel.Scheme + "&SourceBillNo=" + billModel.SourceBillNo + data + "&create_time=" + billModel.addTime, Encoding.UTF8, token);
                                         }
                                     }
                                     // A non-empty reply must be JSON holding returnState; only "1"
                                     // marks the bill as sent.
                                     if (result_d != "")
                                     {
-                                        jd = JsonMapper.ToObject(result_d);
+                                        JsonData jd = JsonMapper.ToObject(result_d);
                                         if (jd["returnState"].ToString() == "1")
                                         {
                                             //修改未推状态
@@ -530,7 +522,7 @@ namespace VelnoFen
         /// </summary>
         public static void HandleRunningInstance(Process instance)
         {
-            ShowWindowAsync(instance.MainWindowHandle, WS_SHOWNORMAL);
+            ShowWindowAsync(instance.MainWindowHandle, SW_SHOWNORMAL);
             SetForegroundWindow(instance.MainWindowHandle);
         }
     }

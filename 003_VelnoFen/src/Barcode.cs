@@ -38,17 +38,16 @@ namespace VelnoFen
                 conn2.Open();
 
                 string sql = "select * from Barcodes";
-                string sql2 = "";
                 SqlCommand cmd = new SqlCommand(sql, conn);
 
                 SqlDataReader reader = cmd.ExecuteReader();
                 while (reader.Read())
                 {
-                    String ID = reader["Barcode"].ToString();
+                    String code = reader["Barcode"].ToString();
                     String Name = reader["Name"].ToString();
-                    sql2 = "INSERT INTO [dbo].[Barcodes]([Barcode],[Name])VALUES(@Barcode,@Name)";
+                    string sql2 = "INSERT INTO [dbo].[Barcodes]([Barcode],[Name])VALUES(@Barcode,@Name)";
                     SqlCommand cmd2 = new SqlCommand(sql2, conn2);
-                    cmd2.Parameters.AddWithValue("@Barcode", ID);
+                    cmd2.Parameters.AddWithValue("@Barcode", code);
                     cmd2.Parameters.AddWithValue("@Name", Name);
                     cmd2.ExecuteNonQuery();
                 }
@@ -130,7 +129,7 @@ namespace VelnoFen
             string data2 = reader.ReadToEnd();
             reader.Close();
             httpResponse.Close();
-            return data2.ToString();
+            return data2;
         }
 
         public static bool CheckValidationResult(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)

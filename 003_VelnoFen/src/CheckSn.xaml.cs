@@ -25,7 +25,7 @@ namespace VelnoFen
         /// Last text of sn that was all digits or empty. sn_TextChanged restores it when an edit
         /// brings in any other character.
         /// </summary>
-        public string str1 = "";
+        public string lastSnText = "";
         #endregion
 
         /// <summary>
@@ -86,11 +86,11 @@ namespace VelnoFen
                     MessageBox.Show("请扫码或输入核销订单号");
                     return;
                 }
-                string path = Application.Current.Properties["pos_url"].ToString() + "/pos/order/checkordersn";
+                string url = Application.Current.Properties["pos_url"].ToString() + "/pos/order/checkordersn";
                 // The order number holds only ASCII digits once the checks above pass, so it goes
                 // into the form string without escaping.
                 string parameters = "user_id=" + Application.Current.Properties["user_id"].ToString() + "&order_id=" + sn;
-                string result = StaticFunction.Request_WebClient(path, parameters, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                string result = StaticFunction.Request_WebClient(url, parameters, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
                 JsonData json = JsonMapper.ToObject(result);
                 // The state is compared as the string "1". Any other value keeps the window open
                 // so the number can be corrected and retried.
@@ -189,7 +189,7 @@ namespace VelnoFen
 
             // A scanner's trailing Enter sends the number straight to the check and closes the
             // keypad popup.
-            if (e.Key.ToString().Equals("Return"))
+            if (e.Key == Key.Return)
             {
                 this.KeyboardStart.IsOpen = false;
                 this.checkSN(sn.Text.Trim());
@@ -252,20 +252,20 @@ namespace VelnoFen
 
         private void sn_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-            string curText = "";
+            string restoreText = "";
             // Empty text is accepted so the field can be cleared. Example: typing "a" after "123"
             // puts "123" back.
             if (Regex.IsMatch(sn.Text, "^[0-9]+$") || string.IsNullOrEmpty(sn.Text))
             {
-                str1 = sn.Text;
+                lastSnText = sn.Text;
             }
             else
             {
                 // The last valid text is saved first, because setting "" re-enters this handler
-                // and resets str1 to "". The restored digits then pass on re-entry.
-                curText = str1;
+                // and resets lastSnText to "". The restored digits then pass on re-entry.
+                restoreText = lastSnText;
                 sn.Text = "";
-                sn.Text = curText;
+                sn.Text = restoreText;
                 // Replacing the text moves the caret, so it is put back at the end.
                 sn.SelectionStart = sn.Text.Length;
             }

@@ -21,13 +21,13 @@ namespace VelnoFen
         /// Each call hands its own arguments to its worker, which logs them in a new model; a
         /// failed entry is written to the error log.
         /// </summary>
-        public static void PosLogMethod(string operators, int type)
+        public static void PosLogMethod(string actionContent, int type)
         {
             BackgroundWorker worker = new BackgroundWorker();
             worker.DoWork += new DoWorkEventHandler(bw_DoWork);
-            worker.RunWorkerCompleted += (s, e) => { if (e.Error != null) LogHelper.ErrorLog("操作日志写入失败：" + operators, e.Error); };
+            worker.RunWorkerCompleted += (s, e) => { if (e.Error != null) LogHelper.ErrorLog("操作日志写入失败：" + actionContent, e.Error); };
             worker.WorkerReportsProgress = true;
-            worker.RunWorkerAsync(new object[] { operators, type });
+            worker.RunWorkerAsync(new object[] { actionContent, type });
         }
         public static void bw_DoWork(object sender, DoWorkEventArgs e)
         {

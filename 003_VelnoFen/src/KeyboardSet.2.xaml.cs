@@ -38,10 +38,8 @@ namespace VelnoFen
             // The button is the only non-TextBox control wired here; it takes a RoutedEventHandler
             // instead of a key or text handler.
             BtnEnter.Click += new RoutedEventHandler(BtnEnter_Click);
-            // The @ prefix only lets the identifier be written as a name; the field is still
-            // called add.
-            @add.KeyDown += new KeyEventHandler(add_KeyDown);
-            @add.TextChanged += new TextChangedEventHandler(add_TextChanged);
+            add.KeyDown += new KeyEventHandler(add_KeyDown);
+            add.TextChanged += new TextChangedEventHandler(add_TextChanged);
             minus.KeyDown += new KeyEventHandler(minus_KeyDown);
             minus.TextChanged += new TextChangedEventHandler(minus_TextChanged);
             quantity.KeyDown += new KeyEventHandler(quantity_KeyDown);

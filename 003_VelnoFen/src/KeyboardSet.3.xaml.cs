@@ -17,7 +17,7 @@ namespace VelnoFen
         /// keyDown 得出的键名：字母 "A"…"Z"，数字 "0"…"9"（主键盘与小键盘相同），"F1"…"F24"，
         /// "Esc"、"Ctrl"、"Alt"；其余键为空串（随后键入的字符由 TextChanged 过滤）
         /// </summary>
-        private string keyValueTotal = "";
+        private string pressedKeyName = "";
 
         /// <summary>
         /// 每个快捷键框在 key.xml 根元素下的位置（区段/元素）
@@ -29,63 +29,63 @@ namespace VelnoFen
             InitializeComponent();
             keyPaths = new KeyValuePair<TextBox, string>[]
             {
-                new KeyValuePair<TextBox, string>(@jiesuan, "主界面/结算"),
-                new KeyValuePair<TextBox, string>(@add, "主界面/增加"),
-                new KeyValuePair<TextBox, string>(@minus, "主界面/减少"),
-                new KeyValuePair<TextBox, string>(@quantity, "主界面/数量"),
-                new KeyValuePair<TextBox, string>(@delete, "主界面/删除"),
-                new KeyValuePair<TextBox, string>(@discount, "主界面/折扣"),
-                new KeyValuePair<TextBox, string>(@changeprice, "主界面/改价"),
-                new KeyValuePair<TextBox, string>(@temporary, "主界面/挂单"),
-                new KeyValuePair<TextBox, string>(@baddebt, "主界面/赊欠"),
-                new KeyValuePair<TextBox, string>(@vipcard, "主界面/会员卡"),
-                new KeyValuePair<TextBox, string>(@moreaction, "主界面/更多操作"),
-                new KeyValuePair<TextBox, string>(@lastpage, "主界面/上一页"),
-                new KeyValuePair<TextBox, string>(@nextpage, "主界面/下一页"),
-                new KeyValuePair<TextBox, string>(@yifu, "结算窗口/已付"),
-                new KeyValuePair<TextBox, string>(@huiyuan, "结算窗口/会员"),
-                new KeyValuePair<TextBox, string>(@zhekou, "结算窗口/折扣"),
-                new KeyValuePair<TextBox, string>(@moling, "结算窗口/抹零"),
-                new KeyValuePair<TextBox, string>(@chedan, "结算窗口/撤单"),
-                new KeyValuePair<TextBox, string>(@guadandelete, "挂单窗口/删除"),
-                new KeyValuePair<TextBox, string>(@guadanok, "挂单窗口/确定"),
-                new KeyValuePair<TextBox, string>(@huiyuankaread, "会员卡窗口/读卡"),
-                new KeyValuePair<TextBox, string>(@huiyuankasearch, "会员卡窗口/查询"),
-                new KeyValuePair<TextBox, string>(@huiyuankapay, "会员卡窗口/付款"),
-                new KeyValuePair<TextBox, string>(@huiyuankaedit, "会员卡窗口/修改"),
-                new KeyValuePair<TextBox, string>(@huiyuankanew, "会员卡窗口/新建"),
-                new KeyValuePair<TextBox, string>(@chajiaoyi, "更多操作窗口/查交易"),
-                new KeyValuePair<TextBox, string>(@shujutongbu, "更多操作窗口/数据同步"),
-                new KeyValuePair<TextBox, string>(@zhengdantuikuan, "更多操作窗口/整单退款"),
-                new KeyValuePair<TextBox, string>(@danpintuikuan, "更多操作窗口/单品退款"),
-                new KeyValuePair<TextBox, string>(@shangpinxiaoshou, "更多操作窗口/商品销售"),
-                new KeyValuePair<TextBox, string>(@jiaoban, "更多操作窗口/交班"),
-                new KeyValuePair<TextBox, string>(@suoping, "更多操作窗口/锁屏"),
-                new KeyValuePair<TextBox, string>(@dakaiqiangui, "更多操作窗口/打开钱柜"),
-                new KeyValuePair<TextBox, string>(@xitongshezhi, "更多操作窗口/系统设置"),
-                new KeyValuePair<TextBox, string>(@dingdanhexiao, "更多操作窗口/订单核销"),
-                new KeyValuePair<TextBox, string>(@kuaijiejianset, "更多操作窗口/快捷键设置"),
-                new KeyValuePair<TextBox, string>(@chajiaoyisearch, "查交易明细/搜索"),
-                new KeyValuePair<TextBox, string>(@chajiaoyibuda, "查交易明细/补打小票"),
-                new KeyValuePair<TextBox, string>(@chajiaoyicancel, "查交易明细/取消"),
-                new KeyValuePair<TextBox, string>(@chajiaoyilast, "查交易明细/上一单"),
-                new KeyValuePair<TextBox, string>(@chajiaoyinext, "查交易明细/下一单"),
-                new KeyValuePair<TextBox, string>(@zhengdansearch, "整单退款窗口/搜索"),
-                new KeyValuePair<TextBox, string>(@zhengdanlast, "整单退款窗口/上一单"),
-                new KeyValuePair<TextBox, string>(@zhengdannext, "整单退款窗口/下一单"),
-                new KeyValuePair<TextBox, string>(@zhengdanxianjin, "整单退款窗口/现金"),
-                new KeyValuePair<TextBox, string>(@zhengdanweixin, "整单退款窗口/微信"),
-                new KeyValuePair<TextBox, string>(@zhengdanalipay, "整单退款窗口/支付宝"),
-                new KeyValuePair<TextBox, string>(@zhengdanvipcard, "整单退款窗口/会员卡"),
-                new KeyValuePair<TextBox, string>(@jiaobanok, "交班锁屏窗口/交班确定"),
-                new KeyValuePair<TextBox, string>(@clockok, "交班锁屏窗口/锁屏确定"),
-                new KeyValuePair<TextBox, string>(@clockno, "交班锁屏窗口/锁屏取消"),
-                new KeyValuePair<TextBox, string>(@hexiaosearch, "订单核销窗口/搜索"),
-                new KeyValuePair<TextBox, string>(@hexiaosure, "订单核销窗口/确定"),
-                new KeyValuePair<TextBox, string>(@chongzhixianjin, "充值/现金"),
-                new KeyValuePair<TextBox, string>(@chongzhialipay, "充值/支付宝"),
-                new KeyValuePair<TextBox, string>(@chongzhiweixin, "充值/微信"),
-                new KeyValuePair<TextBox, string>(@goodsprint, "商品打印窗口/打印")
+                new KeyValuePair<TextBox, string>(jiesuan, "主界面/结算"),
+                new KeyValuePair<TextBox, string>(add, "主界面/增加"),
+                new KeyValuePair<TextBox, string>(minus, "主界面/减少"),
+                new KeyValuePair<TextBox, string>(quantity, "主界面/数量"),
+                new KeyValuePair<TextBox, string>(delete, "主界面/删除"),
+                new KeyValuePair<TextBox, string>(discount, "主界面/折扣"),
+                new KeyValuePair<TextBox, string>(changeprice, "主界面/改价"),
+                new KeyValuePair<TextBox, string>(temporary, "主界面/挂单"),
+                new KeyValuePair<TextBox, string>(baddebt, "主界面/赊欠"),
+                new KeyValuePair<TextBox, string>(vipcard, "主界面/会员卡"),
+                new KeyValuePair<TextBox, string>(moreaction, "主界面/更多操作"),
+                new KeyValuePair<TextBox, string>(lastpage, "主界面/上一页"),
+                new KeyValuePair<TextBox, string>(nextpage, "主界面/下一页"),
+                new KeyValuePair<TextBox, string>(yifu, "结算窗口/已付"),
+                new KeyValuePair<TextBox, string>(huiyuan, "结算窗口/会员"),
+                new KeyValuePair<TextBox, string>(zhekou, "结算窗口/折扣"),
+                new KeyValuePair<TextBox, string>(moling, "结算窗口/抹零"),
+                new KeyValuePair<TextBox, string>(chedan, "结算窗口/撤单"),
+                new KeyValuePair<TextBox, string>(guadandelete, "挂单窗口/删除"),
+                new KeyValuePair<TextBox, string>(guadanok, "挂单窗口/确定"),
+                new KeyValuePair<TextBox, string>(huiyuankaread, "会员卡窗口/读卡"),
+                new KeyValuePair<TextBox, string>(huiyuankasearch, "会员卡窗口/查询"),
+                new KeyValuePair<TextBox, string>(huiyuankapay, "会员卡窗口/付款"),
+                new KeyValuePair<TextBox, string>(huiyuankaedit, "会员卡窗口/修改"),
+                new KeyValuePair<TextBox, string>(huiyuankanew, "会员卡窗口/新建"),
+                new KeyValuePair<TextBox, string>(chajiaoyi, "更多操作窗口/查交易"),
+                new KeyValuePair<TextBox, string>(shujutongbu, "更多操作窗口/数据同步"),
+                new KeyValuePair<TextBox, string>(zhengdantuikuan, "更多操作窗口/整单退款"),
+                new KeyValuePair<TextBox, string>(danpintuikuan, "更多操作窗口/单品退款"),
+                new KeyValuePair<TextBox, string>(shangpinxiaoshou, "更多操作窗口/商品销售"),
+                new KeyValuePair<TextBox, string>(jiaoban, "更多操作窗口/交班"),
+                new KeyValuePair<TextBox, string>(suoping, "更多操作窗口/锁屏"),
+                new KeyValuePair<TextBox, string>(dakaiqiangui, "更多操作窗口/打开钱柜"),
+                new KeyValuePair<TextBox, string>(xitongshezhi, "更多操作窗口/系统设置"),
+                new KeyValuePair<TextBox, string>(dingdanhexiao, "更多操作窗口/订单核销"),
+                new KeyValuePair<TextBox, string>(kuaijiejianset, "更多操作窗口/快捷键设置"),
+                new KeyValuePair<TextBox, string>(chajiaoyisearch, "查交易明细/搜索"),
+                new KeyValuePair<TextBox, string>(chajiaoyibuda, "查交易明细/补打小票"),
+                new KeyValuePair<TextBox, string>(chajiaoyicancel, "查交易明细/取消"),
+                new KeyValuePair<TextBox, string>(chajiaoyilast, "查交易明细/上一单"),
+                new KeyValuePair<TextBox, string>(chajiaoyinext, "查交易明细/下一单"),
+                new KeyValuePair<TextBox, string>(zhengdansearch, "整单退款窗口/搜索"),
+                new KeyValuePair<TextBox, string>(zhengdanlast, "整单退款窗口/上一单"),
+                new KeyValuePair<TextBox, string>(zhengdannext, "整单退款窗口/下一单"),
+                new KeyValuePair<TextBox, string>(zhengdanxianjin, "整单退款窗口/现金"),
+                new KeyValuePair<TextBox, string>(zhengdanweixin, "整单退款窗口/微信"),
+                new KeyValuePair<TextBox, string>(zhengdanalipay, "整单退款窗口/支付宝"),
+                new KeyValuePair<TextBox, string>(zhengdanvipcard, "整单退款窗口/会员卡"),
+                new KeyValuePair<TextBox, string>(jiaobanok, "交班锁屏窗口/交班确定"),
+                new KeyValuePair<TextBox, string>(clockok, "交班锁屏窗口/锁屏确定"),
+                new KeyValuePair<TextBox, string>(clockno, "交班锁屏窗口/锁屏取消"),
+                new KeyValuePair<TextBox, string>(hexiaosearch, "订单核销窗口/搜索"),
+                new KeyValuePair<TextBox, string>(hexiaosure, "订单核销窗口/确定"),
+                new KeyValuePair<TextBox, string>(chongzhixianjin, "充值/现金"),
+                new KeyValuePair<TextBox, string>(chongzhialipay, "充值/支付宝"),
+                new KeyValuePair<TextBox, string>(chongzhiweixin, "充值/微信"),
+                new KeyValuePair<TextBox, string>(goodsprint, "商品打印窗口/打印")
             };
             ConnectEvents();
             LoadKeys();
@@ -181,42 +181,42 @@ namespace VelnoFen
         }
 
         /// <summary>
-        /// 记下按下的键的名称（见 keyValueTotal）
+        /// 记下按下的键的名称（见 pressedKeyName）
         /// </summary>
         private void keyDown(object sender, KeyEventArgs e)
         {
             Key key = e.Key == Key.System ? e.SystemKey : e.Key;
             if (key >= Key.A && key <= Key.Z)
             {
-                keyValueTotal = key.ToString();
+                pressedKeyName = key.ToString();
             }
             else if (key >= Key.D0 && key <= Key.D9)
             {
-                keyValueTotal = (key - Key.D0).ToString();
+                pressedKeyName = (key - Key.D0).ToString();
             }
             else if (key >= Key.NumPad0 && key <= Key.NumPad9)
             {
-                keyValueTotal = (key - Key.NumPad0).ToString();
+                pressedKeyName = (key - Key.NumPad0).ToString();
             }
             else if (key >= Key.F1 && key <= Key.F24)
             {
-                keyValueTotal = key.ToString();
+                pressedKeyName = key.ToString();
             }
             else if (key == Key.Escape)
             {
-                keyValueTotal = "Esc";
+                pressedKeyName = "Esc";
             }
             else if (key == Key.LeftCtrl || key == Key.RightCtrl)
             {
-                keyValueTotal = "Ctrl";
+                pressedKeyName = "Ctrl";
             }
             else if (key == Key.LeftAlt || key == Key.RightAlt)
             {
-                keyValueTotal = "Alt";
+                pressedKeyName = "Alt";
             }
             else
             {
-                keyValueTotal = "";
+                pressedKeyName = "";
             }
         }
 
@@ -278,7 +278,7 @@ namespace VelnoFen
         {
             keyDown(sender, e);
             box.Text = "";
-            box.Text = keyValueTotal.ToString();
+            box.Text = pressedKeyName;
             box.SelectionStart = box.Text.Length;
         }
 
@@ -311,96 +311,96 @@ namespace VelnoFen
         }
 
         #region ConnectEvents 中其余各框的事件
-        private void jiesuan_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@jiesuan, sender, e); }
-        private void jiesuan_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@jiesuan); }
-        private void add_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@add, sender, e); }
-        private void add_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@add); }
-        private void minus_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@minus, sender, e); }
-        private void minus_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@minus); }
-        private void quantity_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@quantity, sender, e); }
-        private void quantity_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@quantity); }
-        private void delete_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@delete, sender, e); }
-        private void delete_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@delete); }
-        private void discount_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@discount, sender, e); }
-        private void discount_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@discount); }
-        private void changeprice_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@changeprice, sender, e); }
-        private void changeprice_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@changeprice); }
-        private void temporary_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@temporary, sender, e); }
-        private void temporary_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@temporary); }
-        private void baddebt_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@baddebt, sender, e); }
-        private void baddebt_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@baddebt); }
-        private void vipcard_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@vipcard, sender, e); }
-        private void vipcard_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@vipcard); }
-        private void moreaction_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@moreaction, sender, e); }
-        private void moreaction_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@moreaction); }
-        private void lastpage_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@lastpage, sender, e); }
-        private void lastpage_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@lastpage); }
-        private void nextpage_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@nextpage, sender, e); }
-        private void nextpage_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@nextpage); }
-        private void yifu_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@yifu, sender, e); }
-        private void yifu_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@yifu); }
-        private void huiyuan_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@huiyuan, sender, e); }
-        private void huiyuan_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@huiyuan); }
-        private void zhekou_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhekou, sender, e); }
-        private void zhekou_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhekou); }
-        private void moling_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@moling, sender, e); }
-        private void moling_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@moling); }
-        private void chedan_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chedan, sender, e); }
-        private void chedan_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chedan); }
-        private void guadandelete_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@guadandelete, sender, e); }
-        private void guadandelete_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@guadandelete); }
-        private void guadanok_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@guadanok, sender, e); }
-        private void suoping_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@suoping); }
-        private void dakaiqiangui_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@dakaiqiangui, sender, e); }
-        private void dakaiqiangui_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@dakaiqiangui); }
-        private void xitongshezhi_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@xitongshezhi, sender, e); }
-        private void xitongshezhi_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@xitongshezhi); }
-        private void dingdanhexiao_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@dingdanhexiao, sender, e); }
-        private void dingdanhexiao_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@dingdanhexiao); }
-        private void kuaijiejianset_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@kuaijiejianset, sender, e); }
-        private void kuaijiejianset_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@kuaijiejianset); }
-        private void chajiaoyisearch_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chajiaoyisearch, sender, e); }
-        private void chajiaoyisearch_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chajiaoyisearch); }
-        private void chajiaoyibuda_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chajiaoyibuda, sender, e); }
-        private void chajiaoyibuda_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chajiaoyibuda); }
-        private void chajiaoyicancel_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chajiaoyicancel, sender, e); }
-        private void chajiaoyicancel_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chajiaoyicancel); }
-        private void chajiaoyilast_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chajiaoyilast, sender, e); }
-        private void chajiaoyilast_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chajiaoyilast); }
-        private void chajiaoyinext_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chajiaoyinext, sender, e); }
-        private void chajiaoyinext_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chajiaoyinext); }
-        private void zhengdansearch_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhengdansearch, sender, e); }
-        private void zhengdansearch_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhengdansearch); }
-        private void zhengdanlast_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhengdanlast, sender, e); }
-        private void zhengdanlast_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhengdanlast); }
-        private void zhengdannext_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhengdannext, sender, e); }
-        private void zhengdannext_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhengdannext); }
-        private void zhengdanxianjin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhengdanxianjin, sender, e); }
-        private void zhengdanxianjin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhengdanxianjin); }
-        private void zhengdanweixin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhengdanweixin, sender, e); }
-        private void zhengdanweixin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhengdanweixin); }
-        private void zhengdanalipay_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhengdanalipay, sender, e); }
-        private void zhengdanalipay_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhengdanalipay); }
-        private void zhengdanvipcard_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@zhengdanvipcard, sender, e); }
-        private void zhengdanvipcard_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@zhengdanvipcard); }
-        private void jiaobanok_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@jiaobanok, sender, e); }
-        private void jiaobanok_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@jiaobanok); }
-        private void clockok_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@clockok, sender, e); }
-        private void clockok_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@clockok); }
-        private void clockno_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@clockno, sender, e); }
-        private void clockno_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@clockno); }
-        private void hexiaosearch_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@hexiaosearch, sender, e); }
-        private void hexiaosearch_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@hexiaosearch); }
-        private void hexiaosure_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@hexiaosure, sender, e); }
-        private void hexiaosure_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@hexiaosure); }
-        private void chongzhixianjin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chongzhixianjin, sender, e); }
-        private void chongzhixianjin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chongzhixianjin); }
-        private void chongzhialipay_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chongzhialipay, sender, e); }
-        private void chongzhialipay_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chongzhialipay); }
-        private void chongzhiweixin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@chongzhiweixin, sender, e); }
-        private void chongzhiweixin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@chongzhiweixin); }
-        private void goodsprint_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(@goodsprint, sender, e); }
-        private void goodsprint_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(@goodsprint); }
+        private void jiesuan_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(jiesuan, sender, e); }
+        private void jiesuan_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(jiesuan); }
+        private void add_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(add, sender, e); }
+        private void add_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(add); }
+        private void minus_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(minus, sender, e); }
+        private void minus_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(minus); }
+        private void quantity_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(quantity, sender, e); }
+        private void quantity_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(quantity); }
+        private void delete_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(delete, sender, e); }
+        private void delete_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(delete); }
+        private void discount_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(discount, sender, e); }
+        private void discount_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(discount); }
+        private void changeprice_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(changeprice, sender, e); }
+        private void changeprice_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(changeprice); }
+        private void temporary_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(temporary, sender, e); }
+        private void temporary_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(temporary); }
+        private void baddebt_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(baddebt, sender, e); }
+        private void baddebt_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(baddebt); }
+        private void vipcard_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(vipcard, sender, e); }
+        private void vipcard_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(vipcard); }
+        private void moreaction_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(moreaction, sender, e); }
+        private void moreaction_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(moreaction); }
+        private void lastpage_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(lastpage, sender, e); }
+        private void lastpage_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(lastpage); }
+        private void nextpage_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(nextpage, sender, e); }
+        private void nextpage_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(nextpage); }
+        private void yifu_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(yifu, sender, e); }
+        private void yifu_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(yifu); }
+        private void huiyuan_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(huiyuan, sender, e); }
+        private void huiyuan_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(huiyuan); }
+        private void zhekou_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhekou, sender, e); }
+        private void zhekou_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhekou); }
+        private void moling_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(moling, sender, e); }
+        private void moling_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(moling); }
+        private void chedan_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chedan, sender, e); }
+        private void chedan_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chedan); }
+        private void guadandelete_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(guadandelete, sender, e); }
+        private void guadandelete_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(guadandelete); }
+        private void guadanok_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(guadanok, sender, e); }
+        private void suoping_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(suoping); }
+        private void dakaiqiangui_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(dakaiqiangui, sender, e); }
+        private void dakaiqiangui_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(dakaiqiangui); }
+        private void xitongshezhi_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(xitongshezhi, sender, e); }
+        private void xitongshezhi_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(xitongshezhi); }
+        private void dingdanhexiao_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(dingdanhexiao, sender, e); }
+        private void dingdanhexiao_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(dingdanhexiao); }
+        private void kuaijiejianset_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(kuaijiejianset, sender, e); }
+        private void kuaijiejianset_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(kuaijiejianset); }
+        private void chajiaoyisearch_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chajiaoyisearch, sender, e); }
+        private void chajiaoyisearch_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chajiaoyisearch); }
+        private void chajiaoyibuda_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chajiaoyibuda, sender, e); }
+        private void chajiaoyibuda_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chajiaoyibuda); }
+        private void chajiaoyicancel_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chajiaoyicancel, sender, e); }
+        private void chajiaoyicancel_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chajiaoyicancel); }
+        private void chajiaoyilast_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chajiaoyilast, sender, e); }
+        private void chajiaoyilast_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chajiaoyilast); }
+        private void chajiaoyinext_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chajiaoyinext, sender, e); }
+        private void chajiaoyinext_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chajiaoyinext); }
+        private void zhengdansearch_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhengdansearch, sender, e); }
+        private void zhengdansearch_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhengdansearch); }
+        private void zhengdanlast_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhengdanlast, sender, e); }
+        private void zhengdanlast_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhengdanlast); }
+        private void zhengdannext_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhengdannext, sender, e); }
+        private void zhengdannext_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhengdannext); }
+        private void zhengdanxianjin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhengdanxianjin, sender, e); }
+        private void zhengdanxianjin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhengdanxianjin); }
+        private void zhengdanweixin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhengdanweixin, sender, e); }
+        private void zhengdanweixin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhengdanweixin); }
+        private void zhengdanalipay_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhengdanalipay, sender, e); }
+        private void zhengdanalipay_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhengdanalipay); }
+        private void zhengdanvipcard_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(zhengdanvipcard, sender, e); }
+        private void zhengdanvipcard_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(zhengdanvipcard); }
+        private void jiaobanok_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(jiaobanok, sender, e); }
+        private void jiaobanok_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(jiaobanok); }
+        private void clockok_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(clockok, sender, e); }
+        private void clockok_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(clockok); }
+        private void clockno_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(clockno, sender, e); }
+        private void clockno_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(clockno); }
+        private void hexiaosearch_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(hexiaosearch, sender, e); }
+        private void hexiaosearch_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(hexiaosearch); }
+        private void hexiaosure_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(hexiaosure, sender, e); }
+        private void hexiaosure_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(hexiaosure); }
+        private void chongzhixianjin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chongzhixianjin, sender, e); }
+        private void chongzhixianjin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chongzhixianjin); }
+        private void chongzhialipay_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chongzhialipay, sender, e); }
+        private void chongzhialipay_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chongzhialipay); }
+        private void chongzhiweixin_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(chongzhiweixin, sender, e); }
+        private void chongzhiweixin_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(chongzhiweixin); }
+        private void goodsprint_KeyDown(object sender, KeyEventArgs e) { ShortcutKeyDown(goodsprint, sender, e); }
+        private void goodsprint_TextChanged(object sender, TextChangedEventArgs e) { ShortcutTextChanged(goodsprint); }
         #endregion
     }
 }

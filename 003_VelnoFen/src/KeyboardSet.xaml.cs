@@ -55,20 +55,20 @@ namespace VelnoFen
 
         /// <summary>
         /// Handles a key press in this box. The shared keyDown helper runs first, and the box is
-        /// then refilled from keyValueTotal, so the box shows what that helper produced rather than
+        /// then refilled from pressedKeyName, so the box shows what that helper produced rather than
         /// the typed character.
         /// </summary>
         private void huiyuankaread_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             // This must run before the box is rewritten, because the lines below read
-            // keyValueTotal after this call.
+            // pressedKeyName after this call.
             keyDown(sender, e);
 
             // Clearing first means TextChanged fires once with empty text and then once with the
             // new value. So the filter always checks the full new value, not an edit of the old
             // one.
             huiyuankaread.Text = "";
-            huiyuankaread.Text = keyValueTotal.ToString();
+            huiyuankaread.Text = pressedKeyName;
             // The caret is moved to the end so that a character typed next is appended. That
             // produces the two-character text the TextChanged filter reduces to its last
             // character.
@@ -108,14 +108,14 @@ namespace VelnoFen
 
         /// <summary>
         /// Same sequence as the other KeyDown handlers: the helper, then a clear, then a refill
-        /// from keyValueTotal, then the caret to the end.
+        /// from pressedKeyName, then the caret to the end.
         /// </summary>
         private void huiyuankasearch_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             keyDown(sender, e);
 
             huiyuankasearch.Text = "";
-            huiyuankasearch.Text = keyValueTotal.ToString();
+            huiyuankasearch.Text = pressedKeyName;
             huiyuankasearch.SelectionStart = huiyuankasearch.Text.Length;
         }
 
@@ -148,7 +148,7 @@ namespace VelnoFen
         }
 
         /// <summary>
-        /// The box is rewritten from keyValueTotal only after keyDown has run.
+        /// The box is rewritten from pressedKeyName only after keyDown has run.
         /// </summary>
         private void huiyuankapay_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
@@ -156,7 +156,7 @@ namespace VelnoFen
 
             // The clear makes TextChanged see empty text before the new value.
             huiyuankapay.Text = "";
-            huiyuankapay.Text = keyValueTotal.ToString();
+            huiyuankapay.Text = pressedKeyName;
             huiyuankapay.SelectionStart = huiyuankapay.Text.Length;
         }
 
@@ -195,7 +195,7 @@ namespace VelnoFen
             keyDown(sender, e);
 
             huiyuankaedit.Text = "";
-            huiyuankaedit.Text = keyValueTotal.ToString();
+            huiyuankaedit.Text = pressedKeyName;
             huiyuankaedit.SelectionStart = huiyuankaedit.Text.Length;
         }
 
@@ -234,7 +234,7 @@ namespace VelnoFen
             keyDown(sender, e);
 
             huiyuankanew.Text = "";
-            huiyuankanew.Text = keyValueTotal.ToString();
+            huiyuankanew.Text = pressedKeyName;
             huiyuankanew.SelectionStart = huiyuankanew.Text.Length;
         }
 
@@ -272,7 +272,7 @@ namespace VelnoFen
             keyDown(sender, e);
 
             chajiaoyi.Text = "";
-            chajiaoyi.Text = keyValueTotal.ToString();
+            chajiaoyi.Text = pressedKeyName;
             chajiaoyi.SelectionStart = chajiaoyi.Text.Length;
         }
 
@@ -308,7 +308,7 @@ namespace VelnoFen
         {
             keyDown(sender, e);
             shujutongbu.Text = "";
-            shujutongbu.Text = keyValueTotal.ToString();
+            shujutongbu.Text = pressedKeyName;
             shujutongbu.SelectionStart = shujutongbu.Text.Length;
         }
 
@@ -346,7 +346,7 @@ namespace VelnoFen
             keyDown(sender, e);
 
             zhengdantuikuan.Text = "";
-            zhengdantuikuan.Text = keyValueTotal.ToString();
+            zhengdantuikuan.Text = pressedKeyName;
             zhengdantuikuan.SelectionStart = zhengdantuikuan.Text.Length;
         }
 
@@ -384,7 +384,7 @@ namespace VelnoFen
             keyDown(sender, e);
 
             danpintuikuan.Text = "";
-            danpintuikuan.Text = keyValueTotal.ToString();
+            danpintuikuan.Text = pressedKeyName;
             danpintuikuan.SelectionStart = danpintuikuan.Text.Length;
         }
 
@@ -422,7 +422,7 @@ namespace VelnoFen
             keyDown(sender, e);
 
             shangpinxiaoshou.Text = "";
-            shangpinxiaoshou.Text = keyValueTotal.ToString();
+            shangpinxiaoshou.Text = pressedKeyName;
             shangpinxiaoshou.SelectionStart = shangpinxiaoshou.Text.Length;
         }
 
@@ -460,7 +460,7 @@ namespace VelnoFen
             keyDown(sender, e);
 
             jiaoban.Text = "";
-            jiaoban.Text = keyValueTotal.ToString();
+            jiaoban.Text = pressedKeyName;
             jiaoban.SelectionStart = jiaoban.Text.Length;
         }
 
@@ -491,14 +491,14 @@ namespace VelnoFen
 
         /// <summary>
         /// Same KeyDown sequence: keyDown runs first, then the box is cleared and refilled from
-        /// keyValueTotal, with the caret placed at the end.
+        /// pressedKeyName, with the caret placed at the end.
         /// </summary>
         private void suoping_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
             keyDown(sender, e);
 
             suoping.Text = "";
-            suoping.Text = keyValueTotal.ToString();
+            suoping.Text = pressedKeyName;
             suoping.SelectionStart = suoping.Text.Length;
         }
         #endregion

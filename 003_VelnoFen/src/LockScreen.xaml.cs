@@ -72,7 +72,7 @@ namespace VelnoFen
         //密码框确认登入事件
         private void password_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key.ToString().Equals("Return"))
+            if (e.Key == Key.Return)
             {
                 KeyboardStart.IsOpen = false;
             }

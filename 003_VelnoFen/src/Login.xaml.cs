@@ -45,7 +45,7 @@ namespace VelnoFen
         {
             VelnoFen.BLL.SysParms sp = new VelnoFen.BLL.SysParms();
             string value;
-            string asd;
+            string posExtension;
 
             try
             {
@@ -58,14 +58,14 @@ namespace VelnoFen
             }
             try
             {
-                asd = sp.GetModel("is_pos_extension").KeyValue;
+                posExtension = sp.GetModel("is_pos_extension").KeyValue;
 
             }
             catch (Exception)
             {
-                asd = "";
+                posExtension = "";
             }
-            if(asd=="1" )
+            if(posExtension=="1" )
             {
                 if (value == "")
                 {
@@ -100,7 +100,7 @@ namespace VelnoFen
             Application.Current.Shutdown();
         }
 
-        private void bgMeet_DoWork(object sender, DoWorkEventArgs e)
+        private void bgLogin_DoWork(object sender, DoWorkEventArgs e)
         {
             String name = "";
             String pwd = "";
@@ -138,8 +138,7 @@ namespace VelnoFen
             {
                 VelnoFen.BLL.Operators bll = new VelnoFen.BLL.Operators();
                 VelnoFen.BLL.SysParms sm = new VelnoFen.BLL.SysParms();
-                VelnoFen.Model.SysParms sp = new VelnoFen.Model.SysParms();
-                sp = sm.GetModel("seller_id");
+                VelnoFen.Model.SysParms sp = sm.GetModel("seller_id");
                 if (sp == null)
                 {
 
@@ -149,7 +148,7 @@ namespace VelnoFen
                 else
                 {
                     string pwdSign = Common.StaticFunction.resetPwd(password, sp.KeyValue); //重制密码算法
-                    string check = Common.StaticFunction.MD5Pwd(password);
+                    string pwdMd5 = Common.StaticFunction.MD5Pwd(password);
 
                     VelnoFen.Model.SysParms shopid = sm.GetModel("shop_id");
                     VelnoFen.Model.SysParms access_token = sm.GetModel("access_token");
@@ -166,10 +165,10 @@ namespace VelnoFen
                     Application.Current.Properties.Add("access_token", access_token.KeyValue);
                     Application.Current.Properties.Add("machine_no", machine_no.KeyValue);
 
-                    int NubmerCount = bll.GetRecordCount(" Code='" + SqlQuote(username) + "' and Password='" + SqlQuote(pwdSign) + "' and TenantId=" + sp.KeyValue + " and BranchId=" + shopid.KeyValue);
+                    int matchCount = bll.GetRecordCount(" Code='" + SqlQuote(username) + "' and Password='" + SqlQuote(pwdSign) + "' and TenantId=" + sp.KeyValue + " and BranchId=" + shopid.KeyValue);
 
                     //本地登录判断
-                    if (!(NubmerCount == 1))
+                    if (!(matchCount == 1))
                     {
                         //判断当前是否可以访问线上
                         if (StaticFunction.ZXPing())
@@ -182,7 +181,7 @@ namespace VelnoFen
                                 strBuilder.Clear();
 
                                 strBuilder.Append("username=" + username);
-                                strBuilder.Append("&password=" + check);
+                                strBuilder.Append("&password=" + pwdMd5);
                                 strBuilder.Append("&machinecode=" + StaticFunction.GetMachineCode());//机器码
 
                                 string rst = StaticFunction.Request_WebClient(url, strBuilder.ToString(), Encoding.UTF8, access_token.KeyValue);
@@ -293,10 +292,10 @@ namespace VelnoFen
                     else
                     {
 
-                        VelnoFen.Model.Operators asd = bll.GetModelList(" code='" + SqlQuote(username) + "' and TenantId=" + Application.Current.Properties["seller_id"].ToString())[0];
+                        VelnoFen.Model.Operators localOperator = bll.GetModelList(" code='" + SqlQuote(username) + "' and TenantId=" + Application.Current.Properties["seller_id"].ToString())[0];
                         Application.Current.Properties.Add("username", username);
                         Application.Current.Properties.Add("password", password);
-                        Application.Current.Properties.Add("user_id", asd.Id);
+                        Application.Current.Properties.Add("user_id", localOperator.Id);
                     }
                 }
 
@@ -304,7 +303,7 @@ namespace VelnoFen
 
         }
 
-        private void bgMeet_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void bgLogin_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (TouchScreenKeyboard._InstanceObject != null)
             {
@@ -329,8 +328,8 @@ namespace VelnoFen
                         tmr.Start();
                     }
 
-                    List<string> a = Utilities.Read().Distinct().ToList<string>();
-                    if (!a.Contains(username.Text))
+                    List<string> userNames = Utilities.Read().Distinct().ToList<string>();
+                    if (!userNames.Contains(username.Text))
                     {
                         Utilities.Write(username.Text);
                     }
@@ -342,11 +341,11 @@ namespace VelnoFen
         private void login_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
 
-            BackgroundWorker bgMeet = new BackgroundWorker();
-            bgMeet.WorkerReportsProgress = true;
-            bgMeet.DoWork += new DoWorkEventHandler(bgMeet_DoWork);
-            bgMeet.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgMeet_RunWorkerCompleted);
-            bgMeet.RunWorkerAsync();
+            BackgroundWorker bgLogin = new BackgroundWorker();
+            bgLogin.WorkerReportsProgress = true;
+            bgLogin.DoWork += new DoWorkEventHandler(bgLogin_DoWork);
+            bgLogin.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgLogin_RunWorkerCompleted);
+            bgLogin.RunWorkerAsync();
         }
 
         private void keyboard_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -369,12 +368,12 @@ namespace VelnoFen
         public void SetUserName()
         {
             this.usernmaelistitem.Items.Clear();
-            List<string> a = Utilities.Read().Distinct().ToList<string>();
-            for (int i = 0; i <= a.Count - 1; i++)
+            List<string> userNames = Utilities.Read().Distinct().ToList<string>();
+            for (int i = 0; i <= userNames.Count - 1; i++)
             {
-                if (a[i] != null && a[i] != "")
+                if (userNames[i] != null && userNames[i] != "")
                 {
-                    this.usernmaelistitem.Items.Add(a[i]);
+                    this.usernmaelistitem.Items.Add(userNames[i]);
 
                 }
 
@@ -392,15 +391,11 @@ namespace VelnoFen
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-
-            VelnoFen.BLL.SysParms bll = new VelnoFen.BLL.SysParms();
-
-
         }
 
         private void password_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key.ToString().Equals("Return"))
+            if (e.Key == Key.Return)
             {
                 login_MouseLeftButtonDown(null, null);
             }

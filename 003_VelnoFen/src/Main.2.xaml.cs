@@ -37,7 +37,7 @@ namespace VelnoFen
         public int refundGoods = 0;
         public string cardmoneybalance = "0";
         public string tempcardno = "0";
-        public string routeClient = "";
+        public string serverReply = "";
         /// <summary>
         /// 1 为已输入会员卡：商品取会员价，单据 Scheme 记 1
         /// </summary>
@@ -219,7 +219,7 @@ namespace VelnoFen
                 em.TextPrice = price;
                 em.ImgPath = GoodsImage(imagePath, flagimg);
                 em.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
-                em.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF"));
+                em.Background = new SolidColorBrush(Colors.White);
                 em.Foreground = new SolidColorBrush(Colors.Black);
                 em.Margin = new Thickness(0, 0, 5, 5);
                 em.Click += new RoutedEventHandler(Btn_goods_Click);
@@ -730,7 +730,7 @@ namespace VelnoFen
                 {
                     return;
                 }
-                string mobile = ((JsonData)obj["returnData"]["mobile"]).ToString();
+                string mobile = obj["returnData"]["mobile"].ToString();
                 if (mobile.Length == 0)
                 {
                     return;
@@ -809,13 +809,13 @@ namespace VelnoFen
                 else
                 {
                     Model.SysParms codeurl = bllpar.GetModel("two_dimension_code_url");
-                    string ww = codeurl == null ? "" : AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + codeurl.KeyValue + ".jpg";
-                    if (ww == "" || !File.Exists(ww))
+                    string qrImagePath = codeurl == null ? "" : AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + codeurl.KeyValue + ".jpg";
+                    if (qrImagePath == "" || !File.Exists(qrImagePath))
                     {
                         e.Cancel = true;
                         return;
                     }
-                    Orders.PrintImage(e, ww, 0);
+                    Orders.PrintImage(e, qrImagePath, 0);
                 }
                 Orders.SetText(sb);
                 // 二维码缩放在 150×150 以内，文字从 150 开始

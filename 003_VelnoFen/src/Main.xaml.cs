@@ -65,7 +65,7 @@ namespace VelnoFen
                         {
                             for (int i = 0; i < PayInfo.payMoneys.Count; i++)
                             {
-                                // Card and Card2 entries both charge the stored value card here.
+                                // Card and SNPay entries both charge the stored value card here.
                                 // Other entries are only recorded below.
                                 if (PayInfo.payMoneys[i].PayType == PayType.Card || PayInfo.payMoneys[i].PayType == PayType.SNPay)
                                 {
@@ -85,25 +85,25 @@ namespace VelnoFen
                                         // The body is "user_id=..." followed by the "&"-prefixed
                                         // fields above. The fields must keep their leading "&" or
                                         // the first one merges into user_id.
-                                        routeClient = Common.StaticFunction.Request_WebClient(url, "user_id=" + Application.Current.Properties["user_id"].ToString() + sb, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());                                      
-                                        obj = JsonMapper.ToObject(routeClient);
+                                        serverReply = Common.StaticFunction.Request_WebClient(url, "user_id=" + Application.Current.Properties["user_id"].ToString() + sb, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());                                      
+                                        obj = JsonMapper.ToObject(serverReply);
                                         // A returnState other than "1" shows the server's error
                                         // and leaves the method. Nothing is saved and no receipt
                                         // prints, and card entries already debited earlier in this
                                         // loop stay debited.
-                                        if (((JsonData)obj["returnState"]).ToString() == "1")
+                                        if (obj["returnState"].ToString() == "1")
                                         {
                                             // When memcard_money is absent, the balance stays as
                                             // the last card's value, or "0", which suppresses the
                                             // card block on the receipt.
-                                            if ((JsonData)obj["returnData"]["memcard_money"] != null)
+                                            if (obj["returnData"]["memcard_money"] != null)
                                             {
-                                                cardmoneybalance = ((JsonData)obj["returnData"]["memcard_money"]).ToString();
+                                                cardmoneybalance = obj["returnData"]["memcard_money"].ToString();
                                             }
                                         }
                                         else
                                         {
-                                            System.Windows.MessageBox.Show(((JsonData)obj["returnData"]["error_msg"]).ToString());
+                                            System.Windows.MessageBox.Show(obj["returnData"]["error_msg"].ToString());
                                             return;
                                         }
                                     }catch (Exception ex)
@@ -152,7 +152,7 @@ namespace VelnoFen
                                                     Model.SysParms cardconsume_status = bllsys.GetModel("sms_card_consume_status");//SysParm 表里面的Key
 
                                                     //必填:待发送手机号。支持以逗号分隔的形式进行批量调用，批量上限为1000个手机号码,批量调用相对于单条调用及时性稍有延迟,验证码类型的短信推荐使用单条调用的方式
-                                                    request.PhoneNumbers = ((JsonData)obj["returnData"]["mobile"]).ToString();
+                                                    request.PhoneNumbers = obj["returnData"]["mobile"].ToString();
                                                     // An empty mobile string from the server means no
                                                     // text is sent.
                                                     if (request.PhoneNumbers.Length > 0)
@@ -180,8 +180,7 @@ namespace VelnoFen
                                                                 // balance after its own charge.
                                                                 dic.Add("remainingsum", cardmoneybalance);
 
-                                                                string sendjson = JsonMapper.ToJson(dic);
-                                                                request.TemplateParam = sendjson;
+                                                                                                                                request.TemplateParam = JsonMapper.ToJson(dic);
 
                                                                 //可选:outId为提供给业务方扩展字段,最终在短信回执消息中将此值带回给调用者
                                                                 request.OutId = PayInfo.payMoneys[i].CardNo;
@@ -328,7 +327,7 @@ namespace VelnoFen
                             tempoffpayflow.PaymentCode = PayInfo.payMoneys[i].PayType.ToString();
                             // For "Other", the stored code is the entry's own PayCode instead of
                             // the enum name. The remark is kept in Memo as well.
-                            if (PayInfo.payMoneys[i].PayType.ToString() == "Other")
+                            if (PayInfo.payMoneys[i].PayType == PayType.Other)
                             {
                                 tempoffpayflow.PaymentCode = PayInfo.payMoneys[i].PayCode.ToString();//支付方式Id                                                                           
                             }
@@ -342,7 +341,7 @@ namespace VelnoFen
                             tempoffpayflow.PayScore = 0;
                             tempoffpayflow.PayCardNo = PayInfo.payMoneys[i].CardNo;
                             tempoffpayflow.ChgAmount = 0;
-                            if (PayInfo.payMoneys[i].PayType.ToString() == "Other")
+                            if (PayInfo.payMoneys[i].PayType == PayType.Other)
                             {
                                 tempoffpayflow.Memo = PayInfo.payMoneys[i].Remark;
                             }
@@ -398,9 +397,9 @@ namespace VelnoFen
                         order.pay_info = tempInfo;
                         order.user_id = Application.Current.Properties["user_id"].ToString();
 
-                        // routeClient is reused as a scratch string. After the request it holds
+                        // serverReply is reused as a scratch string. After the request it holds
                         // the bill number.
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         displayCustomer("clear");
                         heji.Text = "0";
                         this.Opacity = 1;
@@ -505,7 +504,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            tempbillbll.Add(temporder);
                         }
                         orderClass order = new orderClass();
                         order.customer_id = 0;
@@ -526,7 +525,7 @@ namespace VelnoFen
                         tempInfo.Add(item1);
                         order.pay_info = tempInfo;
                         order.user_id = Application.Current.Properties["user_id"].ToString();
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         displayCustomer("clear");
                         heji.Text = "0";
                         this.Opacity = 1;
@@ -617,7 +616,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            tempbillbll.Add(temporder);
                         }
                         orderClass order = new orderClass();
                         order.customer_id = 0;
@@ -634,7 +633,7 @@ namespace VelnoFen
                         tempInfo.Add(item1);
                         order.pay_info = tempInfo;
                         order.user_id = Application.Current.Properties["user_id"].ToString();
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         heji.Text = "0";
                         this.Opacity = 1;
                         displayCustomer("clear");
@@ -725,7 +724,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            tempbillbll.Add(temporder);
                         }
                         orderClass order = new orderClass();
                         order.customer_id = 0;
@@ -743,7 +742,7 @@ namespace VelnoFen
                         order.pay_info = tempInfo;
                         order.user_id = Application.Current.Properties["user_id"].ToString();
                       
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         heji.Text = "0";
                         this.Opacity = 1;
                         displayCustomer("clear");
@@ -833,7 +832,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            tempbillbll.Add(temporder);
                         }
                         orderClass order = new orderClass();
                         order.customer_id = 0;
@@ -850,7 +849,7 @@ namespace VelnoFen
                         tempInfo.Add(item1);
                         order.pay_info = tempInfo;
                         order.user_id = Application.Current.Properties["user_id"].ToString();
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         heji.Text = "0";
                         this.Opacity = 1;
                         displayCustomer("clear");
@@ -874,18 +873,18 @@ namespace VelnoFen
                             sb.Append("&member_card=" + PayInfo.payMoneys[0].CardNo);
                             sb.Append("&order_id=" + this.orderno.Content.ToString());
                             sb.Append("&pay_price=" + PayInfo.shishou);
-                            routeClient = Common.StaticFunction.Request_WebClient(url, "user_id=" + Application.Current.Properties["user_id"].ToString() + sb, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
-                            obj = JsonMapper.ToObject(routeClient);
-                            if (((JsonData)obj["returnState"]).ToString() == "1")
+                            serverReply = Common.StaticFunction.Request_WebClient(url, "user_id=" + Application.Current.Properties["user_id"].ToString() + sb, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                            obj = JsonMapper.ToObject(serverReply);
+                            if (obj["returnState"].ToString() == "1")
                             {
-                                if ((JsonData)obj["returnData"]["memcard_money"] != null)
+                                if (obj["returnData"]["memcard_money"] != null)
                                 {
-                                    cardmoneybalance = ((JsonData)obj["returnData"]["memcard_money"]).ToString();
+                                    cardmoneybalance = obj["returnData"]["memcard_money"].ToString();
                                 }
                             }
                             else
                             {
-                                System.Windows.MessageBox.Show(((JsonData)obj["returnData"]["error_msg"]).ToString());
+                                System.Windows.MessageBox.Show(obj["returnData"]["error_msg"].ToString());
                                 return;
                             }
                         }
@@ -1020,14 +1019,14 @@ namespace VelnoFen
                                 payInfo item2 = new payInfo();
                                 // Change is sent as a negative entry. For example, change 5.00
                                 // becomes pay_price -5.00.
-                                item2.pay_price = -decimal.Parse(temporder.ZhaoLing.ToString());
+                                item2.pay_price = -temporder.ZhaoLing;
                                 item2.pay_type = item1.pay_type;
                                 tempInfo.Add(item2);
                             }
                             else
                             {
                                 payInfo item2 = new payInfo();
-                                item2.pay_price = -decimal.Parse(temporder.ZhaoLing.ToString());
+                                item2.pay_price = -temporder.ZhaoLing;
                                 item2.pay_type = 0;
                                 tempInfo.Add(item2);
                             }
@@ -1042,15 +1041,15 @@ namespace VelnoFen
                                 string orderjson = JsonMapper.ToJson(order);
                                 sb.Clear();
                                 sb.Append("&data=" + orderjson);
-                                routeClient = Common.StaticFunction.Request_WebClient(url, "vipprice=" + vipprice + sb + "&create_time=" + temporder.addTime, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
-                                JsonData obj = JsonMapper.ToObject(routeClient);
-                                if (((JsonData)obj["returnState"]).ToString() == "1")
+                                serverReply = Common.StaticFunction.Request_WebClient(url, "vipprice=" + vipprice + sb + "&create_time=" + temporder.addTime, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                                JsonData obj = JsonMapper.ToObject(serverReply);
+                                if (obj["returnState"].ToString() == "1")
                                 {
                                     try
                                     {
-                                        if ((JsonData)obj["returnData"]["memcard_money"] != null)
+                                        if (obj["returnData"]["memcard_money"] != null)
                                         {
-                                            cardmoneybalance = ((JsonData)obj["returnData"]["memcard_money"]).ToString();
+                                            cardmoneybalance = obj["returnData"]["memcard_money"].ToString();
                                         }
                                         temporder.MemberCode = cardmoneybalance;
                                         temporder.IsSaving = "Y";
@@ -1070,9 +1069,9 @@ namespace VelnoFen
                         }
                         else
                         {
-                            routeClient = "";
+                            serverReply = "";
                         }
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         long cardno = Int64.Parse(PayInfo.payMoneys[0].CardNo);
                         BLL.MemberCardRecord tempcardrecordbll = new BLL.MemberCardRecord();
                         Model.MemberCardRecord tempcardrecord = new Model.MemberCardRecord();
@@ -1205,14 +1204,14 @@ namespace VelnoFen
                             if (temporder.SourceBillNo.Length > 3)
                             {
                                 payInfo item2 = new payInfo();
-                                item2.pay_price = -decimal.Parse(temporder.ZhaoLing.ToString());
+                                item2.pay_price = -temporder.ZhaoLing;
                                 item2.pay_type = item1.pay_type;
                                 tempInfo.Add(item2);
                             }
                             else
                             {
                                 payInfo item2 = new payInfo();
-                                item2.pay_price = -decimal.Parse(temporder.ZhaoLing.ToString());
+                                item2.pay_price = -temporder.ZhaoLing;
                                 item2.pay_type = 0;
                                 tempInfo.Add(item2);
                             }
@@ -1232,15 +1231,15 @@ namespace VelnoFen
                             sb.Append("&data=" + orderjson);
                             // create_time is the bill's local time, formatted with the current
                             // culture.
-                            routeClient = Common.StaticFunction.Request_WebClient(url, "vipprice=" + vipprice + sb + "&create_time=" + temporder.addTime, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
-                            JsonData obj = JsonMapper.ToObject(routeClient);
+                            serverReply = Common.StaticFunction.Request_WebClient(url, "vipprice=" + vipprice + sb + "&create_time=" + temporder.addTime, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                            JsonData obj = JsonMapper.ToObject(serverReply);
                             // The balance and the text message both depend on a successful upload.
                             // An offline sale shows no balance on the receipt.
-                            if (((JsonData)obj["returnState"]).ToString() == "1")
+                            if (obj["returnState"].ToString() == "1")
                             {
-                                if ((JsonData)obj["returnData"]["memcard_money"] != null)
+                                if (obj["returnData"]["memcard_money"] != null)
                                 {
-                                    cardmoneybalance = ((JsonData)obj["returnData"]["memcard_money"]).ToString();
+                                    cardmoneybalance = obj["returnData"]["memcard_money"].ToString();
                                 }
                                 temporder.MemberCode = cardmoneybalance;
                                 temporder.IsSaving = "Y";
@@ -1271,7 +1270,7 @@ namespace VelnoFen
                                             {
                                                 Model.SysParms cardconsume_sn = bllsys.GetModel("sms_card_consume_sn");//SysParm 表里面的Key
                                                 Model.SysParms cardconsume_status = bllsys.GetModel("sms_card_consume_status");//SysParm 表里面的Key
-                                                request.PhoneNumbers = ((JsonData)obj["returnData"]["mobile"]).ToString();
+                                                request.PhoneNumbers = obj["returnData"]["mobile"].ToString();
                                                 if (request.PhoneNumbers.Length > 0 && cardconsume_sn != null && cardconsume_status != null)
                                                 {
                                                     if (cardconsume_status.KeyValue == "1" && cardconsume_sn.KeyValue != "")
@@ -1283,8 +1282,7 @@ namespace VelnoFen
                                                         dic.Add("cardnum", item1.member_card.ToString());
                                                         dic.Add("monetary", temporder.SaleMoney.ToString());
                                                         dic.Add("remainingsum", cardmoneybalance);
-                                                        string sendjson = JsonMapper.ToJson(dic);
-                                                        request.TemplateParam = sendjson;
+                                                                                                                request.TemplateParam = JsonMapper.ToJson(dic);
                                                         request.OutId = item1.member_card.ToString();
                                                         SendSmsResponse sendSmsResponse = acsClient.GetAcsResponse<SendSmsResponse>(request);
                                                         if (sendSmsResponse.Message != "OK") LogHelper.WriteLog(sendSmsResponse.Message);
@@ -1306,9 +1304,9 @@ namespace VelnoFen
                         }
                         else
                         {
-                            routeClient = "";
+                            serverReply = "";
                         }
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         long cardno = Int64.Parse(PayInfo.payMoneys[0].CardNo);
                         BLL.MemberCardRecord tempcardrecordbll = new BLL.MemberCardRecord();
                         Model.MemberCardRecord tempcardrecord = new Model.MemberCardRecord();
@@ -1409,7 +1407,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            tempbillbll.Add(temporder);
                         }
                         heji.Text = "0";
                         orderClass order = new orderClass();
@@ -1427,7 +1425,7 @@ namespace VelnoFen
                         tempInfo.Add(item1);
                         order.pay_info = tempInfo;
                         order.user_id = Application.Current.Properties["user_id"].ToString();
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         displayCustomer("clear");
                     }
                 }
@@ -1516,7 +1514,7 @@ namespace VelnoFen
                         }
                         else
                         {
-                            Int32 bill = tempbillbll.Add(temporder);
+                            tempbillbll.Add(temporder);
                         }
                         heji.Text = "0";
                         orderClass order = new orderClass();
@@ -1534,7 +1532,7 @@ namespace VelnoFen
                         tempInfo.Add(item1);
                         order.pay_info = tempInfo;
                         order.user_id = Application.Current.Properties["user_id"].ToString();
-                        routeClient = temporder.BillNo;
+                        serverReply = temporder.BillNo;
                         displayCustomer("clear");
                     }
 
@@ -1571,16 +1569,11 @@ namespace VelnoFen
                 decimal print_oldprice = 0;
                 for (int i = 0; i < goodslistview.Items.Count; i++)
                 {
-                    decimal tempamount = 0;
-                    decimal tempprice = 0;
                     // Each line amount is rounded to 2 decimals before summing. For example, 3.333
                     // × 3 gives 10.00.
                     print_price = print_price + Math.Round(((Goodslist)goodslistview.Items[i]).SalePrice * ((Goodslist)goodslistview.Items[i]).Num, 2);
-                    tempamount = tempamount + ((Goodslist)goodslistview.Items[i]).Num;
-                    tempprice = tempprice + ((Goodslist)goodslistview.Items[i]).OriginalPrice;
                     // This is the original-price total, used only for the member savings lines.
-                    // tempamount and tempprice start at zero on each pass.
-                    print_oldprice = print_oldprice + (tempamount * tempprice);
+                    print_oldprice = print_oldprice + (((Goodslist)goodslistview.Items[i]).Num * ((Goodslist)goodslistview.Items[i]).OriginalPrice);
                     sbm.Append(string.Format("{0}\r\n", ((Goodslist)goodslistview.Items[i]).ShortName));
                     sbm.Append(string.Format("    {0}   {1}   {2}   {3}    {4}\r\n", ((Goodslist)goodslistview.Items[i]).OriginalPrice, ((Goodslist)goodslistview.Items[i]).SalePrice, ((Goodslist)goodslistview.Items[i]).Num, Math.Round(((Goodslist)goodslistview.Items[i]).SalePrice * ((Goodslist)goodslistview.Items[i]).Num, 2), ((Goodslist)goodslistview.Items[i]).ZheKou));
                 }
@@ -1697,7 +1690,7 @@ namespace VelnoFen
                 //获取秒单位的时间戳
                 long timestamp = (long)ts.TotalSeconds;
                 string machineno = Application.Current.Properties["machine_no"].ToString();
-                this.orderno.Content = machineno.ToString() + timestamp.ToString();
+                this.orderno.Content = machineno + timestamp.ToString();
                 goodslistview.Items.Clear();
                 // All per-customer state is reset so the next sale starts as a normal sale with no
                 // member.
@@ -1712,11 +1705,9 @@ namespace VelnoFen
                 #region
 
                 BLL.SaleFlows caimodel = new BLL.SaleFlows();
-                DataSet cai = new DataSet();
-                cai = caimodel.GetTopList();
+                DataSet cai = caimodel.GetTopList();
                 VelnoFen.BLL.SysParms bllsysparms = new VelnoFen.BLL.SysParms();
-                VelnoFen.Model.SysParms model = new VelnoFen.Model.SysParms();
-                model = bllsysparms.GetModel("DisplayImg");
+                VelnoFen.Model.SysParms model = bllsysparms.GetModel("DisplayImg");
                 bool flagimg = false;
                 if (model != null)
                 {
@@ -1789,7 +1780,7 @@ namespace VelnoFen
                             }
                             em.ImgPath = pstr;
                             em.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
-                            em.Background = new System.Windows.Media.SolidColorBrush((Color)ColorConverter.ConvertFromString("#FFFFFF"));
+                            em.Background = new System.Windows.Media.SolidColorBrush(Colors.White);
                             em.Foreground = new System.Windows.Media.SolidColorBrush(Colors.Black);
                             em.Margin = new Thickness(0, 0, 5, 5);
                             em.Click += new RoutedEventHandler(Btn_goods_Click);
@@ -1814,7 +1805,7 @@ namespace VelnoFen
                 //获取秒单位的时间戳
                 long timestamp = (long)ts.TotalSeconds;
                 string machineno = Application.Current.Properties["machine_no"].ToString();
-                this.orderno.Content = machineno.ToString() + timestamp.ToString();
+                this.orderno.Content = machineno + timestamp.ToString();
                 LogHelper.ErrorLog("订单打印异常", ex);
                 System.Windows.MessageBox.Show("订单打印异常");
             }

@@ -145,7 +145,7 @@ namespace VelnoFen
                             bodyfs.Append("&openid=" + openid);
                             bodyfs.Append("&shifu=" + shifu);
                             bodyfs.Append("&orderno=" + orderno);
-                            String resultfs = Common.StaticFunction.Request_WebClient(urlfs, "user_id=" + Application.Current.Properties["user_id"].ToString() + bodyfs, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                            Common.StaticFunction.Request_WebClient(urlfs, "user_id=" + Application.Current.Properties["user_id"].ToString() + bodyfs, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
                             // Returns straight after success so that later pairs are not checked
                             // and the order is not sent twice.
                             return;
@@ -194,7 +194,7 @@ namespace VelnoFen
             {
                 // Matching on the key name means only Enter triggers a payment; any exception on
                 // the way is logged, shown, and the payment code is cleared.
-                if (e.Key.ToString().Equals("Return"))
+                if (e.Key == Key.Return)
                 {
                     // Closes the floating keypad so it does not stay over the dialog while the
                     // payment request runs.
@@ -246,35 +246,34 @@ namespace VelnoFen
                     // For member cards the scanned payment code is sent to the server as order_id.
                     body.Append("&order_id=" + sn.Text.Trim());
                     body.Append("&shifu=" + shifu);
-                    string result3 = Common.StaticFunction.Request_WebClient(url, "user_id=" + Application.Current.Properties["user_id"].ToString() + body, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
-                    JsonData result_data3 = JsonMapper.ToObject(result3);
+                    string cardPayResult = Common.StaticFunction.Request_WebClient(url, "user_id=" + Application.Current.Properties["user_id"].ToString() + body, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                    JsonData cardPayJson = JsonMapper.ToObject(cardPayResult);
                     // A returnState other than "1" is always reported as insufficient balance,
                     // whatever the server's real reason was.
-                    if (result_data3["returnState"].ToString() == "1")
+                    if (cardPayJson["returnState"].ToString() == "1")
                     {
                         // Exactly one record must come back; zero or several are treated as a
                         // wrong payment code.
-                        if (result_data3["returnData"].Count == 1)
+                        if (cardPayJson["returnData"].Count == 1)
                         {
-                            long cardno = long.Parse(result_data3["returnData"][0]["member_card"].ToString());
+                            long cardno = long.Parse(cardPayJson["returnData"][0]["member_card"].ToString());
                             //更改会员卡的余额
                             VelnoFen.BLL.MemberCard bllMemberCard = new VelnoFen.BLL.MemberCard();
-                            VelnoFen.Model.MemberCard model = new Model.MemberCard();
-                            model = bllMemberCard.GetModel(cardno);
+                            VelnoFen.Model.MemberCard model = bllMemberCard.GetModel(cardno);
                             if (model != null)
                             {
                                 // Takes the balance off locally after the server accepts the card,
                                 // then writes a record of type 2 for the same amount.
                                 model.money = model.money - decimal.Parse(shifu);
-                                bool resultupdate = bllMemberCard.Update(model);
+                                bllMemberCard.Update(model);
                                 //记录日志
-                                VelnoFen.BLL.MemberCardRecord bll6 = new VelnoFen.BLL.MemberCardRecord();
-                                VelnoFen.Model.MemberCardRecord model6 = new Model.MemberCardRecord();
-                                model6.cardno = cardno;
-                                model6.money = decimal.Parse(shifu);
-                                model6.type = 2;
-                                model6.times = DateTime.Now;
-                                bll6.Add(model6);
+                                VelnoFen.BLL.MemberCardRecord bllRecord = new VelnoFen.BLL.MemberCardRecord();
+                                VelnoFen.Model.MemberCardRecord record = new Model.MemberCardRecord();
+                                record.cardno = cardno;
+                                record.money = decimal.Parse(shifu);
+                                record.type = 2;
+                                record.times = DateTime.Now;
+                                bllRecord.Add(record);
                             }
 
 

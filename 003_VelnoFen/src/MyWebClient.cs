@@ -9,12 +9,12 @@ namespace VelnoFen
     /// </summary>
     public class MyWebClient : System.Net.WebClient
     {
-        private int jl;
+        private int timeout;
         //超时时间(毫秒)
         public int Timeout
         {
-            get { return jl; }
-            set { jl = value; }
+            get { return timeout; }
+            set { timeout = value; }
         }
         public MyWebClient(int timeout)
         {

@@ -14,17 +14,17 @@ namespace VelnoFen
     {
         public delegate void ChangePayHandler(PayModel paymodel);
 
-        private ChangePayHandler bp;
+        private ChangePayHandler changePay;
 
         public event ChangePayHandler ChangePayEvent
         {
             add
             {
-                bp = (ChangePayHandler)Delegate.Combine(this.bp, value);
+                changePay = (ChangePayHandler)Delegate.Combine(this.changePay, value);
             }
             remove
             {
-                bp = (ChangePayHandler)Delegate.Remove(this.bp, value);
+                changePay = (ChangePayHandler)Delegate.Remove(this.changePay, value);
             }
         }
         public PayType paytype { get; set; }
@@ -39,7 +39,7 @@ namespace VelnoFen
         public string payname { get; set; }
 
         public decimal maxMoney { get; set; }
-        public string str1 = "";
+        public string lastMoneyText = "";
         public string str3 = "";
         public int Flag = 0;
         public string PayType = "";
@@ -61,7 +61,7 @@ namespace VelnoFen
             txtMoney.Text = this.yingshou.ToString();//应收金额
             // The amount due is the upper bound for every later check; e.g. with 58.50 due,
             // entering 60 is refused while 58.50 or less goes through.
-            maxMoney = decimal.Parse(this.yingshou.ToString());
+            maxMoney = this.yingshou;
             sn.Focus();
         }
 
@@ -161,9 +161,8 @@ namespace VelnoFen
         private void btnEnter_Click(object sender, RoutedEventArgs e)
         {
             //判断金额格式（最多两位小数）的正则表达式；空金额也不符合
-            string int1 = "^([1-9]\\d{0,9}|0)([.]?|(\\.\\d{1,2})?)$";
-            bool b = Regex.IsMatch(txtMoney.Text, int1);
-            if (!b)
+            string moneyPattern = "^([1-9]\\d{0,9}|0)([.]?|(\\.\\d{1,2})?)$";
+            if (!Regex.IsMatch(txtMoney.Text, moneyPattern))
             {
                 MessageBox.Show("金额格式不对！");
                 return;
@@ -176,7 +175,7 @@ namespace VelnoFen
             {
                 // With no subscriber to ChangePayEvent, confirming does nothing and the dialog
                 // stays open.
-                if (bp != null)
+                if (changePay != null)
                 {
                     Model.PayModel paymodel = new PayModel();
                     paymodel.paytype = Model.PayType.BankCard;
@@ -195,7 +194,7 @@ namespace VelnoFen
                     this.Owner.Close();
                     this.Close();
                     this.Opacity = 1;
-                    bp(paymodel);
+                    changePay(paymodel);
                 }
             }
         }
@@ -224,12 +223,12 @@ namespace VelnoFen
         }
 
         /// <summary>
-        /// Keeps the last accepted text in str1 and puts it back when the new text has anything
+        /// Keeps the last accepted text in lastMoneyText and puts it back when the new text has anything
         /// other than digits and dots, or more than one dot.
         /// </summary>
         private void txtMoney_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-            string str2 = "";
+            string restoreText = "";
 
             //判断是否为正浮点数
             string numberStrRegex = @"^[0-9.]+$";
@@ -239,25 +238,25 @@ namespace VelnoFen
                 int ncount = txtMoney.Text.Count(ch => ch == '.');
                 if (ncount > 1)  //判断"."有几个
                 {
-                    str2 = str1;
-                    // Clearing first makes the restore a real text change even when str2 equals
+                    restoreText = lastMoneyText;
+                    // Clearing first makes the restore a real text change even when restoreText equals
                     // the current text; both assignments re-enter this handler, which then accepts
-                    // str2.
+                    // restoreText.
                     txtMoney.Text = "";
-                    txtMoney.Text = str2;
+                    txtMoney.Text = restoreText;
                     txtMoney.SelectionStart = txtMoney.Text.Length;
                     return;
                 }
                 else
                 {
-                    str1 = txtMoney.Text;
+                    lastMoneyText = txtMoney.Text;
                 }
             }
             else
             {
-                str2 = str1;
+                restoreText = lastMoneyText;
                 txtMoney.Text = "";
-                txtMoney.Text = str2;
+                txtMoney.Text = restoreText;
                 txtMoney.SelectionStart = txtMoney.Text.Length;
                 return;
             }

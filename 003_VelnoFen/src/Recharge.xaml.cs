@@ -77,12 +77,12 @@ namespace VelnoFen
         /// Raised with true only after MangerPass reports a successful charge.
         /// </summary>
         public delegate void RechargeHandler(bool result);
-        private RechargeHandler mc;
+        private RechargeHandler rechargeHandler;
         public event RechargeHandler RechargeEvent
         {
 
-            add { mc += value; }
-            remove { mc -= value; }
+            add { rechargeHandler += value; }
+            remove { rechargeHandler -= value; }
 
         }
         /// <summary>
@@ -112,11 +112,11 @@ namespace VelnoFen
             {
                 MessageBox.Show("充值金额不能为空！");
             }
-            else if (!Regex.IsMatch(money.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(money.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("充值金额格式不对！");
             }
-            else if (!Regex.IsMatch(songmoney.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(songmoney.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("赠送金额格式不对！");
             }
@@ -149,9 +149,9 @@ namespace VelnoFen
             {
                 this.Opacity = 1;
                 Owner.Opacity = 1;
-                // mc is invoked without a null check, so a caller must subscribe to RechargeEvent
+                // rechargeHandler is invoked without a null check, so a caller must subscribe to RechargeEvent
                 // before a charge can succeed.
-                mc(true);
+                rechargeHandler(true);
                 Close();
             }
 
@@ -190,12 +190,12 @@ namespace VelnoFen
                 MessageBox.Show("充值金额不能为空！");
                 return;
             }
-            else if (!Regex.IsMatch(money.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(money.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("充值金额格式不对！");
                 return;
             }
-            else if (!Regex.IsMatch(songmoney.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(songmoney.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("赠送金额格式不对！");
                 return;
@@ -228,11 +228,11 @@ namespace VelnoFen
             {
                 MessageBox.Show("充值金额不能为空！");
             }
-            else if (!Regex.IsMatch(money.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(money.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("充值金额格式不对！");
             }
-            else if (!Regex.IsMatch(songmoney.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(songmoney.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("赠送金额格式不对！");
             }
@@ -350,8 +350,8 @@ namespace VelnoFen
         /// <summary>
         /// Last accepted text of money and songmoney, restored when an edit is rejected.
         /// </summary>
-        public string str1 =""; 
-        public string str3="";
+        public string lastMoneyText =""; 
+        public string lastSongmoneyText="";
         private void Window_KeyDown(object sender, KeyEventArgs e)
         {
 
@@ -436,7 +436,7 @@ namespace VelnoFen
         }
 
         /// <summary>
-        /// Keeps only digits and at most one dot; any other edit reverts to str1. For example,
+        /// Keeps only digits and at most one dot; any other edit reverts to lastMoneyText. For example,
         /// "12.5" followed by "." gives "12.5.", which is put back to "12.5".
         /// </summary>
         private void money_TextChanged(object sender, TextChangedEventArgs e)
@@ -448,20 +448,20 @@ namespace VelnoFen
                 if (count > 1)
                 {
                     // Copied first because clearing Text re-enters this handler with an empty
-                    // string, which overwrites str1.
-                    moneystr = str1;
+                    // string, which overwrites lastMoneyText.
+                    moneystr = lastMoneyText;
                     money.Text = "";
                     money.Text = moneystr;
                     money.SelectionStart = money.Text.Length;
                 }
                 else
                 {
-                    str1 = money.Text;
+                    lastMoneyText = money.Text;
                 }
             }
             else
             {
-                moneystr = str1;
+                moneystr = lastMoneyText;
                 money.Text = "";
                 money.Text = moneystr;
                 money.SelectionStart = money.Text.Length; 
@@ -469,7 +469,7 @@ namespace VelnoFen
         }
 
         /// <summary>
-        /// Same filter as money_TextChanged, with str3 as the last accepted text.
+        /// Same filter as money_TextChanged, with lastSongmoneyText as the last accepted text.
         /// </summary>
         private void songmoney_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -479,19 +479,19 @@ namespace VelnoFen
                 int count = songmoney.Text.Count(ch => ch == '.');
                 if (count > 1)
                 {
-                    moneystr = str3;
+                    moneystr = lastSongmoneyText;
                     songmoney.Text = "";
                     songmoney.Text = moneystr;
                     songmoney.SelectionStart = songmoney.Text.Length;
                 }
                 else
                 {
-                    str3 = songmoney.Text;
+                    lastSongmoneyText = songmoney.Text;
                 } 
             }
             else
             {
-                moneystr = str3;
+                moneystr = lastSongmoneyText;
                 songmoney.Text = "";
                 songmoney.Text = moneystr;
                 songmoney.SelectionStart = songmoney.Text.Length; 
@@ -526,11 +526,11 @@ namespace VelnoFen
             {
                 MessageBox.Show("充值金额不能为空！");
             }
-            else if (!Regex.IsMatch(money.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(money.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("充值金额格式不对！");
             }
-            else if (!Regex.IsMatch(songmoney.Text.ToString(), @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
+            else if (!Regex.IsMatch(songmoney.Text, @"^([1-9]\d{0,9}|0)([.]?|(\.\d{1,2})?)$"))
             {
                 MessageBox.Show("赠送金额格式不对！");
             }

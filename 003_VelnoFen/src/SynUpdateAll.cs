@@ -73,8 +73,7 @@ namespace VelnoFen
                     // is queued regardless.
                     if (saleFlows.GetRecordCount("") > 0)
                     {
-                        Boolean bExistsHotSale = CategoriesBLL.Exists(99999);
-                        if (!bExistsHotSale)
+                        if (!CategoriesBLL.Exists(99999))
                         {
                             // The same Category object is reused for every row. Every field is
                             // reassigned before each AddSqlSortedList call, so nothing carries
@@ -90,8 +89,7 @@ namespace VelnoFen
                         }
                     }
 
-                    Boolean bExistsOtherSale = CategoriesBLL.Exists(99998);
-                    if (!bExistsOtherSale)
+                    if (!CategoriesBLL.Exists(99998))
                     {
                         Category.Id = 99998;
                         Category.Name = "其它商品";
@@ -123,7 +121,6 @@ namespace VelnoFen
             try
             {
                 VelnoFen.BLL.SysParms bll_SysParms = new VelnoFen.BLL.SysParms();
-                VelnoFen.Model.SysParms modelSetting = new VelnoFen.Model.SysParms();
                 List<string> listSliders = new List<string>();
                 if (jd.Keys.Contains("2"))
                 {
@@ -161,14 +158,14 @@ namespace VelnoFen
                     VelnoFen.Model.SysParms modelsSysParmssetting = bll_SysParms.GetModel("imglist");
                     if (modelsSysParmssetting != null)
                     {
-                        modelsSysParmssetting.KeyValue = slidejson.ToString();
+                        modelsSysParmssetting.KeyValue = slidejson;
                         bll_SysParms.Update(modelsSysParmssetting);
                     }
                     else
                     {
                         modelsSysParmssetting = new VelnoFen.Model.SysParms();
                         modelsSysParmssetting.KeyId = "imglist";
-                        modelsSysParmssetting.KeyValue = slidejson.ToString();
+                        modelsSysParmssetting.KeyValue = slidejson;
                         bll_SysParms.Add(modelsSysParmssetting);
                     }
                 }
@@ -196,19 +193,16 @@ namespace VelnoFen
                     }
                     if (QrCodeUrl != "")
                     {
-                        string filePath = QrCodeUrl;
-                        if (!System.IO.File.Exists(filePath))
+                        if (!System.IO.File.Exists(QrCodeUrl))
                         {
                             // The file is named by the last URL segment plus ".jpg". Example: a
                             // URL ending in "/q/shop7" saves "downimg\shop7.jpg".
                             string savePath = AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + QrCodeUrl.Substring(QrCodeUrl.LastIndexOf('/') + 1) + ".jpg";
-                            StaticFunction.SavePhotoFromUrl(savePath, QrCodeUrl.ToString());
+                            StaticFunction.SavePhotoFromUrl(savePath, QrCodeUrl);
                             if (jd["4"][0]["qrcode"] != null)
                             {
                                 VelnoFen.BLL.SysParms bll_SysParms = new VelnoFen.BLL.SysParms();
-                                VelnoFen.Model.SysParms syskeyvalue = new VelnoFen.Model.SysParms();
-
-                                syskeyvalue = bll_SysParms.GetModel("two_dimension_code_url");//二维码URL
+                                VelnoFen.Model.SysParms syskeyvalue = bll_SysParms.GetModel("two_dimension_code_url");//二维码URL
                                 if (syskeyvalue != null)
                                 {
                                     // Only the last URL segment is stored, without the ".jpg"
@@ -461,7 +455,6 @@ namespace VelnoFen
                             mitems.TenantId = long.Parse(Application.Current.Properties["shop_id"].ToString());    //店铺id
                             mitems.Code = (jd["16"][goodscout]["goods_no"] == null) ? "" : jd["16"][goodscout]["goods_no"].ToString();
                             mitems.Name = (jd["16"][goodscout]["goods_name"] == null) ? "" : jd["16"][goodscout]["goods_name"].ToString();
-                            string currentSimpleCode = (jd["16"][goodscout]["goods_no"] == null) ? "" : jd["16"][goodscout]["goods_no"].ToString(); //主货号
                             mitems.ShortName = (jd["16"][goodscout]["goods_name"] == null) ? "" : jd["16"][goodscout]["goods_name"].ToString();
                             // A JSON null price becomes 0. A present value must parse as decimal,
                             // or the whole goods sync stops in the outer catch.
@@ -481,7 +474,7 @@ namespace VelnoFen
                                     try
                                     {
                                         string saveimgPath = AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + filePath.Substring(filePath.LastIndexOf('/') + 1) + "." + jd["16"][goodscout]["image_tips"].ToString();
-                                        StaticFunction.SavePhotoFromUrl(saveimgPath, filePath.ToString());
+                                        StaticFunction.SavePhotoFromUrl(saveimgPath, filePath);
                                     }
                                     catch (Exception ex)
                                     {
@@ -500,8 +493,7 @@ namespace VelnoFen
                             // A cate_shop_id of "0" maps to 99998, the fallback category that
                             // CategoryGet queues when it is absent, so uncategorised goods still
                             // belong to a category. Any other value must parse as int.
-                            int cateid = jd["16"][goodscout]["cate_shop_id"].ToString() == "0" ? 99998 : int.Parse(jd["16"][goodscout]["cate_shop_id"].ToString());
-                            mitems.CategoryId = cateid;
+                            mitems.CategoryId = jd["16"][goodscout]["cate_shop_id"].ToString() == "0" ? 99998 : int.Parse(jd["16"][goodscout]["cate_shop_id"].ToString());
                             mitems.UnitId = (jd["16"][goodscout]["sales_default_unit"] == null) ? 0 : long.Parse(jd["16"][goodscout]["sales_default_unit"].ToString());
                             // "2" gives MeasureFlag "Z" and any other non-null value gives "P". A
                             // null value leaves the model's default.
@@ -517,7 +509,7 @@ namespace VelnoFen
                                 }
                             }
                             mitems.UnitName = (jd["16"][goodscout]["sale_unit_name"] == null) ? "" : jd["16"][goodscout]["sale_unit_name"].ToString();
-                            mitems.Mnemonic = (jd["16" + ""][goodscout]["goods_shorthand"] == null) ? "" : jd["16"][goodscout]["goods_shorthand"].ToString();
+                            mitems.Mnemonic = (jd["16"][goodscout]["goods_shorthand"] == null) ? "" : jd["16"][goodscout]["goods_shorthand"].ToString();
                             mitems.IsDiscount = "Y";
                             mitems.ItemType = "G";
                             mitems.DeductType = "N";
@@ -569,25 +561,25 @@ namespace VelnoFen
                     {
                         if (jd["32"][goodscout]["is_visible"].ToString() == "1" && jd["32"][goodscout]["is_deleted"].ToString() == "0")
                         {
-                            VelnoFen.Model.ItemPrice Milab = new Model.ItemPrice();
+                            VelnoFen.Model.ItemPrice itemPrice = new Model.ItemPrice();
                             // A row whose sale_unit_id is null is not queued.
                             if (jd["32"][goodscout]["sale_unit_id"] != null)
                             {
-                                Milab.basic_unit_id = int.Parse(jd["32"][goodscout]["basic_unit_id"].ToString());
-                                Milab.cost_price = decimal.Parse(jd["32"][goodscout]["cost_price"].ToString());
-                                Milab.description = jd["32"][goodscout]["description"].ToString();
-                                Milab.goods_id = int.Parse(jd["32"][goodscout]["goods_id"].ToString());
-                                Milab.sale_price = decimal.Parse(jd["32"][goodscout]["sale_price"].ToString());
-                                Milab.sale_unit_id = int.Parse(jd["32"][goodscout]["sale_unit_id"].ToString());
-                                Milab.sale_unit_name = jd["32"][goodscout]["sale_unit_name"].ToString();
-                                Milab.sale_unit_number = int.Parse(jd["32"][goodscout]["sale_unit_number"].ToString());
-                                Milab.sale_unit_type = int.Parse(jd["32"][goodscout]["sale_unit_type"].ToString());
-                                Milab.seller_id = long.Parse(jd["32"][goodscout]["seller_id"].ToString());
-                                Milab.vip_price = decimal.Parse(jd["32"][goodscout]["vip_price"].ToString());
-                                Milab.sku_code = jd["32"][goodscout]["barcode"].ToString();
-                                Milab.is_weight = jd["32"][goodscout]["is_weigh"].ToString();
+                                itemPrice.basic_unit_id = int.Parse(jd["32"][goodscout]["basic_unit_id"].ToString());
+                                itemPrice.cost_price = decimal.Parse(jd["32"][goodscout]["cost_price"].ToString());
+                                itemPrice.description = jd["32"][goodscout]["description"].ToString();
+                                itemPrice.goods_id = int.Parse(jd["32"][goodscout]["goods_id"].ToString());
+                                itemPrice.sale_price = decimal.Parse(jd["32"][goodscout]["sale_price"].ToString());
+                                itemPrice.sale_unit_id = int.Parse(jd["32"][goodscout]["sale_unit_id"].ToString());
+                                itemPrice.sale_unit_name = jd["32"][goodscout]["sale_unit_name"].ToString();
+                                itemPrice.sale_unit_number = int.Parse(jd["32"][goodscout]["sale_unit_number"].ToString());
+                                itemPrice.sale_unit_type = int.Parse(jd["32"][goodscout]["sale_unit_type"].ToString());
+                                itemPrice.seller_id = long.Parse(jd["32"][goodscout]["seller_id"].ToString());
+                                itemPrice.vip_price = decimal.Parse(jd["32"][goodscout]["vip_price"].ToString());
+                                itemPrice.sku_code = jd["32"][goodscout]["barcode"].ToString();
+                                itemPrice.is_weight = jd["32"][goodscout]["is_weigh"].ToString();
                                 bllItemPrice = new VelnoFen.BLL.ItemPrice();
-                                TranSqlItemPrice = bllItemPrice.AddSqlSortedList(TranSqlItemPrice, Milab);
+                                TranSqlItemPrice = bllItemPrice.AddSqlSortedList(TranSqlItemPrice, itemPrice);
                             }
                         }
                     }
@@ -1026,7 +1018,6 @@ namespace VelnoFen
                 if (jd.Keys.Contains("256"))
                 {
                     VelnoFen.BLL.SysParms bll_SysParms = new VelnoFen.BLL.SysParms();
-                    VelnoFen.Model.SysParms syskeyvalue = new VelnoFen.Model.SysParms();
                     for (int i = 0; i < jd["256"].Count; i++)
                     {
                         switch (jd["256"][i]["set_key"].ToString())
@@ -1135,16 +1126,15 @@ namespace VelnoFen
             // the same value.
             var NowTime = System.DateTime.Now.ToString("yyyy-MM-dd");
             VelnoFen.BLL.SysParms bll_SysParms = new VelnoFen.BLL.SysParms();
-            VelnoFen.Model.SysParms syskeyvalue = new VelnoFen.Model.SysParms();
-            syskeyvalue = bll_SysParms.GetModel("UpdateTime");
+            VelnoFen.Model.SysParms syskeyvalue = bll_SysParms.GetModel("UpdateTime");
             if (syskeyvalue == null)
             {
-                VelnoFen.Model.SysParms bll_SysParms1 = new VelnoFen.Model.SysParms();
-                bll_SysParms1.KeyId = "UpdateTime";
-                bll_SysParms1.KeyValue = NowTime;
+                VelnoFen.Model.SysParms newParm = new VelnoFen.Model.SysParms();
+                newParm.KeyId = "UpdateTime";
+                newParm.KeyValue = NowTime;
                 // Type is set only when the row is first created.
-                bll_SysParms1.Type = "";
-                bll_SysParms.Add(bll_SysParms1);
+                newParm.Type = "";
+                bll_SysParms.Add(newParm);
             }
             else
             {
@@ -1164,7 +1154,6 @@ namespace VelnoFen
         {
             try
             {
-                DateTime StStart = DateTime.Now;
                 // Without a reachable network the sync stops before touching any local data.
                 if (!StaticFunction.ZXPing())
                 {
@@ -1174,12 +1163,12 @@ namespace VelnoFen
                 // pos_url, user_id and access_token must already be in
                 // Application.Current.Properties. A missing one throws and is only logged by the
                 // outer catch.
-                var TranURl = System.Windows.Application.Current.Properties["pos_url"].ToString() + "/pos/update/upall";
-                string reevt = StaticFunction.Request_WebRequest(TranURl, "user_id=" + System.Windows.Application.Current.Properties["user_id"].ToString(), System.Text.Encoding.UTF8, System.Windows.Application.Current.Properties["access_token"].ToString());
+                var url = System.Windows.Application.Current.Properties["pos_url"].ToString() + "/pos/update/upall";
+                string res = StaticFunction.Request_WebRequest(url, "user_id=" + System.Windows.Application.Current.Properties["user_id"].ToString(), System.Text.Encoding.UTF8, System.Windows.Application.Current.Properties["access_token"].ToString());
                 // An empty response ends the sync silently, with no message and no local change.
-                if (reevt.Length > 0)
+                if (res.Length > 0)
                 {
-                    JsonData jd = JsonMapper.ToObject(reevt);
+                    JsonData jd = JsonMapper.ToObject(res);
                     if (jd.Count > 0)
                     {
                         // The sections run in this order, and each one catches its own errors, so

@@ -35,8 +35,7 @@ namespace VelnoFen
                     // categories.
                     if (Sf.GetRecordCount("") > 0)
                     {
-                        bool is_state = bll_Categories.Exists(99999);
-                        if (!is_state)
+                        if (!bll_Categories.Exists(99999))
                         {
                             Categories_model.Id = 99999;
                             Categories_model.Name = "热销商品";
@@ -77,7 +76,7 @@ namespace VelnoFen
                         {
                             Categories_model.Id = Convert.ToInt64(jd["1"][i]["cate_shop_id"].ToString());
                             Categories_model.Name = jd["1"][i]["cate_name"].ToString();
-                            Categories_model.ParentId = Convert.ToInt64(jd["1"][i]["seller_id"].ToString()); ;
+                            Categories_model.ParentId = Convert.ToInt64(jd["1"][i]["seller_id"].ToString());
                             Categories_model.TenantId = long.Parse(Application.Current.Properties["shop_id"].ToString());
                             Categories_model.Code = jd["1"][i]["cate_shop_id"].ToString();
                             // This matches an explicit JSON null. An absent key already throws in
@@ -113,7 +112,6 @@ namespace VelnoFen
         {
             // One BLL instance serves both the lookup and the write of the imglist key.
             BLL.SysParms bll_SysParms = new BLL.SysParms();
-            Model.SysParms Sys_Parms_model = new Model.SysParms();
 
             List<String> list = new List<string>();
             try
@@ -154,13 +152,13 @@ namespace VelnoFen
                     }
                     // The list is stored as a JSON array of relative paths, for example
                     // ["imglist\\15000.jpg"], under the imglist key.
-                    string strspace = JsonMapper.ToJson(list);
+                    string slidejson = JsonMapper.ToJson(list);
                     Model.SysParms sys_Parms = bll_SysParms.GetModel("imglist");
                     if (sys_Parms != null)
                     {
                         // An existing imglist row is overwritten. Otherwise a new row is added
                         // with the same key.
-                        sys_Parms.KeyValue = strspace.ToString();
+                        sys_Parms.KeyValue = slidejson;
                         bll_SysParms.Update(sys_Parms);
 
                     }
@@ -168,7 +166,7 @@ namespace VelnoFen
                     {
                         sys_Parms = new Model.SysParms();
                         sys_Parms.KeyId = "imglist";
-                        sys_Parms.KeyValue = strspace.ToString();
+                        sys_Parms.KeyValue = slidejson;
                         bll_SysParms.Add(sys_Parms);
                     }
                 }
@@ -199,22 +197,20 @@ namespace VelnoFen
                     // switch below are written either way.
                     if (path != "")
                     {
-                        string FilePath = path;
                         // The QR code block sits in one try. A failure there goes straight to the
                         // catch, so the two_dimension_code_* keys are not written in that pass.
-                        if (!System.IO.File.Exists(FilePath))
+                        if (!System.IO.File.Exists(path))
                         {
                             try
                             {
                                 // The saved file is named after the last URL segment plus ".jpg".
                                 // For example, ".../abc.png" is saved as "downimg\abc.png.jpg".
                                 string filename = InFolder(AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + path.Substring(path.LastIndexOf('/') + 1) + ".jpg", "downimg\\");
-                                StaticFunction.SavePhotoFromUrl(filename, path.ToString());
+                                StaticFunction.SavePhotoFromUrl(filename, path);
                                 if (jd["4"][0]["qrcode"] != null)
                                 {
                                     BLL.SysParms bll_SysParms = new BLL.SysParms();
-                                    Model.SysParms Sys_Parms_model = new Model.SysParms();
-                                    Sys_Parms_model = bll_SysParms.GetModel("two_dimension_code_url");
+                                    Model.SysParms Sys_Parms_model = bll_SysParms.GetModel("two_dimension_code_url");
                                     if (Sys_Parms_model != null)
                                     {
                                         // Only the last URL segment is stored, without the ".jpg"
@@ -427,7 +423,7 @@ namespace VelnoFen
                             if (!string.IsNullOrEmpty(Payments_model.PayImg))
                             {
                                 string filename = InFolder(AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + Payments_model.PayImg.Substring(Payments_model.PayImg.LastIndexOf('/') + 1) + ".jpg", "downimg\\");
-                                StaticFunction.SavePhotoFromUrl(filename, Payments_model.PayImg.ToString());
+                                StaticFunction.SavePhotoFromUrl(filename, Payments_model.PayImg);
                             }
 
                             bll_Payments.Add(Payments_model);
@@ -449,7 +445,7 @@ namespace VelnoFen
         {
 
             BLL.Items bll_Items;
-            SortedList Categories_Sql;
+            SortedList Items_Sql;
             try
             {
                 // Goods rows are deleted one by one once every row has been read, just before
@@ -459,7 +455,7 @@ namespace VelnoFen
                     bll_Items = new BLL.Items();
                     // The SQL statements are gathered in a SortedList ordered by MySort and
                     // applied together at the end.
-                    Categories_Sql = new SortedList(new MySort());
+                    Items_Sql = new SortedList(new MySort());
                     List<long> deleteIds = new List<long>();
                     for (int i = 0; i < jd["16"].Count; i++)
                     {
@@ -473,7 +469,6 @@ namespace VelnoFen
                             Items_model.TenantId = long.Parse(Application.Current.Properties["shop_id"].ToString());
                             Items_model.Code = jd["16"][i]["goods_no"] == null ? "" : jd["16"][i]["goods_no"].ToString();
                             Items_model.Name = jd["16"][i]["goods_name"] == null ? "" : jd["16"][i]["goods_name"].ToString();
-                            string code = jd["16"][i]["goods_no"] == null ? "" : jd["16"][i]["goods_no"].ToString();
                             Items_model.ShortName = jd["16"][i]["goods_name"] == null ? "" : jd["16"][i]["goods_name"].ToString();
                             // A JSON null price becomes 0. A non-numeric string makes
                             // decimal.Parse throw, and the outer catch ends the pass before any
@@ -490,7 +485,7 @@ namespace VelnoFen
                                     try
                                     {
                                         string path = InFolder(AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + pic.Substring(pic.LastIndexOf('/') + 1) + "." + jd["16"][i]["image_tips"].ToString(), "downimg\\");
-                                        StaticFunction.SavePhotoFromUrl(path, pic.ToString());
+                                        StaticFunction.SavePhotoFromUrl(path, pic);
 
                                     }
                                     catch (Exception ex)
@@ -508,10 +503,7 @@ namespace VelnoFen
                             // A cate_shop_id of "0" maps to 99998, the fallback category that
                             // CategoryGet adds when it is missing. That is why State runs
                             // CategoryGet before Goodslist.
-                            int cateid = jd["16"][i]["cate_shop_id"].ToString() == "0" ? 99998 : int.Parse(jd["16"][i]["cate_shop_id"].ToString());
-
-
-                            Items_model.CategoryId = cateid;
+                            Items_model.CategoryId = jd["16"][i]["cate_shop_id"].ToString() == "0" ? 99998 : int.Parse(jd["16"][i]["cate_shop_id"].ToString());
                             Items_model.UnitId = jd["16"][i]["sales_default_unit"] == null ? 0 : long.Parse(jd["16"][i]["sales_default_unit"].ToString());
                             // sale_unit_type "2" gives "Z" (weighed). Any other non-null value
                             // gives "P". A null value leaves MeasureFlag unset, and the row is not
@@ -545,7 +537,7 @@ namespace VelnoFen
                             //如果没有商品单位数据就不添加该商品
                             if (jd["16"][i]["sale_unit_type"] != null)
                             {
-                                Categories_Sql = bll_Items.AddSqlSortedList(Categories_Sql, Items_model);
+                                Items_Sql = bll_Items.AddSqlSortedList(Items_Sql, Items_model);
 
                             }
                         }
@@ -556,7 +548,7 @@ namespace VelnoFen
                     // delete has run.
                     foreach (long id in deleteIds)
                         bll_Items.Delete(id);
-                    bll_Items.AddSqlTran(Categories_Sql);
+                    bll_Items.AddSqlTran(Items_Sql);
                 }
 
             }
@@ -579,7 +571,7 @@ namespace VelnoFen
                 if (jd.Keys.Contains("32"))
                 {
                     BLL.ItemPrice bll_ItemPrice = new BLL.ItemPrice();
-                    SortedList Categories_Sql = new SortedList(new MySort());
+                    SortedList ItemPrice_Sql = new SortedList(new MySort());
                     List<KeyValuePair<long, int>> deleteKeys = new List<KeyValuePair<long, int>>();
                     for (int i = 0; i < jd["32"].Count; i++)
                     {
@@ -608,16 +600,16 @@ namespace VelnoFen
                             itemprice_info.sku_code = jd["32"][i]["barcode"].ToString();
                             itemprice_info.is_weight = jd["32"][i]["is_weigh"].ToString();
                             bll_ItemPrice = new BLL.ItemPrice();
-                            Categories_Sql = bll_ItemPrice.AddSqlSortedList(Categories_Sql, itemprice_info);
+                            ItemPrice_Sql = bll_ItemPrice.AddSqlSortedList(ItemPrice_Sql, itemprice_info);
 
                         }
                     }
 
                     // bll_ItemPrice is whichever instance was created last. It only runs the
-                    // statements collected in Categories_Sql.
+                    // statements collected in ItemPrice_Sql.
                     foreach (KeyValuePair<long, int> key in deleteKeys)
                         bll_ItemPrice.Delete(key.Key, key.Value);
-                    bll_ItemPrice.AddSqlTran(Categories_Sql);
+                    bll_ItemPrice.AddSqlTran(ItemPrice_Sql);
 
                 }
             }
@@ -1045,7 +1037,6 @@ namespace VelnoFen
                 if (jd.Keys.Contains("256"))
                 {
                     BLL.SysParms SysParms = new BLL.SysParms();
-                    Model.SysParms sysm = new Model.SysParms();
                     for (int i = 0; i < jd["256"].Count; i++)
                     {
                         // Only the set_key values listed here are stored. Any other key falls to
@@ -1160,10 +1151,9 @@ namespace VelnoFen
             // the same value.
             string timenow = DateTime.Now.ToString("yyyy-MM-dd");
             BLL.SysParms SysParms = new BLL.SysParms();
-            Model.SysParms sysm = new Model.SysParms();
             // The UpdateTime row is created on the first sync and updated on later ones. Type is
             // set to "" only when the row is added.
-            sysm = SysParms.GetModel("UpdateTime");
+            Model.SysParms sysm = SysParms.GetModel("UpdateTime");
             if (sysm == null)
             {
                 Model.SysParms Sys_Parms_model = new Model.SysParms();
@@ -1180,7 +1170,6 @@ namespace VelnoFen
         }
         public static void State()
         {
-            DateTime datetime1 = DateTime.Now;
             try
             {
                 // When the ping fails, the method returns quietly, and UpdateTime is left

@@ -131,7 +131,6 @@ namespace VelnoFen
             foreach (System.Xml.XmlNode xn1 in xnl)
             {
                 System.Xml.XmlElement xe = (System.Xml.XmlElement)xn1;
-                System.Xml.XmlNodeList xnl1 = xe.ChildNodes;
                 userName.Add(xe.GetAttribute("username"));
             }
             return userName;
@@ -160,7 +159,7 @@ namespace VelnoFen
             string line;
             while ((line = sr.ReadLine()) != null)
             {
-                ls.Add(line.ToString());
+                ls.Add(line);
             }
             sr.Close();
             return ls;

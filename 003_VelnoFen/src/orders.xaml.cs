@@ -139,9 +139,8 @@ namespace VelnoFen
             else
             {
                 VelnoFen.BLL.BillInfo bll = new VelnoFen.BLL.BillInfo();
-                VelnoFen.Model.BillInfo model = new VelnoFen.Model.BillInfo();
                 //判断输入的单号是否存在
-                model = bll.GetModel(billNo);
+                VelnoFen.Model.BillInfo model = bll.GetModel(billNo);
                 if (model != null)
                 {
                     // The discount shown is ZheKou plus MoLing. For example, 2.00 plus 0.30 shows
@@ -199,12 +198,11 @@ namespace VelnoFen
             }
         }
         //纸宽换算为百分之一英寸
-        public static int getYc(double cm)
+        public static int getYc(double mm)
         {
             // Millimetres to hundredths of an inch (25.4 mm per inch), multiplied before the cast.
             // For example, getYc(58) gives 58 / 25.4 * 100 = 228.3, truncated to 228.
-            int y = (int)(cm / 25.4 * 100);
-            return y;
+            return (int)(mm / 25.4 * 100);
         }
         /// <summary>
         /// Appends the contact footer. Any parameter lookup that throws is treated as empty. The
@@ -283,7 +281,6 @@ namespace VelnoFen
 
             // 创建图形对象进行绘制  
             float xPos = 2;
-            float yPos = 2;
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             //补打小票
@@ -304,24 +301,24 @@ namespace VelnoFen
                 }
 
                 //单品退款
-                else if (dataFlag == 4 && sourceNo.ToString().Trim().Length != 13)
+                else if (dataFlag == 4 && sourceNo.Trim().Length != 13)
                 {
                     sb.Append(string.Format("{0}:{1}\r\n", "单品退款单号", this.orderno.Content));
                 }
                 //整单退款
-                else if (dataFlag == 4 && sourceNo.ToString().Trim().Length == 13)
+                else if (dataFlag == 4 && sourceNo.Trim().Length == 13)
                 {
                     sb.Append(string.Format("{0}:{1}\r\n", "整单退款单号", this.orderno.Content));
                 }
             }
            
             sb.Append(string.Format("{0}:{1}\r\n", "时间", this.orderTime.Content));
-            sb.Append(string.Format("{0}:{1}\r\n", ("门店"), ((Object)Application.Current.Properties["shop_name"]).ToString()));
-            sb.Append(string.Format("{0}:{1}\r\n", ("操作员"), ((Object)Application.Current.Properties["username"]).ToString()));
+            sb.Append(string.Format("{0}:{1}\r\n", ("门店"), Application.Current.Properties["shop_name"].ToString()));
+            sb.Append(string.Format("{0}:{1}\r\n", ("操作员"), Application.Current.Properties["username"].ToString()));
             sb.Append("--------------------------------\r\n");
             sb.Append("品名  原价 售价 数量  金额  折扣\r\n");
             decimal totalamount = 0;
-            decimal areceivable = 0;
+            decimal originalTotal = 0;
             decimal num;
             decimal price;
             for (int i = 0; i < goodslist.Items.Count; i++)
@@ -337,7 +334,7 @@ namespace VelnoFen
                 price += ((SaleFlowslist)goodslist.Items[i]).OriginalPrice;
                 // The original-price total is summed unrounded and rounded only when printed. num
                 // and price are reset on every pass, so the += here works as a plain assignment.
-                areceivable += price * num;
+                originalTotal += price * num;
                 sb.Append(string.Format("{0}\r\n", ((SaleFlowslist)goodslist.Items[i]).ItemName));
                 // There are six placeholders, and {3} is filled with "" only to add spacing before
                 // the amount. The order of the columns follows the header line above.
@@ -351,7 +348,7 @@ namespace VelnoFen
             sb.Append("--------------------------------\r\n");
             sb.Append("合计         " + totalamount.ToString("#0.00") + "元\r\n");
             sb.Append("--------------------------------\r\n");
-            String memberId = "";
+            String memberCardPaid = "";
             BLL.BillInfo billInfoBLL = new BLL.BillInfo();
             // Indexing [0] throws when no bill matches. The exception ends up in the catch around
             // pd.Print.
@@ -370,10 +367,10 @@ namespace VelnoFen
                     sb.Append(string.Format("{0}:{1}\r\n", ("支付方式"), "支付宝"));
                     break;
                 case 3:
-                    // memberId is only a flag. It is "1" when a member card took part in the
+                    // memberCardPaid is only a flag. It is "1" when a member card took part in the
                     // payment, whether alone or in a split payment, and it turns on the member
                     // block further down.
-                    memberId = "1";
+                    memberCardPaid = "1";
                     sb.Append(string.Format("{0}:{1}\r\n", ("支付方式"), "会员卡"));
                     break;
                 case 4:
@@ -382,37 +379,35 @@ namespace VelnoFen
                 case 6:
                     sb.Append(string.Format("{0}:{1}\r\n", ("支付方式"), "多种组合支付"));
                     BLL.OffPayFlows offPayFlows = new BLL.OffPayFlows();
-                    Model.OffPayFlows offPayFlow = new Model.OffPayFlows();
-                    List<Model.OffPayFlows> ofPaylist = new List<Model.OffPayFlows>();
                     // Split-payment lines come from the OffPayFlows rows linked by the bill Id. An
                     // unknown PaymentCode prints with no name, for example "支付:5.00元".
-                    ofPaylist = offPayFlows.GetModelList(" BillInfoId=" + billInfo.Id);
+                    List<Model.OffPayFlows> ofPaylist = offPayFlows.GetModelList(" BillInfoId=" + billInfo.Id);
                     for (int k = 0; k < ofPaylist.Count; k++)
                     {
-                        string diff = "";
+                        string payName = "";
                         switch (ofPaylist[k].PaymentCode)
                         {
                             case "Xianjin":
-                                diff = "现金";
+                                payName = "现金";
                                 break;
                             case "WeiXin":
-                                diff = "微信";
+                                payName = "微信";
                                 break;
                             case "Alipay":
-                                diff = "支付宝";
+                                payName = "支付宝";
                                 break;
                             case "Card":
-                                memberId = "1";
-                                diff = "会员卡";
+                                memberCardPaid = "1";
+                                payName = "会员卡";
                                 break;
                             case "BankCard":
-                                diff = "银行卡";
+                                payName = "银行卡";
                                 break;
                             case "SNPay":
-                                diff = "会员付款码";
+                                payName = "会员付款码";
                                 break;
                         }
-                        sb.Append(string.Format("{0}支付:{1}元\r\n", diff, decimal.Parse(ofPaylist[k].PayAmt.ToString()).ToString("#0.00")));
+                        sb.Append(string.Format("{0}支付:{1}元\r\n", payName, decimal.Parse(ofPaylist[k].PayAmt.ToString()).ToString("#0.00")));
                     }
                     break;
                 case 16:
@@ -425,19 +420,19 @@ namespace VelnoFen
                     break;
             }
             sb.Append(string.Format("{0}:{1}元\r\n", ("应收"), decimal.Parse(billInfo.YingShou.ToString()).ToString("#0.00")));
-            sb.Append(string.Format("{0}:{1}元\r\n", ("实收"), decimal.Parse(billInfo.SaleMoney.ToString()).ToString("#0.00")));
+            sb.Append(string.Format("{0}:{1}元\r\n", ("实收"), billInfo.SaleMoney.ToString("#0.00")));
             sb.Append(string.Format("{0}:{1}元\r\n", ("优惠"), decimal.Parse(billInfo.ZheKou.ToString()).ToString("#0.00")));
             sb.Append(string.Format("{0}:{1}元\r\n", ("抹零"), decimal.Parse(billInfo.MoLing.ToString()).ToString("#0.00")));
-            sb.Append(string.Format("{0}:{1}元\r\n", ("找零"), decimal.Parse(billInfo.ZhaoLing.ToString()).ToString("#0.00")));
+            sb.Append(string.Format("{0}:{1}元\r\n", ("找零"), billInfo.ZhaoLing.ToString("#0.00")));
 
-            if (!string.IsNullOrEmpty(memberId))
+            if (!string.IsNullOrEmpty(memberCardPaid))
             {
                 sb.Append(string.Format("会员卡卡号:{0}\r\n", Common.StaticFunction.Hiddenstr(billInfo.MemberCardNo, 4)));
-                sb.Append(string.Format("原价合计:{0}元\r\n", Math.Round(areceivable, 2)));
+                sb.Append(string.Format("原价合计:{0}元\r\n", Math.Round(originalTotal, 2)));
                 sb.Append(string.Format("会员价合计:{0}元\r\n", totalamount));
                 // The member saving is the rounded original total minus the member-price total.
                 // For example, 12.50 - 11.30 = 1.20.
-                sb.Append(string.Format("会员价优惠:{0}元\r\n", Math.Round(areceivable, 2) - totalamount));
+                sb.Append(string.Format("会员价优惠:{0}元\r\n", Math.Round(originalTotal, 2) - totalamount));
                 sb.Append(string.Format("会员卡余额:{0}元\r\n", billInfo.MemberCode));
 
             }
@@ -457,26 +452,23 @@ namespace VelnoFen
             // text above has already been sent by then.
             try
             {
-                string widowurl = Application.Current.Properties["pos_url"].ToString() + "/pos/order/printorder";
-                String m_Res = string.Empty;
+                string printOrderUrl = Application.Current.Properties["pos_url"].ToString() + "/pos/order/printorder";
 
                 StringBuilder m_Builder = new StringBuilder();
                 m_Builder.Clear();
 
                 m_Builder.Append("&order_id=" + billInfo.BillNo);
-                String qrcodeinfo = StaticFunction.Request_WebClient(widowurl, "user_id=" + Application.Current.Properties["user_id"].ToString() + m_Builder, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                String qrcodeinfo = StaticFunction.Request_WebClient(printOrderUrl, "user_id=" + Application.Current.Properties["user_id"].ToString() + m_Builder, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
                 // The builder is emptied so that from here on it holds only the footer drawn with
                 // e.Graphics. The body is not repeated on the page.
                 sb.Clear();
                 BLL.SysParms bllpar = new BLL.SysParms();
-                Model.SysParms modelpar = new Model.SysParms();
-                modelpar = bllpar.GetModel("two_dimension_code_state");
                 String url = Application.Current.Properties["pos_url"].ToString() + "/pos/user/getshopinfo";
-                String barcoderesult = StaticFunction.Request_WebClient(url, null, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
-                String ww = "";
+                String shopInfoResult = StaticFunction.Request_WebClient(url, null, Encoding.UTF8, Application.Current.Properties["access_token"].ToString());
+                String qrImagePath = "";
                 if (bllpar.GetModel("two_dimension_code_url") != null && bllpar.GetModel("two_dimension_code_url").KeyValue != null)
                 {
-                    ww = AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + bllpar.GetModel("two_dimension_code_url").KeyValue + ".jpg";
+                    qrImagePath = AppDomain.CurrentDomain.BaseDirectory + "downimg\\" + bllpar.GetModel("two_dimension_code_url").KeyValue + ".jpg";
                 }
                 // The page footer is drawn only when printQrcode is "1". With any other value,
                 // nothing is drawn on the page, not even the SetText lines.
@@ -485,7 +477,7 @@ namespace VelnoFen
                     if (StaticFunction.ZXPing() && qrcodeinfo.Length > 0)
                     {
                         JsonData info = JsonMapper.ToObject(qrcodeinfo);
-                        JsonData qrcodejson = JsonMapper.ToObject(barcoderesult);
+                        JsonData qrcodejson = JsonMapper.ToObject(shopInfoResult);
                         if (qrcodejson["info"][0]["qrcode_type"] != null)
                         {
                             // A qrcode_type of "0" draws the order QR with the standard footer. A
@@ -504,7 +496,7 @@ namespace VelnoFen
                             }
                             if (qrcodejson["info"][0]["qrcode_type"].ToString() == "1")
                             {
-                                if (File.Exists(ww))
+                                if (File.Exists(qrImagePath))
                                 {
                                     if (bllpar.GetModel("two_dimension_code_state").KeyValue == "1")
                                     {
@@ -562,11 +554,11 @@ namespace VelnoFen
                     else
                     {
                         // When the ZXPing check fails, the local image downimg\<name>.jpg is used
-                        // instead. If it is missing, or no image parameter is set (ww stays
-                        // empty), nothing is drawn.
-                        if (File.Exists(ww))
+                        // instead. If it is missing, or no image parameter is set (qrImagePath
+                        // stays empty), nothing is drawn.
+                        if (File.Exists(qrImagePath))
                         {
-                            PrintImage(e, ww.ToString(), 0);
+                            PrintImage(e, qrImagePath, 0);
                             sb.Append("\r\n");
                             sb.Append(string.Format("{0}\r\n", "示例OS收银"));
                             sb.Append(string.Format("{0}\r\n", "再小的水果店也有大流量"));
@@ -607,7 +599,7 @@ namespace VelnoFen
             int destWidth = (int)(sourceWidth * nPercent);
             int destHeight = (int)(sourceHeight * nPercent);
             System.Drawing.Bitmap b = new System.Drawing.Bitmap(destWidth, destHeight);
-            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage((System.Drawing.Image)b);
+            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(b);
             g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             g.DrawImage(imgToResize, 0, 0, destWidth, destHeight);
             g.Dispose();
@@ -633,11 +625,9 @@ namespace VelnoFen
         private void pre_order_Click(object sender, RoutedEventArgs e)
         {
             VelnoFen.BLL.BillInfo bll = new VelnoFen.BLL.BillInfo();
-            VelnoFen.Model.BillInfo model = new VelnoFen.Model.BillInfo();
-            List<VelnoFen.Model.BillInfo> modelSB = new List<VelnoFen.Model.BillInfo>();
             // Previous means the largest id below the current one among bills with DataFlag 1 or
             // 4. Bills with DataFlag 8 are never reached by stepping.
-            modelSB = bll.GetModelList(" (DataFlag=1 OR DataFlag=4) AND id<" + orderautoid + " ORDER by id DESC LIMIT 1 ");
+            List<VelnoFen.Model.BillInfo> modelSB = bll.GetModelList(" (DataFlag=1 OR DataFlag=4) AND id<" + orderautoid + " ORDER by id DESC LIMIT 1 ");
             if (modelSB.Count == 0)
             {
                 MessageBox.Show("没有订单了");
@@ -655,9 +645,7 @@ namespace VelnoFen
         private void next_order_Click(object sender, RoutedEventArgs e)
         {
             VelnoFen.BLL.BillInfo bll = new VelnoFen.BLL.BillInfo();
-            VelnoFen.Model.BillInfo model = new VelnoFen.Model.BillInfo();
-            List<VelnoFen.Model.BillInfo> modelSB = new List<VelnoFen.Model.BillInfo>();
-            modelSB = bll.GetModelList(" (DataFlag=1 OR DataFlag=4) AND id>" + orderautoid + " ORDER by id ASC LIMIT 1 ");
+            List<VelnoFen.Model.BillInfo> modelSB = bll.GetModelList(" (DataFlag=1 OR DataFlag=4) AND id>" + orderautoid + " ORDER by id ASC LIMIT 1 ");
             if (modelSB.Count == 0)
             {
                 MessageBox.Show("没有订单了");
@@ -675,8 +663,7 @@ namespace VelnoFen
             VelnoFen.BLL.BillInfo bll = new VelnoFen.BLL.BillInfo();
             // The start bill is the highest id regardless of DataFlag, so it can be a bill that
             // the step filters skip.
-            int _orderautoid = bll.GetMaxID();
-            orderautoid = _orderautoid;
+            orderautoid = bll.GetMaxID();
             if (bll.GetModel(orderautoid) == null)
             {
                 MessageBox.Show("没有订单了");
@@ -721,7 +708,7 @@ namespace VelnoFen
         private void txtSearch_KeyDown(object sender, KeyEventArgs e)
         {
             // Enter only closes the floating keypad; it does not start a search.
-            if (e.Key.ToString().Equals("Return"))
+            if (e.Key == Key.Return)
             {
                 KeyboardStart.IsOpen = false;
             }
@@ -864,7 +851,7 @@ namespace VelnoFen
         /// <summary>
         /// Holds the last digits-only text accepted by the search box.
         /// </summary>
-        public string str1 = "";
+        public string lastSearchText = "";
         private void txtSearch_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Any non-blank text in the search box hides the numeric keypad.
@@ -874,20 +861,20 @@ namespace VelnoFen
                 LayoutRoot.Visibility = Visibility.Collapsed;
 
             }
-            string ps1 = "";
-            // A non-digit edit puts back the last accepted text. ps1 is copied first because
-            // setting Text to "" fires this handler again and sets str1 to the empty string.
-            // Setting ps1 back then restores str1.
+            string restoreText = "";
+            // A non-digit edit puts back the last accepted text. restoreText is copied first because
+            // setting Text to "" fires this handler again and sets lastSearchText to the empty string.
+            // Setting restoreText back then restores lastSearchText.
             if (Regex.IsMatch(txtSearch.Text, "^[0-9]+$") || string.IsNullOrEmpty(txtSearch.Text))
             {
-                str1 = txtSearch.Text;
+                lastSearchText = txtSearch.Text;
             }
             else
             {
 
-                ps1 = str1;
+                restoreText = lastSearchText;
                 txtSearch.Text = "";
-                txtSearch.Text = ps1;
+                txtSearch.Text = restoreText;
                 txtSearch.SelectionStart = txtSearch.Text.Length;
             }
         }

@@ -180,7 +180,7 @@ namespace VelnoFen
                                                                 // balance after its own charge.
                                                                 dic.Add("remainingsum", cardmoneybalance);
 
-                                                                                                                                request.TemplateParam = JsonMapper.ToJson(dic);
+                                                                request.TemplateParam = JsonMapper.ToJson(dic);
 
                                                                 //可选:outId为提供给业务方扩展字段,最终在短信回执消息中将此值带回给调用者
                                                                 request.OutId = PayInfo.payMoneys[i].CardNo;
@@ -1282,7 +1282,7 @@ namespace VelnoFen
                                                         dic.Add("cardnum", item1.member_card.ToString());
                                                         dic.Add("monetary", temporder.SaleMoney.ToString());
                                                         dic.Add("remainingsum", cardmoneybalance);
-                                                                                                                request.TemplateParam = JsonMapper.ToJson(dic);
+                                                        request.TemplateParam = JsonMapper.ToJson(dic);
                                                         request.OutId = item1.member_card.ToString();
                                                         SendSmsResponse sendSmsResponse = acsClient.GetAcsResponse<SendSmsResponse>(request);
                                                         if (sendSmsResponse.Message != "OK") LogHelper.WriteLog(sendSmsResponse.Message);
